@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class Tutorial_point : MonoBehaviour
+{
+    public GameObject child;
+    private bool trig = true;
+
+    public void Rest()
+    {
+        trig = true;
+    }
+
+    /// <summary>
+    /// Fires once until Rest is called. Level 1 advances the order, level 2 runs tutorial step 3,
+    /// and other levels only disarm the trigger.
+    /// </summary>
+    void OnTriggerEnter(Collider other)
+    {
+        if (trig)
+        {
+            Level_logic ll = GameObject.Find("Level_logic").GetComponent<Level_logic>();
+            if (ll.level == 1)
+            {
+                ll.Tutorial_Order();
+            }
+            else if (ll.level == 2)
+            {
+                StartCoroutine(ll.Tutorial(3));
+            }
+
+            trig = false;
+        }
+    }
+}
