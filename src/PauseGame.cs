@@ -55,7 +55,7 @@ public class PauseGame : MonoBehaviour
 
     public void ReturnGame()
     {
-
+        GameObject.Find("_Scripts").GetComponent<RTSController>().ToMenu(GotoType.main);
     }
 
     public void Vol()

@@ -9,7 +9,7 @@ public class Tutorial_sort : MonoBehaviour
 
     public void Sort()
     {
-        ll.Tutorial(1);
+        StartCoroutine(ll.Tutorial(1));
     }
 
     public void Tutorial_Order()

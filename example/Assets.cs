@@ -1,0 +1,189 @@
+// The host's prefabs (assets made in code): units, effects, projectiles, pickups and small UI parts.
+using UnityEngine;
+
+public static class Assets
+{
+	// Layers: 8 UI, 9 ground, 10/11 friendly/enemy unit roots, 12/13 their sensors, 14 pickups, 15/16 hit
+	// colliders, 17 auras, 18 move and tutorial triggers, 19/20 friendly/enemy shots, 29 tutorial highlight.
+	public const int UI = 8, Ground = 9, Friend = 10, Foe = 11, FriendSensor = 12, FoeSensor = 13, Loot = 14,
+		FriendHit = 15, FoeHit = 16, Aura = 17, Trigger = 18, FriendShot = 19, FoeShot = 20;
+
+	public static Transform Goblin, Archer, Ogre, Swordsman, Bowman, Knight;
+	public static Transform Blood, GreedBlood, ArrowF, ArrowE, Spear, IceSpear, Nova, ArrowRain, Starfall;
+	public static Transform IceShield, Bloodlust, Heal, Revive, AngelShield;
+	public static ItemCollider[] Pickups;
+	public static GameObject LifeBar, MapIcon, GoldItemPrefab;
+	public static Transform EnemyName;
+
+	public static void Build()
+	{
+		// Which layers meet in trigger tests: sensors, auras, triggers and shots each meet one layer.
+		int[,] meet = { { FriendSensor, Foe }, { FoeSensor, Friend }, { Aura, Friend }, { Trigger, Friend }, { FriendShot, FoeHit }, { FoeShot, FriendHit } };
+		for (int a = 0; a < 32; a++)
+		{
+			for (int b = a; b < 32; b++)
+			{
+				bool ok = false;
+				for (int i = 0; i < meet.GetLength(0); i++)
+				{
+					ok |= (meet[i, 0] == a && meet[i, 1] == b) || (meet[i, 0] == b && meet[i, 1] == a);
+				}
+				Physics.IgnoreLayerCollision(a, b, !ok);
+			}
+		}
+
+		LifeBar = Make.Prefab("LifeBar", UI);
+		LifeBar.AddComponent<UIFollowTarget>();
+		Make.Go("Foreground", LifeBar.transform).AddComponent<UIFilledSprite>();
+		GameObject fg1 = Make.Go("Foreground1", LifeBar.transform);
+		fg1.AddComponent<UIFilledSprite>();
+		fg1.AddComponent<TweenColor>().enabled = false;
+		MapIcon = Make.Prefab("MapIcon", UI);
+		MapIcon.AddComponent<UISprite>();
+		EnemyName = Make.Prefab("EnemyName", UI).transform;
+		EnemyName.gameObject.AddComponent<UILabel>();
+		GoldItemPrefab = Make.Prefab("GoldItem", UI);
+		Make.Fill(GoldItemPrefab.AddComponent<GoldItem>());
+		Button(GoldItemPrefab, null, "PurchaseItem");
+
+		Blood = Fx("Blood");
+		GreedBlood = Fx("GreedBlood");
+		Nova = Fx("Nova");
+		IceShield = Fx("IceShield", typeof(TransformConstraint));
+		Bloodlust = Fx("Bloodlust", typeof(TransformConstraint));
+		Heal = Fx("Heal", typeof(TransformConstraint));
+		Revive = Fx("Revive", typeof(TransformConstraint));
+		AngelShield = Fx("AngelShield", typeof(TransformConstraint), typeof(TweenScale), typeof(RotateParticle));
+		AngelShield.GetComponent<TweenScale>().enabled = false;
+		ArrowF = Shot("Arrow", FriendShot, 15f);
+		ArrowE = Shot("EnemyArrow", FoeShot, 12f);
+		Spear = Shot("WandBolt", FriendShot, 12f);
+		IceSpear = Shot("IceSpear", FriendShot, 15f);
+		Transform star = Fx("Star", typeof(TimedParticleEmitter), typeof(RotateStar));
+		TimedParticleEmitter tpe = star.GetComponent<TimedParticleEmitter>();
+		tpe.lifeTime = 1f;
+		tpe.ps = new ParticleEmitter[] { star.gameObject.AddComponent<ParticleEmitter>() };
+		ArrowRain = Rain("ArrowRain", star);
+		Starfall = Rain("Starfall", star);
+
+		Pickups = new ItemCollider[] { Pickup("Gold", ItemsKind.gold), Pickup("Gem", ItemsKind.gem), Pickup("IronStone", ItemsKind.iron_stone),
+			Pickup("SilverStone", ItemsKind.silver_stone), Pickup("GoldStone", ItemsKind.gold_stone), Pickup("HeroPiece", ItemsKind.hero_piece) };
+
+		// name, ally, life, damage, shield, reach, ranged, boss
+		Goblin = Unit("Goblin", false, 90f, 12f, 0f, 1.5f, false, false);
+		Archer = Unit("Orc Archer", false, 70f, 10f, 0f, 7f, true, false);
+		Ogre = Unit("Ogre", false, 400f, 25f, 3f, 2f, false, true);
+		Swordsman = Unit("Swordsman", true, 120f, 14f, 2f, 1.5f, false, false);
+		Bowman = Unit("Bowman", true, 80f, 12f, 0f, 7f, true, false);
+		Knight = Unit("Knight", true, 200f, 20f, 4f, 1.5f, false, false);
+		foreach (Transform t in new Transform[] { Swordsman, Bowman, Knight })
+		{
+			Engine.RegisterResource("Ally/" + t.name, t.gameObject);
+		}
+	}
+
+	// A button's click sends message to target (its own object when null), as its inspector would say.
+	public static UIButtonMessage Button(GameObject go, GameObject target, string message)
+	{
+		UIButtonMessage b = go.AddComponent<UIButtonMessage>();
+		b.target = target;
+		b.functionName = message;
+		return b;
+	}
+
+	static Transform Fx(string name, params System.Type[] comps)
+	{
+		GameObject go = Make.Prefab(name);
+		foreach (System.Type t in comps)
+		{
+			go.AddComponent(t);
+		}
+		return go.transform;
+	}
+
+	static Transform Shot(string name, int layer, float speed)
+	{
+		GameObject go = Make.Prefab(name);
+		go.AddComponent<AudioSource>();
+		Make.Box(go, layer, new Vector3(0.3f, 0.3f, 0.3f), true);
+		go.AddComponent<SpearProjectile>().speed = speed;
+		return go.transform;
+	}
+
+	static Transform Rain(string name, Transform star)
+	{
+		GameObject go = Make.Prefab(name);
+		go.AddComponent<AudioSource>();
+		Starfall s = go.AddComponent<Starfall>();
+		s.createThis = star;
+		s.xWidth = 3f;
+		s.zWidth = 3f;
+		return go.transform;
+	}
+
+	static ItemCollider Pickup(string name, ItemsKind kind)
+	{
+		GameObject go = Make.Prefab(name);
+		Make.Box(go, Loot, new Vector3(0.8f, 0.8f, 0.8f), false, 0.4f);
+		ItemCollider ic = go.AddComponent<ItemCollider>();
+		ic.item = new Item();
+		ic.item.kind = kind;
+		ic.item.Icon = Make.Tex(name);
+		return ic;
+	}
+
+	// An enemy or an ally: root collider, hit collider, sensor and range triggers, an animated body whose
+	// events reach the controller through EventController.
+	static Transform Unit(string name, bool ally, float life, float damage, float shield, float reach, bool ranged, bool boss)
+	{
+		GameObject go = Make.Prefab(name);
+		Make.Box(go, ally ? Friend : Foe, new Vector3(1f, 2f, 1f), false, 1f);
+		NavMeshAgent agent = go.AddComponent<NavMeshAgent>();
+		agent.speed = boss ? 2f : 3f;
+		agent.radius = boss ? 0.8f : 0.5f;
+		go.AddComponent<MecanimEventEmitter>();
+		EnemyController ec = go.AddComponent<EnemyController>();
+		ec.aud = go.AddComponent<AudioSource>();
+		ec.name = name;
+		ec.isAlly = ally;
+		ec.isBOSS = boss;
+		ec.maxLife = life;
+		ec.baseDamage = damage;
+		ec.baseShield = shield;
+		ec.damageRange = reach;
+		ec.aoe = boss;
+		ec.rangeUnit = ranged;
+		ec.attackType = ranged ? UnitController.AttackType.Piercing : UnitController.AttackType.Normal;
+		ec.armorType = boss ? UnitController.ArmorType.Heavy : UnitController.ArmorType.Light;
+		ec.lifeBarRoot = LifeBar;
+		ec.miniMap = MapIcon;
+		GameObject body = Make.Go("EnemyBody", go.transform);
+		body.AddComponent<EventController>().ec = ec;
+		ec.avatar = body.AddComponent<Animator>();
+		if (ranged)
+		{
+			ec.avatar.AddState("Attack", "Attack", 1f, (0.2f, "PullArrow"), (0.5f, "ReleaseArrow"));
+			ec.arrowTransform = Make.Go("Bow", go.transform, 0f, 1.4f, 0.5f).transform;
+			ec.arrowProjectile = ally ? ArrowF : ArrowE;
+		}
+		else
+		{
+			ec.avatar.AddState("Attack", "Attack", 1f, (0.5f, "Attack"));
+		}
+		ec.avatar.AddState("Die", "Die", 1.5f);
+		Make.Box(Make.Go("HitBox", go.transform), ally ? FriendHit : FoeHit, new Vector3(1f, 2f, 1f), false, 1f);
+		ec.attackSensorMethod = Sensor<AttackSensor>("Sensor", go.transform, ally ? FriendSensor : FoeSensor, 16f);
+		ec.attackRangeMethod = Sensor<AttackRange>("Range", go.transform, ally ? FriendSensor : FoeSensor, reach * 2f + 1f);
+		Make.Go("HUDPivot", go.transform, 0f, 2.5f, 0f);
+		ec.neckTransform = Make.Go("Neck", go.transform, 0f, 1.6f, 0f).transform;
+		Make.Fill(ec, "attackTrans");
+		return go.transform;
+	}
+
+	public static T Sensor<T>(string name, Transform parent, int layer, float size) where T : Component
+	{
+		GameObject s = Make.Go(name, parent);
+		Make.Box(s, layer, new Vector3(size, 4f, size), true, 1f);
+		return s.AddComponent<T>();
+	}
+}

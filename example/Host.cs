@@ -1,0 +1,196 @@
+// The host's part at run time: the frame loop at a fixed step and the player's input actions.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+public static class Host
+{
+	public static float Dt = 1f / 30f;
+	public static Action<string> Out = Console.WriteLine;
+	static bool booted;
+
+	// Registers the scenes and loads the first one (the logo); fresh wipes the saved data first.
+	public static void Boot(bool fresh)
+	{
+		if (fresh)
+		{
+			PlayerPrefs.DeleteAll();
+		}
+		Engine.Reset();
+		Scenes.Register();
+		Application.LoadLevel(0);
+		booted = true;
+		Frames(1);
+	}
+
+	public static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			Engine.Step(Dt);
+		}
+	}
+
+	public static void Wait(float seconds)
+	{
+		Frames(Mathf.Max(1, Mathf.RoundToInt(seconds / Dt)));
+	}
+
+	// Actions: send <object> <Message> [arg] | click <object> | drag <object> <dx> | tap <x> <y> | tapat <object>
+	// | type <object> <text> | key <KeyCode> | wait <seconds> | load <scene> | prefs | fresh | # comment
+	public static void Run(string line)
+	{
+		line = line.Trim();
+		if (line.Length == 0 || line.StartsWith("#"))
+		{
+			return;
+		}
+		Out("> " + line);
+		List<string> a = Split(line);
+		string verb = a[0];
+		a.RemoveAt(0);
+		if (verb == "fresh")
+		{
+			Boot(true);
+			return;
+		}
+		if (verb == "prefs")
+		{
+			PlayerPrefs.Save();
+			Out(File.Exists(PlayerPrefs.FilePath) ? File.ReadAllText(PlayerPrefs.FilePath) : "(no saved data)");
+			return;
+		}
+		if (!booted)
+		{
+			Boot(false);
+		}
+		switch (verb)
+		{
+		case "wait":
+			Wait(F(a[0]));
+			return;
+		case "send":
+			object arg = a.Count > 2 ? Arg(a[a.Count - 1]) : null;
+			if (arg != null)
+			{
+				a.RemoveAt(a.Count - 1);
+			}
+			string msg = a[a.Count - 1];
+			a.RemoveAt(a.Count - 1);
+			GameObject target = Find(string.Join(" ", a));
+			if (target != null)
+			{
+				if (arg == null) target.SendMessage(msg); else target.SendMessage(msg, arg);
+			}
+			break;
+		case "click":
+			GameObject button = Find(string.Join(" ", a));
+			if (button != null && !UICamera.Click(button))
+			{
+				Out("  (the click does not reach " + button.name + ")");
+			}
+			break;
+		case "drag":
+			float dx = F(a[a.Count - 1]);
+			a.RemoveAt(a.Count - 1);
+			UICamera.Drag(Find(string.Join(" ", a)), new Vector2(dx, 0f));
+			break;
+		case "tap":
+			FingerGestures.Tap(new Vector2(F(a[0]), F(a[1])));
+			break;
+		case "tapat":
+			GameObject go = Find(string.Join(" ", a));
+			if (go != null)
+			{
+				Vector2 p = ScreenPoint(go);
+				Out("  tap at " + Mathf.RoundToInt(p.x) + " " + Mathf.RoundToInt(p.y));
+				FingerGestures.Tap(p);
+			}
+			break;
+		case "type":
+			GameObject field = Find(a[0]);
+			if (field != null)
+			{
+				field.GetComponent<UIInput>().text = string.Join(" ", a.GetRange(1, a.Count - 1));
+			}
+			break;
+		case "key":
+			Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[0]));
+			break;
+		case "load":
+			Application.LoadLevel(a[0]);
+			break;
+		default:
+			Out("  unknown action " + verb);
+			return;
+		}
+		Frames(1);
+	}
+
+	// A name or path of an active object.
+	public static GameObject Find(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go == null)
+		{
+			Out("  no active object " + name);
+		}
+		return go;
+	}
+
+	// Where the main camera shows an object: its collider's centre (a unit's body) or its position.
+	public static Vector2 ScreenPoint(GameObject go)
+	{
+		BoxCollider box = go.GetComponent<BoxCollider>();
+		Vector3 p = Camera.main.WorldToScreenPoint(box != null ? go.transform.TransformPoint(box.center) : go.transform.position);
+		return new Vector2(p.x, p.y);
+	}
+
+	static float F(string s)
+	{
+		return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	static object Arg(string s)
+	{
+		int i;
+		float f;
+		bool b;
+		if (int.TryParse(s, out i)) return i;
+		if (float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f)) return f;
+		if (bool.TryParse(s, out b)) return b;
+		return null;
+	}
+
+	// Words, or "quoted words" as one.
+	static List<string> Split(string line)
+	{
+		List<string> r = new List<string>();
+		int i = 0;
+		while (i < line.Length)
+		{
+			if (line[i] == ' ')
+			{
+				i++;
+				continue;
+			}
+			int end;
+			if (line[i] == '"')
+			{
+				end = line.IndexOf('"', i + 1);
+				if (end < 0) end = line.Length;
+				r.Add(line.Substring(i + 1, end - i - 1));
+				i = end + 1;
+			}
+			else
+			{
+				end = line.IndexOf(' ', i);
+				if (end < 0) end = line.Length;
+				r.Add(line.Substring(i, end - i));
+				i = end;
+			}
+		}
+		return r;
+	}
+}

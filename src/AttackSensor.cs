@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class AttackSensor : MonoBehaviour {
+
+	public delegate void EventHandler(Collider collider);
+	public event EventHandler Enter;
+	public event EventHandler Exit;
+
+	private void OnTriggerEnter(Collider collider)
+	{
+		Enter(collider);
+	}
+
+	private void OnTriggerExit(Collider collider)
+	{
+		Exit(collider);
+	}
+}

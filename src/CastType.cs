@@ -1,0 +1,5 @@
+public enum CastType {
+	Target,
+	Area,
+	Self
+}

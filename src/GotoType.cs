@@ -1,0 +1,8 @@
+public enum GotoType {
+	main,
+	shop,
+	barrack,
+	hero,
+	nextSet,
+	nextLevel
+}

@@ -1,0 +1,37 @@
+// Stand-in for NGUI (UI toolkit): UIButtonTween plays the tweens on its target; UIButtonPlayAnimation shows/hides its target.
+using UnityEngine;
+
+public class UIButtonTween : MonoBehaviour
+{
+	public GameObject tweenTarget;
+	public bool includeChildren;
+
+	void OnClick()
+	{
+		if (enabled) Play(true);
+	}
+
+	public void Play(bool forward)
+	{
+		GameObject go = tweenTarget != null ? tweenTarget : gameObject;
+		UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
+		foreach (UITweener tw in tweens) tw.Play(forward);
+	}
+}
+
+// No animation clips here: playing enables the target first and/or disables it when done, as configured.
+public class UIButtonPlayAnimation : MonoBehaviour
+{
+	public GameObject target;
+	public bool enableBeforePlay;
+	public bool disableWhenFinished;
+	public bool lastForward;
+
+	public void Play(bool forward)
+	{
+		lastForward = forward;
+		if (target == null) return;
+		if (enableBeforePlay) target.SetActive(true);
+		if (disableWhenFinished) target.SetActive(false);
+	}
+}

@@ -1,0 +1,49 @@
+// Stand-in for NGUI (UI toolkit): UICamera, the UI event camera; Click/Drag (host) deliver only to layers in an enabled camera's mask.
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	public enum ClickNotification { None, Always, BasedOnDelta }
+
+	public class MouseOrTouch
+	{
+		public Vector2 delta;
+		public ClickNotification clickNotification = ClickNotification.Always;
+	}
+
+	public static MouseOrTouch currentTouch = new MouseOrTouch();
+	public LayerMask eventReceiverMask = -1;
+
+	// Host: a tap on a UI object: OnClick, unless a handler cleared the click.
+	public static bool Click(GameObject go)
+	{
+		if (!Reaches(go)) return false;
+		currentTouch = new MouseOrTouch();
+		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	// Host: a drag over a UI object by delta pixels: OnDrag(delta).
+	public static bool Drag(GameObject go, Vector2 delta)
+	{
+		if (!Reaches(go)) return false;
+		currentTouch = new MouseOrTouch();
+		currentTouch.delta = delta;
+		go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	static bool Reaches(GameObject go)
+	{
+		if (go == null || !go.activeInHierarchy) return false;
+		UIButton b = go.GetComponent<UIButton>();
+		if (b != null && !b.isEnabled) return false;
+		Collider c = go.GetComponent<Collider>();
+		if (c != null && !c.enabled) return false;
+		foreach (UICamera cam in FindObjectsOfType(typeof(UICamera)))
+		{
+			if (cam.enabled && (cam.eventReceiverMask.value & (1 << go.layer)) != 0) return true;
+		}
+		return false;
+	}
+}

@@ -1,0 +1,24 @@
+// Stand-in for the Unity engine (UnityEngine): script attributes and SendMessageOptions.
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Method)] public sealed class RPC : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0, m_Type1;
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class AddComponentMenu : Attribute
+	{
+		public AddComponentMenu(string menuName) { }
+	}
+
+	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine (UnityEngine): Debug (log lines go to Engine.Log).
+namespace UnityEngine
+{
+	public sealed class Debug
+	{
+		public static bool isDebugBuild { get; set; } = true;
+		public static void Log(object message) => Engine.Log(message?.ToString() ?? "Null");
+		public static void LogWarning(object message) => Engine.Log("Warning: " + (message?.ToString() ?? "Null"));
+		public static void LogError(object message) => Engine.Log("Error: " + (message?.ToString() ?? "Null"));
+	}
+}

@@ -1,0 +1,65 @@
+// Stand-in for the Unity engine (UnityEngine): NavMeshAgent (no navigation mesh: walks a straight line to its destination).
+namespace UnityEngine
+{
+	public class NavMeshAgent : Behaviour
+	{
+		public float speed = 3.5f;
+		public float angularSpeed = 120f;
+		public float acceleration = 8f;
+		public float stoppingDistance;
+		public float radius = 0.5f;
+		public float height = 2f;
+		public int avoidancePriority = 50;
+		public bool updatePosition = true;
+		public bool updateRotation = true;
+
+		Vector3 m_destination, m_velocity, m_sim, m_written;
+		bool m_hasPath, m_stopped;
+
+		public Vector3 destination { get { return m_destination; } set { SetDestination(value); } }
+		public Vector3 velocity => m_velocity;
+		public bool hasPath => m_hasPath;
+		public bool pathPending => false;
+		public bool isStopped => m_stopped;
+		// The agent's own simulated position; the transform follows it while updatePosition is on.
+		public Vector3 nextPosition => m_sim;
+		public float remainingDistance => m_hasPath ? Vector3.Distance(m_sim, m_destination) : 0f;
+
+		public bool SetDestination(Vector3 target) { m_destination = target; m_hasPath = true; return true; }
+		public void Stop() { m_stopped = true; m_velocity = Vector3.zero; }
+		public void Stop(bool stopUpdates) => Stop();
+		public void Resume() { m_stopped = false; }
+		public void ResetPath() { m_hasPath = false; m_velocity = Vector3.zero; }
+		public bool Warp(Vector3 newPosition) { m_sim = m_written = newPosition; transform.position = newPosition; return true; }
+
+		// Called by Systems.Tick. fresh: the agent was not live last frame (new, enabled or activated again).
+		internal void Step(float dt, bool fresh)
+		{
+			Transform t = transform;
+			Vector3 tp = t.position;
+			if (fresh) m_sim = m_written = tp;
+			// Moved from outside (a script, a tween): the agent follows on the ground at its own height.
+			else if (updatePosition && tp != m_written) m_sim = new Vector3(tp.x, m_sim.y, tp.z);
+			if (m_hasPath && !m_stopped)
+			{
+				Vector3 to = m_destination - m_sim;
+				float dist = to.magnitude;
+				if (dist <= Mathf.Max(stoppingDistance, 1e-4f)) m_velocity = Vector3.zero;
+				else
+				{
+					Vector3 dir = to / dist;
+					m_sim = dist <= speed * dt ? m_destination : m_sim + dir * (speed * dt);
+					m_velocity = dir * speed;
+					var flat = new Vector3(dir.x, 0f, dir.z);
+					if (updateRotation && flat.sqrMagnitude > 1e-8f)
+						t.rotation = Quaternion.RotateTowards(t.rotation, Quaternion.LookRotation(flat), angularSpeed * dt);
+				}
+			}
+			else m_velocity = Vector3.zero;
+			if (updatePosition && t.position != m_sim) t.position = m_sim;
+			m_written = t.position;
+		}
+
+		internal void Lost() { m_hasPath = false; m_velocity = Vector3.zero; }
+	}
+}

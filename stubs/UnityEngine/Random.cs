@@ -1,0 +1,23 @@
+// Stand-in for the Unity engine (UnityEngine): Random (seedable).
+using System;
+
+namespace UnityEngine
+{
+	public static class Random
+	{
+		static int s_seed = Environment.TickCount;
+		static System.Random s_rng = new System.Random(s_seed);
+		public static int seed { get { return s_seed; } set { s_seed = value; s_rng = new System.Random(value); } }
+		public static float value => (float)s_rng.NextDouble();
+		public static float Range(float min, float max) => min + (float)s_rng.NextDouble() * (max - min);
+		public static int Range(int min, int max) => max <= min ? min : s_rng.Next(min, max);
+		public static Vector3 insideUnitSphere
+		{
+			get { Vector3 v; do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f); return v; }
+		}
+		public static Vector2 insideUnitCircle
+		{
+			get { Vector2 v; do v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f); return v; }
+		}
+	}
+}

@@ -1,0 +1,78 @@
+// Stand-in for iTween (tweening plug-in): MoveTo moves an object to "position" over "time" seconds, frame by frame, eased.
+using System;
+using System.Collections;
+using UnityEngine;
+
+public class iTween : MonoBehaviour
+{
+	public enum EaseType { linear, easeInCubic, easeOutExpo, easeInElastic, easeInOutElastic }
+
+	Vector3 from;
+	Vector3 to;
+	float time = 1f;
+	float elapsed;
+	bool started;
+	EaseType easeType = EaseType.easeOutExpo;
+
+	public static Hashtable Hash(params object[] args)
+	{
+		Hashtable h = new Hashtable(StringComparer.OrdinalIgnoreCase);
+		for (int i = 0; i + 1 < args.Length; i += 2) h[args[i]] = args[i + 1];
+		return h;
+	}
+
+	// A newer move on the same object replaces an older one.
+	public static void MoveTo(GameObject target, Hashtable args)
+	{
+		foreach (iTween old in target.GetComponents<iTween>())
+		{
+			old.enabled = false;
+			Destroy(old);
+		}
+		iTween tw = target.AddComponent<iTween>();
+		Hashtable a = new Hashtable(args, StringComparer.OrdinalIgnoreCase);
+		tw.to = (Vector3)a["position"];
+		if (a.ContainsKey("time")) tw.time = Convert.ToSingle(a["time"]);
+		if (a["easetype"] is EaseType) tw.easeType = (EaseType)a["easetype"];
+		else if (a["easetype"] is string) tw.easeType = (EaseType)Enum.Parse(typeof(EaseType), (string)a["easetype"]);
+	}
+
+	void Update()
+	{
+		if (!started)
+		{
+			started = true;
+			from = transform.position;
+		}
+		elapsed += Time.deltaTime;
+		if (elapsed >= time)
+		{
+			transform.position = to;
+			enabled = false;
+			Destroy(this);
+			return;
+		}
+		float e = Ease(elapsed / time);
+		transform.position = from + (to - from) * e;
+	}
+
+	float Ease(float v)
+	{
+		const float p = 0.3f, s = p / 4f;
+		switch (easeType)
+		{
+			case EaseType.linear: return v;
+			case EaseType.easeInCubic: return v * v * v;
+			case EaseType.easeInElastic:
+				if (v == 0f) return 0f;
+				v -= 1f;
+				return -(Mathf.Pow(2f, 10f * v) * Mathf.Sin((v - s) * (2f * Mathf.PI) / p));
+			case EaseType.easeInOutElastic:
+				if (v == 0f) return 0f;
+				v = v * 2f - 1f;
+				if (v < 0f) return -0.5f * Mathf.Pow(2f, 10f * v) * Mathf.Sin((v - s) * (2f * Mathf.PI) / p);
+				return Mathf.Pow(2f, -10f * v) * Mathf.Sin((v - s) * (2f * Mathf.PI) / p) * 0.5f + 1f;
+			default: return 1f - Mathf.Pow(2f, -10f * v);
+		}
+	}
+}
