@@ -180,6 +180,33 @@ public static class Assets
 		return go.transform;
 	}
 
+	// The hero's gear on its model (menu) or its body (battle): four armour pieces by level band, the main weapon
+	// and the shield by level (entry 0 unused).
+	public static ModelControl Gear(GameObject go, int heroId, bool shield)
+	{
+		ModelControl m = go.AddComponent<ModelControl>();
+		m.heroId = heroId;
+		m.secondWeapon = shield;
+		m.heads = Parts(go, "Head", 4);
+		m.bodies = Parts(go, "Body", 4);
+		m.hands = Parts(go, "Hand", 4);
+		m.legs = Parts(go, "Leg", 4);
+		m.primaryWeapons = Parts(go, "Weapon", 6);
+		m.secondWeapons = Parts(go, "Shield", shield ? 6 : 0);
+		return m;
+	}
+
+	static GameObject[] Parts(GameObject go, string name, int n)
+	{
+		GameObject[] parts = new GameObject[n];
+		for (int i = 0; i < n; i++)
+		{
+			parts[i] = Make.Go(name + i, go.transform);
+			parts[i].SetActive(false);
+		}
+		return parts;
+	}
+
 	public static T Sensor<T>(string name, Transform parent, int layer, float size) where T : Component
 	{
 		GameObject s = Make.Go(name, parent);

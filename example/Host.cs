@@ -8,7 +8,9 @@ public static class Host
 {
 	public static float Dt = 1f / 30f;
 	public static Action<string> Out = Console.WriteLine;
-	static bool booted;
+	// Where relative paths in actions start (the action file's folder).
+	public static string BaseDir = ".";
+	public static bool Booted;
 
 	// Registers the scenes and loads the first one (the logo); fresh wipes the saved data first.
 	public static void Boot(bool fresh)
@@ -18,9 +20,11 @@ public static class Host
 			PlayerPrefs.DeleteAll();
 		}
 		Engine.Reset();
+		// A fixed seed: the same actions give the same game.
+		UnityEngine.Random.seed = 1;
 		Scenes.Register();
 		Application.LoadLevel(0);
-		booted = true;
+		Booted = true;
 		Frames(1);
 	}
 
@@ -38,7 +42,8 @@ public static class Host
 	}
 
 	// Actions: send <object> <Message> [arg] | click <object> | drag <object> <dx> | tap <x> <y> | tapat <object>
-	// | type <object> <text> | key <KeyCode> | wait <seconds> | load <scene> | prefs | fresh | # comment
+	// | type <object> <text> | show <object> <member>... | key <KeyCode> | wait <seconds> | load <scene> | prefs | fresh | obb <folder> | # comment
+	// (fresh: start as a new player, the saved data wiped; obb: the device's expansion folder, set before the start)
 	public static void Run(string line)
 	{
 		line = line.Trim();
@@ -61,9 +66,10 @@ public static class Host
 			Out(File.Exists(PlayerPrefs.FilePath) ? File.ReadAllText(PlayerPrefs.FilePath) : "(no saved data)");
 			return;
 		}
-		if (!booted)
+		if (verb == "obb")
 		{
-			Boot(false);
+			GooglePlayDownloader.ExpansionFolder = Path.GetFullPath(Path.Combine(BaseDir, a[0]));
+			return;
 		}
 		switch (verb)
 		{
@@ -115,6 +121,9 @@ public static class Host
 				field.GetComponent<UIInput>().text = string.Join(" ", a.GetRange(1, a.Count - 1));
 			}
 			break;
+		case "show":
+			Show(Find(a[0]), a.GetRange(1, a.Count - 1));
+			return;
 		case "key":
 			Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[0]));
 			break;
@@ -126,6 +135,26 @@ public static class Host
 			return;
 		}
 		Frames(1);
+	}
+
+	// Prints the named fields or properties of the object's components (or the object's own).
+	public static void Show(GameObject go, List<string> members)
+	{
+		if (go == null)
+		{
+			return;
+		}
+		foreach (string m in members)
+		{
+			foreach (object o in new List<object>(go.GetComponents<Component>()) { go })
+			{
+				System.Reflection.MemberInfo[] mi = o.GetType().GetMember(m);
+				if (mi.Length == 0) continue;
+				object v = mi[0] is System.Reflection.FieldInfo ? ((System.Reflection.FieldInfo)mi[0]).GetValue(o) : ((System.Reflection.PropertyInfo)mi[0]).GetValue(o);
+				Out("  " + go.name + "." + m + " = " + v);
+				break;
+			}
+		}
 	}
 
 	// A name or path of an active object.

@@ -6,10 +6,21 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
+		TextReader input = Console.In;
+		if (args.Length > 0)
+		{
+			input = File.OpenText(args[0]);
+			Host.BaseDir = Path.GetDirectoryName(Path.GetFullPath(args[0]));
+		}
 		string line;
 		while ((line = input.ReadLine()) != null)
 		{
+			// The game starts (with the saved data as it is) at the first action that plays.
+			string verb = line.Trim().Split(' ')[0];
+			if (!Host.Booted && verb != "" && verb != "fresh" && verb != "obb" && verb != "prefs" && !verb.StartsWith("#"))
+			{
+				Host.Boot(false);
+			}
 			Host.Run(line);
 		}
 	}

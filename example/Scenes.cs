@@ -65,7 +65,7 @@ public static class Scenes
 			new Item[] { I(ItemsKind.gold, 150), I(ItemsKind.iron_stone, 2) },
 			new Item[] { I(ItemsKind.gold, 120), I(ItemsKind.silver_stone, 1) },
 			new Item[] { I(ItemsKind.gold, 100), I(ItemsKind.silver_stone, 2) },
-			new Item[] { I(ItemsKind.gold, 30), I(ItemsKind.gold, 40), I(ItemsKind.iron_stone, 3), I(ItemsKind.hero_piece, 1) },
+			new Item[] { I(ItemsKind.gold, 15), I(ItemsKind.gold, 15), I(ItemsKind.gold, 15), I(ItemsKind.gold, 15), I(ItemsKind.gold, 15), I(ItemsKind.iron_stone, 3), I(ItemsKind.hero_piece, 1) },
 			new Item[] { I(ItemsKind.gold, 100), I(ItemsKind.gold_stone, 1) },
 			new Item[] { I(ItemsKind.gold, 120), I(ItemsKind.gem, 5) },
 		};
@@ -92,7 +92,7 @@ public static class Scenes
 			ok.AddComponent<Tutorial_sort>().ll = ll;
 			Assets.Button(ok, null, "Tutorial_Order");
 			ll.pl = Make.Go("Pointer", go.transform, Assets.UI).AddComponent<UI_Prompt_l>();
-			GameObject mark = Make.Go("Tutorial_Mark", go.transform);
+			GameObject mark = Make.Go("Tutorial_Mark", go.transform, 0f, -50f, 0f);
 			ll.Tutorial_Mark = mark;
 			Make.Box(mark, Assets.Trigger, new Vector3(4f, 3f, 4f), true, 1f);
 			Make.Fill(mark.AddComponent<Tutorial_point>());

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 
-		public Component GetComponent(Type type) => go.GetComponent(type);
 		public T GetComponent<T>() where T : Component => go.GetComponent<T>();
 		public T[] GetComponents<T>() where T : Component => go.GetComponents<T>();
 		public T GetComponentInChildren<T>() where T : Component => go.GetComponentInChildren<T>();
@@ -28,7 +27,6 @@ namespace UnityEngine
 		public AudioSource audio => go.audio;
 		public Renderer renderer => go.renderer;
 		public Rigidbody rigidbody => go.rigidbody;
-		public Collider collider => go.collider;
 		public Camera camera => go.camera;
 	}
 

@@ -82,11 +82,13 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			inFrame = false;
+			foreach (var go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
 			foreach (var go in objects) { go.destroyed = true; foreach (var c in go.comps) c.destroyed = true; }
 			foreach (var c in Coroutines.running) c.done = true;
 			Coroutines.running.Clear();
 			objects.Clear(); behaviours.Clear(); pendingStart.Clear(); destroys.Clear(); loads.Clear(); built.Clear();
-			building = 0; inFrame = false;
+			building = 0;
 			scenes.Clear(); sceneNames.Clear(); resources.Clear();
 			time = realtime = 0; deltaTime = 0f; timeScale = 1f; frameCount = 0;
 			keysDown.Clear(); keysNext.Clear(); axes.Clear(); mouse = Vector3.zero;
@@ -265,7 +267,7 @@ namespace UnityEngine
 				}
 				op.isDone = true;
 			};
-			if (inFrame) loads.Add(load); else load();
+			loads.Add(load);
 			return op;
 		}
 	}

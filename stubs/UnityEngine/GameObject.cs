@@ -11,7 +11,6 @@ namespace UnityEngine
 		internal bool m_active = true;
 		readonly Transform m_transform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -97,7 +96,6 @@ namespace UnityEngine
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Renderer renderer => GetComponent<Renderer>();
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
-		public Collider collider => GetComponent<Collider>();
 		public Camera camera => GetComponent<Camera>();
 
 		public static GameObject Find(string name)

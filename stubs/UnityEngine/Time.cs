@@ -7,6 +7,5 @@ namespace UnityEngine
 		public static float deltaTime => Engine.deltaTime;
 		public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value < 0f ? 0f : value; } }
 		public static float realtimeSinceStartup => (float)Engine.realtime;
-		public static int frameCount => Engine.frameCount;
 	}
 }

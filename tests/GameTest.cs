@@ -1,0 +1,95 @@
+// The tests' shared start: every test gets a fresh engine, its own saved-data file, plug-in state reset and the
+// start's scenes (Host.Boot); helpers play the player's part through the host's actions.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+	protected readonly List<string> Log = new List<string>();
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".txt");
+
+	protected GameTest()
+	{
+		PlayerPrefs.FilePath = prefs;
+		Engine.Log = Log.Add;
+		Host.Out = Log.Add;
+		FingerGestures.GlobalTouchFilter = null;
+		Unibiller.SetPaysForTest(false);
+		HeroData_Global.hero = null;
+		GooglePlayDownloader.ExpansionFolder = null;
+		UnityEngine.Debug.isDebugBuild = true;
+		typeof(TransformControl).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Host.Boot(true);
+		Host.Frames(2);
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		File.Delete(prefs);
+	}
+
+	protected static void Run(string action) { Host.Run(action); }
+	protected static void Click(string name) { Host.Run("click \"" + name + "\""); }
+	protected static void Send(string name, string message, int arg) { Host.Run("send \"" + name + "\" " + message + " " + arg); }
+	protected static void Wait(float seconds) { Host.Wait(seconds); }
+	protected static GameObject Go(string name) { return GameObject.Find(name); }
+	protected static T Get<T>(string name) where T : Component { return Go(name).GetComponent<T>(); }
+	protected static UIControl UI { get { return Get<UIControl>("UI Root (2D)"); } }
+	protected static int Int(string key) { return PlayerPrefs.GetInt(key); }
+	protected static decimal Gold { get { return Unibiller.GetCurrencyBalance("gold"); } }
+	protected static string Scene { get { return Application.loadedLevelName; } }
+	protected bool Logged(string text) { return Log.Exists(l => l.Contains(text)); }
+
+	// A private or protected field of the game's objects (a unit's life, a spawner's count).
+	protected static T Field<T>(object o, string name)
+	{
+		for (Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+			if (f != null) return (T)f.GetValue(o);
+		}
+		throw new MissingFieldException(o.GetType().Name, name);
+	}
+
+	// A saved role as CreateRole leaves it (active slot, name, hero) at a level, and the player's gold and stones.
+	protected static void Role(int hero, int level, int gold = 0, int stones = 0, int slot = 0)
+	{
+		SlotManage sm = new SlotManage();
+		sm.SetSlotId(slot);
+		sm.SetName("Role" + slot);
+		sm.SetHeroId(hero);
+		PlayerPrefs.SetInt("slot" + slot + "game_level", level);
+		Unibiller.CreditBalance("gold", gold);
+		foreach (string k in new[] { "IronStone", "SilverStone", "GoldStone" }) PlayerPrefs.SetInt(k, stones);
+	}
+
+	// The menu opened the way the game opens it, on the given screen.
+	protected static void Menu(GotoType screen = GotoType.main)
+	{
+		TransformControl.Instance.TransformScene(screen, "Menu");
+		Wait(1f);
+	}
+
+	// From the menu into the battle: below level 3 Play launches; from 3 on the ready pages, the allies, launch.
+	protected static void ToBattle(params int[] allies)
+	{
+		Click("Button - Play");
+		Wait(0.5f);
+		if (Scene == "Menu")
+		{
+			Click("Panel - Ready/Button - Next");
+			Wait(0.5f);
+			foreach (int a in allies) Click("SelectAlly" + a);
+			Click("Panel - Ready/Button - Next");
+			Wait(4f);
+		}
+		Wait(0.5f);
+	}
+}
