@@ -55,24 +55,18 @@ public static class Host
 		List<string> a = Split(line);
 		string verb = a[0];
 		a.RemoveAt(0);
-		if (verb == "fresh")
+		switch (verb)
 		{
+		case "fresh":
 			Boot(true);
 			return;
-		}
-		if (verb == "prefs")
-		{
+		case "prefs":
 			PlayerPrefs.Save();
 			Out(File.Exists(PlayerPrefs.FilePath) ? File.ReadAllText(PlayerPrefs.FilePath) : "(no saved data)");
 			return;
-		}
-		if (verb == "obb")
-		{
+		case "obb":
 			GooglePlayDownloader.ExpansionFolder = Path.GetFullPath(Path.Combine(BaseDir, a[0]));
 			return;
-		}
-		switch (verb)
-		{
 		case "wait":
 			Wait(F(a[0]));
 			return;
@@ -137,7 +131,7 @@ public static class Host
 		Frames(1);
 	}
 
-	// Prints the named fields or properties of the object's components (or the object's own).
+	// Prints members (fields or properties, a.b for a member's member) of the object's components or its own.
 	public static void Show(GameObject go, List<string> members)
 	{
 		if (go == null)
@@ -148,9 +142,14 @@ public static class Host
 		{
 			foreach (object o in new List<object>(go.GetComponents<Component>()) { go })
 			{
-				System.Reflection.MemberInfo[] mi = o.GetType().GetMember(m);
-				if (mi.Length == 0) continue;
-				object v = mi[0] is System.Reflection.FieldInfo ? ((System.Reflection.FieldInfo)mi[0]).GetValue(o) : ((System.Reflection.PropertyInfo)mi[0]).GetValue(o);
+				object v = o;
+				foreach (string part in m.Split('.'))
+				{
+					System.Reflection.MemberInfo[] mi = v == null ? new System.Reflection.MemberInfo[0] : v.GetType().GetMember(part);
+					v = mi.Length == 0 ? o : mi[0] is System.Reflection.FieldInfo ? ((System.Reflection.FieldInfo)mi[0]).GetValue(v) : ((System.Reflection.PropertyInfo)mi[0]).GetValue(v);
+					if (mi.Length == 0) break;
+				}
+				if (v == o) continue;
 				Out("  " + go.name + "." + m + " = " + v);
 				break;
 			}

@@ -27,7 +27,6 @@ public static class MenuScene
 		AllySpawner spawner = Make.Go("_PlayerSpawn").AddComponent<AllySpawner>();
 
 		Transform root = Scenes.UIRoot("UI Root (2D)");
-		root.gameObject.AddComponent<SetScreenSize>();
 		ui = root.gameObject.AddComponent<UIControl>();
 		GameObject data = Make.Go("GameData");
 		ui.heroesData = data.AddComponent<HeroesManager>();
@@ -46,7 +45,8 @@ public static class MenuScene
 		{
 			ui.levelManager.levels[i] = new Level();
 		}
-		Heroes(Make.Go("Heroes"));
+		GameObject models = Make.Go("Heroes");
+		Heroes(models);
 		Allies();
 
 		// Main screen and the ready pages.
@@ -99,9 +99,28 @@ public static class MenuScene
 		Btn("Button - Close", ui.allyUpgradePanel.transform, "CloseAllyUpgradePanel");
 		ui.allyUpgradePanel.gameObject.SetActive(false);
 
+		// The bottom tabs slide the 3D camera (main, hero, barracks) and open their screens.
+		GameObject tabs = Make.Go("Panel - Tabs", root);
+		string[] screens = { "ShowMain", "ShowHero", "ShowBarrack" };
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject tab = Btn("Tab - " + screens[i].Substring(4), tabs.transform, screens[i]);
+			tab.AddComponent<CameraControl>().percentage = i * 0.5f;
+			UICheckbox box = tab.AddComponent<UICheckbox>();
+			box.radioButtonRoot = tabs.transform;
+			tab.AddComponent<CheckedButton>().checkbox = box;
+		}
+		ui.btn_hero = tabs.transform.Find("Tab - Hero").GetComponent<UICheckbox>();
+		ui.btn_barrack = tabs.transform.Find("Tab - Barrack").GetComponent<UICheckbox>();
+		SpinWithMouse spin = Make.Go("Panel - Spin", root).AddComponent<SpinWithMouse>();
+		spin.camera = root.Find("Camera").GetComponent<UICamera>();
+		spin.target = models.transform;
+		Make.Go("RunChartBoost").AddComponent<RunChartBoost>();
+
 		// Hero screen: equipment, skills and their upgrade dialogs.
 		ui.heroPanel = Tween<TweenPosition>(Make.Go("Panel - Hero", root));
 		Transform hp = ui.heroPanel.transform;
+		ui.initCheckbox = Make.Go("Tab - Equip", hp).AddComponent<UICheckbox>();
 		ui.equipPanel = Make.Go("Panel - Equip", hp);
 		EquipUIPanel equips = ui.equipPanel.AddComponent<EquipUIPanel>();
 		equips.equipUIItems = new EquipUIItem[6];

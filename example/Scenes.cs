@@ -39,6 +39,7 @@ public static class Scenes
 		GameObject root = Make.Go(name, null, 0f, 500f, 0f);
 		root.layer = Assets.UI;
 		root.AddComponent<UIRoot>();
+		root.AddComponent<SetScreenSize>();
 		GameObject cam = Make.Go("Camera", root.transform, 0f, 0f, -10f);
 		cam.AddComponent<Camera>().orthographic = true;
 		cam.AddComponent<UICamera>().eventReceiverMask = 1 << Assets.UI;

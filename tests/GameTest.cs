@@ -24,6 +24,7 @@ public abstract class GameTest : IDisposable
 		HeroData_Global.hero = null;
 		GooglePlayDownloader.ExpansionFolder = null;
 		UnityEngine.Debug.isDebugBuild = true;
+		OpenClikManager.instance.showing = false;
 		typeof(TransformControl).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Host.Boot(true);
 		Host.Frames(2);
@@ -37,7 +38,7 @@ public abstract class GameTest : IDisposable
 
 	protected static void Run(string action) { Host.Run(action); }
 	protected static void Click(string name) { Host.Run("click \"" + name + "\""); }
-	protected static void Send(string name, string message, int arg) { Host.Run("send \"" + name + "\" " + message + " " + arg); }
+	protected static void Send(string message, string arg = "") { Host.Run("send \"UI Root (2D)\" " + message + " " + arg); }
 	protected static void Wait(float seconds) { Host.Wait(seconds); }
 	protected static GameObject Go(string name) { return GameObject.Find(name); }
 	protected static T Get<T>(string name) where T : Component { return Go(name).GetComponent<T>(); }
@@ -74,7 +75,7 @@ public abstract class GameTest : IDisposable
 	protected static void Menu(GotoType screen = GotoType.main)
 	{
 		TransformControl.Instance.TransformScene(screen, "Menu");
-		Wait(1f);
+		Wait(1.5f);
 	}
 
 	// From the menu into the battle: below level 3 Play launches; from 3 on the ready pages, the allies, launch.

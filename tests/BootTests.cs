@@ -1,0 +1,44 @@
+// Job 1: the logo, the story's expansion-file check and the intro, up to the menu.
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class BootTests : GameTest
+{
+	[Fact] // Job 1: on a device the story waits for the main OBB, loads it, plays the intro and opens the menu
+	public void StoryOnADeviceWaitsForTheExpansionFileThenOpensTheMenu()
+	{
+		string dir = Directory.CreateTempSubdirectory().FullName;
+		GooglePlayDownloader.ExpansionFolder = dir;
+		Host.Boot(false);
+		Wait(1.5f);
+		Assert.True(Logged("LOGO.mov"));
+		Assert.Equal("StoryOfLegend", Scene);
+		Assert.True(Get<StoryOfLegend>("StoryOfLegend").downloadButton.activeSelf);
+		File.WriteAllText(Path.Combine(dir, "main.1.com.test.obb"), "expansion");
+		Wait(1.5f);
+		Assert.Equal("Menu", Scene);
+		Assert.True(Logged("intro-480p.mov"));
+		Assert.Equal(GotoType.main, TransformControl.Instance.GetMenuType());
+		Directory.Delete(dir, true);
+	}
+
+	[Fact] // StoryOfLegend off a device: only its message, the scene stays
+	public void StoryOffADeviceOnlyShowsItsMessage()
+	{
+		Wait(3f);
+		Assert.Equal("StoryOfLegend", Scene);
+		Assert.Equal("Use GooglePlayDownloader only on Android device!", Get<StoryOfLegend>("StoryOfLegend").msg.text);
+		Assert.False(Get<StoryOfLegend>("StoryOfLegend").downloadButton.activeSelf);
+	}
+
+	[Fact] // Movie: the intro plays and the main menu opens
+	public void IntroSceneOpensTheMainMenu()
+	{
+		Run("load Movie");
+		Wait(0.5f);
+		Assert.True(Logged("intro-480p.mov"));
+		Assert.Equal("Menu", Scene);
+		Assert.Equal(GotoType.main, TransformControl.Instance.GetMenuType());
+	}
+}
