@@ -42,7 +42,8 @@ public static class Host
 	}
 
 	// Actions: send <object> <Message> [arg] | click <object> | drag <object> <dx> | tap <x> <y> | tapat <object>
-	// | type <object> <text> | show <object> <member>... | key <KeyCode> | wait <seconds> | load <scene> | prefs | fresh | obb <folder> | # comment
+	// | type <object> <text> | show <object> <member>... | key <KeyCode> | mouse <x> <y> | mouse <object> | axis <name> <value>
+	// | wait <seconds> | load <scene> | prefs | fresh | obb <folder> | # comment
 	// (fresh: start as a new player, the saved data wiped; obb: the device's expansion folder, set before the start)
 	public static void Run(string line)
 	{
@@ -120,6 +121,22 @@ public static class Host
 			return;
 		case "key":
 			Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[0]));
+			break;
+		case "mouse":
+			float mx;
+			if (a.Count == 2 && float.TryParse(a[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out mx))
+			{
+				Engine.SetMouse(new Vector3(mx, F(a[1]), 0f));
+			}
+			else if (Find(string.Join(" ", a)) != null)
+			{
+				Vector2 m = ScreenPoint(Find(string.Join(" ", a)));
+				Out("  mouse at " + Mathf.RoundToInt(m.x) + " " + Mathf.RoundToInt(m.y));
+				Engine.SetMouse(m);
+			}
+			break;
+		case "axis":
+			Engine.SetAxis(a[0], F(a[1]));
 			break;
 		case "load":
 			Application.LoadLevel(a[0]);

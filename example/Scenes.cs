@@ -5,7 +5,7 @@ using UnityEngine;
 public static class Scenes
 {
 	// Index: 0 Movie1 (logo), 1 Menu (UIControl.Clear_Data reloads 1), 2 StoryOfLegend, 3 Movie (intro),
-	// 4 Demo1 (battle map of levels 1-10), 5.. Level1..Level6 (UIControl's test flag loads 5, Level1).
+	// 4 Demo1 (battle map of levels 1-10), 5.. Level1..Level6 (UIControl's test flag loads 5, Level1), 11 Effects.
 	public const int LevelCount = 7;
 
 	public static void Register()
@@ -21,6 +21,31 @@ public static class Scenes
 			int level = n;
 			Engine.RegisterScene("Level" + n, 4 + n, () => Level(level));
 		}
+		Engine.RegisterScene("Effects", 4 + LevelCount, Effects);
+	}
+
+	// Small parts in one view: the free camera (CameraFly), a shield that ripples where it is clicked (ForceField)
+	// and the enemy kinds laid out from the "Enemy" pool (ShowEnemiesKind).
+	static void Effects()
+	{
+		GameObject cam = Make.Go("Main Camera", null, 0f, 1f, -10f);
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		cam.AddComponent<CameraFly>();
+		GameObject shield = Make.Go("Shield", null, 0f, 1f, 5f);
+		Make.Box(shield, 0, new Vector3(6f, 4f, 0.2f), false);
+		shield.AddComponent<Renderer>().sharedMaterial = new Material(Shader.Find("ForceField"));
+		shield.AddComponent<ForceField>();
+		Make.Go("EnemiesKind", null, -2f, 0f, 15f);
+		SpawnPool pool = Make.Go("_EnemyPool").AddComponent<SpawnPool>();
+		pool.poolName = "Enemy";
+		foreach (Transform t in new Transform[] { Assets.Goblin, Assets.Archer, Assets.Ogre })
+		{
+			PrefabPool pp = new PrefabPool(t);
+			pp.preloadAmount = 0;
+			pool._perPrefabPoolOptions.Add(pp);
+		}
+		Make.Go("ShowEnemiesKind").AddComponent<ShowEnemiesKind>();
 	}
 
 	static void Story()

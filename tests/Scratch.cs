@@ -21,6 +21,7 @@ public class Scratch : GameTest
 			Wait(1f);
 			var es = Object.FindObjectsOfType(typeof(EnemyController)).Cast<EnemyController>().Where(e => e.gameObject.activeInHierarchy && !e.IsDead()).ToList();
 			w.WriteLine(t + " lvl=" + Int("slot0game_level") + " gold=" + Gold + " win=" + ll.win_money + " enemies=" + es.Count + " " + string.Join(",", es.Select(e => e.name + ":" + Field<float>(e, "currentLife") + "@" + e.transform.position.x.ToString("0.0"))) + " ts=" + Time.timeScale);
+			w.WriteLine("  items: " + string.Join(",", Object.FindObjectsOfType(typeof(ItemCollider)).Cast<ItemCollider>().Select(i => i.item.kind + "=" + i.item.Item_value)));
 			if (Int("slot0game_level") == 5 && Time.timeScale == 0) break;
 		}
 		w.WriteLine(string.Join("\n", Log.Where(l => !l.StartsWith("Error Obj") && !l.StartsWith("showmap"))));
