@@ -73,7 +73,7 @@ public static class MenuScene
 		Transform grid = Make.Go("Grid", select.transform).AddComponent<UIGrid>().transform;
 		Ready_SelectedAllyPanel chosen = Make.Go("Panel - SelectedAllies", select.transform).AddComponent<Ready_SelectedAllyPanel>();
 		ui.selectedAllyPanel = chosen;
-		chosen.slotNum = 3;
+		chosen.slotNum = 2;
 		chosen.border = Make.Tex("border");
 		chosen.items = new Ready_SelectedAllyItem[4];
 		for (int i = 0; i < 4; i++)
@@ -223,7 +223,7 @@ public static class MenuScene
 		ui.prompt.camera = root.Find("Camera").GetComponent<UICamera>();
 		ui.prompt.myLevel = new MyLevel[] {
 			Guide(ui.equipPanel.transform.Find("Equip0"), eup.Find("Button - Upgrade")),
-			Guide(ui.grids.transform.Find("Ally0"), ui.allyUpgradePanel.transform.Find("Button - Close")),
+			Guide(ui.grids.transform.Find("Ally0/Icon"), ui.allyUpgradePanel.transform.Find("Button - Close")),
 			Guide(ui.skillPanel.transform.Find("Skill1"), ui.skillUpgradePanel.transform.Find("Button - Close")) };
 		ui.transfer_gate = Make.Clip("transfer_gate");
 		ui.upgrade_audio = Make.Clip("upgrade");
@@ -280,7 +280,7 @@ public static class MenuScene
 		item.icon.gameObject.AddComponent<BoxCollider>();
 		item.level = Make.Go("Level", item.transform);
 		item.level.AddComponent<UILabel>();
-		Assets.Button(item.gameObject, null, message);
+		Assets.Button(item.icon.gameObject, item.gameObject, message);
 	}
 
 	// Heroes 0 and 1 are free, 2 (paladin) and 3 (sorceress) sold in the store; six skills each, four armour

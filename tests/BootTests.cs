@@ -1,5 +1,6 @@
 // Job 1: the logo, the story's expansion-file check and the intro, up to the menu.
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -40,5 +41,28 @@ public class BootTests : GameTest
 		Assert.True(Logged("intro-480p.mov"));
 		Assert.Equal("Menu", Scene);
 		Assert.Equal(GotoType.main, TransformControl.Instance.GetMenuType());
+	}
+	[Fact] // Job 21: the effects view: enemy kinds laid out from the pool, the free camera flies, the shield ripples where clicked
+	public void EffectsViewShowsEnemiesFliesAndRipples()
+	{
+		Run("load Effects");
+		Wait(0.5f);
+		EnemyController[] kinds = Go("EnemiesKind").GetComponentsInChildren<EnemyController>(true);
+		Assert.Equal(new[] { 1f, 2f, 3f }, kinds.Select(k => k.transform.localPosition.x));
+		Assert.All(kinds, k => Assert.False(k.enabled));
+		Transform cam = Go("Main Camera").transform;
+		float z = cam.position.z;
+		Engine.SetAxis("Vertical", 1f);
+		Wait(1f);
+		Engine.SetAxis("Vertical", 0f);
+		Assert.Equal(z + 10f, cam.position.z, 0);
+		ForceField ff = Get<ForceField>("Shield");
+		Vector3 p = Camera.main.WorldToScreenPoint(ff.transform.position);
+		Engine.SetMouse(p);
+		Run("key Mouse0");
+		Assert.Equal(0.95f, ff.shieldPower, 3);
+		Assert.True(Field<float>(ff, "collTime") < 0.2f);
+		Wait(1.2f);
+		Assert.True(Field<float>(ff, "collTime") >= 1f);
 	}
 }

@@ -3,9 +3,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -87,10 +89,65 @@ public abstract class GameTest : IDisposable
 		{
 			Click("Panel - Ready/Button - Next");
 			Wait(0.5f);
-			foreach (int a in allies) Click("SelectAlly" + a);
+			foreach (int a in allies) Click("SelectAlly" + a + "/Icon");
 			Click("Panel - Ready/Button - Next");
 			Wait(4f);
 		}
 		Wait(0.5f);
+	}
+
+	// Battle helpers.
+	protected static Level_logic LL { get { return Get<Level_logic>("Level_logic"); } }
+	protected static PlayerController Hero { get { return Get<RTSController>("_Scripts").GetPlayer(); } }
+	protected static float Life(UnitController u) { return Field<float>(u, "currentLife"); }
+
+	protected static List<EnemyController> Units(bool allies = false)
+	{
+		return Object.FindObjectsOfType(typeof(EnemyController)).Cast<EnemyController>()
+			.Where(e => e.gameObject.activeInHierarchy && e.enabled && !e.IsDead() && e.isAlly == allies).ToList();
+	}
+
+	protected static ItemCollider[] Pickups(ItemsKind kind)
+	{
+		return Object.FindObjectsOfType(typeof(ItemCollider)).Cast<ItemCollider>().Where(i => i.item.kind == kind).ToArray();
+	}
+
+	protected static bool WaitUntil(Func<bool> done, float seconds)
+	{
+		for (float t = 0f; t < seconds && !done(); t += 0.25f) Wait(0.25f);
+		return done();
+	}
+
+	// Taps the gold pickups while no enemy stands in the way, until the battle's gold reaches atLeast.
+	protected static bool CollectGold(int atLeast, float seconds)
+	{
+		return WaitUntil(() =>
+		{
+			if (Units().Count == 0) foreach (ItemCollider g in Pickups(ItemsKind.gold)) TapAt(g.gameObject);
+			return LL.win_money >= atLeast;
+		}, seconds);
+	}
+
+	protected static void TapAt(GameObject go)
+	{
+		FingerGestures.Tap(Host.ScreenPoint(go));
+		Host.Frames(1);
+	}
+
+	protected static void TapGround(float x, float z)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(x, 0f, z));
+		FingerGestures.Tap(new Vector2(p.x, p.y));
+		Host.Frames(1);
+	}
+
+	// A hit from outside, as another unit's attack lands on the unit.
+	protected static void Hit(UnitController u, float damage, UnitController.AttackType type, float freeze = 0f, float stun = 0f, int bounty = 0)
+	{
+		DamageEffect d = new DamageEffect(damage, type);
+		d.freezeTime = freeze;
+		d.stunTime = stun;
+		d.bounty = bounty;
+		u.ApplyDamage(d);
 	}
 }

@@ -248,6 +248,8 @@ public class MenuTests : GameTest
 			Assert.Equal(allies[i] == '1', Get<AllyItem>("Ally" + i).status1.activeSelf);
 			Assert.Equal(allies[i] == '1', Go("SelectAlly" + i) != null);
 		}
+		Click("Ally2/Icon");
+		Assert.Equal(allies[2] == '1', UI.allyUpgradePanel.gameObject.activeSelf);
 	}
 
 	[Fact] // Job 6: an ally is shown and upgraded for its gold
@@ -255,7 +257,7 @@ public class MenuTests : GameTest
 	{
 		Role(0, 5, gold: 150);
 		Menu(GotoType.barrack);
-		Click("Ally0");
+		Click("Ally0/Icon");
 		AllyUpgrade p = UI.allyUpgradePanel;
 		Assert.True(p.gameObject.activeSelf);
 		Assert.Equal("120", p.current1.text);
@@ -274,13 +276,13 @@ public class MenuTests : GameTest
 		Role(0, 5, gold: 50);
 		PlayerPrefs.SetInt("slot0Ally1_Level", 2);
 		Menu(GotoType.barrack);
-		Click("Ally0");
+		Click("Ally0/Icon");
 		Click("Panel - AllyUpgrade/Button - Upgrade");
 		Assert.Equal(0, Int("slot0Ally0_Level"));
 		Assert.Equal(50m, Gold);
 		Assert.True(UI.allyUpgradePanel.gameObject.activeSelf);
 		Click("Panel - AllyUpgrade/Button - Close");
-		Click("Ally1");
+		Click("Ally1/Icon");
 		Assert.False(UI.allyUpgradePanel.upgradeBtn.isEnabled);
 		Assert.Equal("Level full", Get<AllyItem>("Ally1").level.GetComponent<UILabel>().text);
 	}
@@ -365,7 +367,7 @@ public class MenuTests : GameTest
 		Click("Panel - Ready/Button - Next");
 		Wait(4f);
 		Assert.Equal("Menu", Scene);
-		Click("SelectAlly1");
+		Click("SelectAlly1/Icon");
 		Assert.True(UI.selectedAllyPanel.items[0].used);
 		Click("Panel - Ready/Button - Next");
 		Wait(4f);
@@ -391,13 +393,11 @@ public class MenuTests : GameTest
 		Send("Ready_SelectAlly", "0");
 		Send("Ready_SelectAlly", "7");
 		Assert.Equal(new[] { 2, 0, -1, -1 }, p.selectedAlly);
-		p.slotNum = 2; // a panel of two slots is full now
-		Send("Ready_SelectAlly", "1");
+		Send("Ready_SelectAlly", "1"); // the panel's two slots are full
 		Assert.Equal(new[] { 2, 0, -1, -1 }, p.selectedAlly);
-		p.slotNum = 3;
-		Send("Ready_SelectAlly", "1");
-		Assert.Equal(new[] { 2, 0, 1, -1 }, p.selectedAlly);
 		Click("Chosen0/btn_remove");
+		Assert.Equal(new[] { 0, -1, -1, -1 }, p.selectedAlly);
+		Send("Ready_SelectAlly", "1");
 		Assert.Equal(new[] { 0, 1, -1, -1 }, p.selectedAlly);
 		Assert.Equal(new[] { true, true, false, false }, p.items.Select(i => i.used));
 		Assert.Equal(new[] { true, true, false, false }, p.items.Select(i => i.btn_remove.activeSelf));
@@ -409,7 +409,9 @@ public class MenuTests : GameTest
 	public void StoreListsPacksAndPurchasesEndUnpaid()
 	{
 		Role(0, 4);
+		Money.Gem = 7;
 		Menu(GotoType.shop);
+		Assert.Equal("7", UI.gem.text);
 		GoldItem[] packs = UI.gold_parent.GetComponentsInChildren<GoldItem>();
 		Assert.Equal(new[] { "Gold 1000", "Gold 6000", "Gold 15000" }, packs.Select(g => g.title.text));
 		Assert.Equal("$0.99", packs[0].price.text);

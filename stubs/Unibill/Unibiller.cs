@@ -1,4 +1,4 @@
-// Stand-in for Unibill (in-app billing plug-in): answers unpaid unless a test calls SetPaysForTest(true); counts and currency in PlayerPrefs.
+// Stand-in for Unibill (in-app billing plug-in): answers unpaid unless a test calls SetPaysForTest(true); purchase counts live only in this run; currency in PlayerPrefs.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,6 +18,7 @@ public static class Unibiller
 
 	static PurchasableItem[] items;
 	static bool pays;
+	static readonly Dictionary<string, int> purchases = new Dictionary<string, int>();
 
 	public static PurchasableItem[] AllPurchasableItems
 	{
@@ -25,7 +26,7 @@ public static class Unibiller
 	}
 
 	// Test-only switch: purchases complete instead of failing.
-	public static void SetPaysForTest(bool paysForTest) { pays = paysForTest; }
+	public static void SetPaysForTest(bool paysForTest) { pays = paysForTest; purchases.Clear(); }
 
 	public static void Initialise()
 	{
@@ -78,14 +79,14 @@ public static class Unibiller
 			if (onPurchaseFailed != null) onPurchaseFailed(item);
 			return;
 		}
-		PlayerPrefs.SetInt("unibill_purchases_" + item.Id, GetPurchaseCount(item.Id) + 1);
+		purchases[item.Id] = GetPurchaseCount(item.Id) + 1;
 		if (item.currencyId != null) CreditBalance(item.currencyId, item.currencyAmount);
 		if (onPurchaseComplete != null) onPurchaseComplete(item);
 	}
 
 	public static int GetPurchaseCount(PurchasableItem item) { return GetPurchaseCount(item.Id); }
 
-	public static int GetPurchaseCount(string id) { return PlayerPrefs.GetInt("unibill_purchases_" + id, 0); }
+	public static int GetPurchaseCount(string id) { int n; return purchases.TryGetValue(id, out n) ? n : 0; }
 
 	// Nothing was bought in the store, so nothing comes back; counts kept here already stand.
 	public static void restoreTransactions()

@@ -140,11 +140,19 @@ namespace UnityEngine
 		{
 			if (building > 0) built.Add(go); else WakeTree(go);
 		}
+		// The whole subtree is gathered first: an Awake that re-parents a child elsewhere still wakes it.
 		static void WakeTree(GameObject go)
 		{
+			var all = new List<GameObject>();
+			GatherActive(go, all);
+			foreach (var g in all)
+				foreach (var c in g.comps.ToArray()) if (c is MonoBehaviour mb) Wake(mb);
+		}
+		static void GatherActive(GameObject go, List<GameObject> all)
+		{
 			if (!go.activeInHierarchy) return;
-			foreach (var c in go.comps.ToArray()) if (c is MonoBehaviour mb) Wake(mb);
-			foreach (var ch in go.transform.children.ToArray()) WakeTree(ch.gameObject);
+			all.Add(go);
+			foreach (var ch in go.transform.children) GatherActive(ch.gameObject, all);
 		}
 		internal static void Wake(MonoBehaviour mb)
 		{
