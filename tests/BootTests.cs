@@ -65,4 +65,19 @@ public class BootTests : GameTest
 		Wait(1.2f);
 		Assert.True(Field<float>(ff, "collTime") >= 1f);
 	}
+
+	[Fact] // Job 21: AP_Timer counts game time, holds while the game is paused, and keeps its reading once stopped
+	public void TimerCountsGameTimeAndHoldsWhilePaused()
+	{
+		AP_Timer timer = new AP_Timer();
+		timer.Start();
+		Wait(1f);
+		Time.timeScale = 0f;
+		Wait(1f);
+		Time.timeScale = 1f;
+		timer.Stop();
+		Wait(1f);
+		Assert.False(timer.IsRunning);
+		Assert.Equal(1f, timer.Elapsed(), 1);
+	}
 }
