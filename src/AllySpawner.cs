@@ -33,7 +33,6 @@ public class AllySpawner : MonoBehaviour {
 		fills = new UIFilledSprite[4];
 		spawnPoint = GameObject.Find("_PlayerSpawnPoint").transform;
 		ll = GameObject.Find("Level_logic").GetComponent<Level_logic>();
-		unitCount = 0;
 		for (int i = 0; i < 4; i++)
 		{
 			GameObject button = GameObject.Find("Ally" + (i + 1));
@@ -66,7 +65,7 @@ public class AllySpawner : MonoBehaviour {
 
 	void Spawn(int i)
 	{
-		if (allies[i] == null || Time.time < cdPlus[i] || ll.win_money < golds[i])
+		if (Time.time < cdPlus[i] || ll.win_money < golds[i])
 			return;
 		ll.win_money -= golds[i];
 		cdPlus[i] = Time.time + cds[i];

@@ -1,5 +1,2 @@
 public enum CastType {
-	Target,
-	Area,
-	Self
 }

@@ -15,7 +15,6 @@ public class DropItemManager : MonoBehaviour {
 
 	public void SetEnemyTotal(int total)
 	{
-		dead = 0;
 		dropAt = new int[loot.Length];
 		for (int i = 0; i < loot.Length; i++)
 		{

@@ -9,9 +9,6 @@ public class TransformConstraint : MonoBehaviour {
 
 	void LateUpdate()
 	{
-		if (target)
-		{
-			transform.position = target.position;
-		}
+		transform.position = target.position;
 	}
 }

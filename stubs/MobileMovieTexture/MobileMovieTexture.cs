@@ -1,12 +1,11 @@
-// Stand-in for Mobile Movie Texture (video texture plug-in): keeps the movie path and whether it plays; nothing is decoded.
+// Stand-in for Mobile Movie Texture (video texture plug-in): logs the movie path on play; nothing is decoded.
 using UnityEngine;
 
 public class MobileMovieTexture : MonoBehaviour
 {
 	public string Path;
-	public bool IsPlaying;
 
-	public void Play() { IsPlaying = true; Debug.Log("MobileMovieTexture: play " + Path); }
+	public void Play() { Debug.Log("MobileMovieTexture: play " + Path); }
 
-	public void Stop() { IsPlaying = false; }
+	public void Stop() { }
 }

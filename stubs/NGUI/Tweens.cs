@@ -21,29 +21,14 @@ public class TweenAlpha : UITweener
 {
 	public float from = 1f;
 	public float to = 1f;
-	float mAlpha = 1f;
 
-	// On a widget the widget's alpha, otherwise (a panel) the tween's own value.
-	public float alpha
-	{
-		get { UIWidget w = GetComponent<UIWidget>(); return w != null ? w.alpha : mAlpha; }
-		set { UIWidget w = GetComponent<UIWidget>(); if (w != null) w.alpha = value; mAlpha = value; }
-	}
-
-	protected override void OnUpdate(float f) { alpha = Mathf.Lerp(from, to, f); }
+	protected override void OnUpdate(float f) { UIWidget w = GetComponent<UIWidget>(); if (w != null) w.alpha = Mathf.Lerp(from, to, f); }
 }
 
 public class TweenColor : UITweener
 {
 	public Color from = Color.white;
 	public Color to = Color.white;
-	Color mColor = Color.white;
 
-	public Color color
-	{
-		get { UIWidget w = GetComponent<UIWidget>(); return w != null ? w.color : mColor; }
-		set { UIWidget w = GetComponent<UIWidget>(); if (w != null) w.color = value; mColor = value; }
-	}
-
-	protected override void OnUpdate(float f) { color = Color.Lerp(from, to, f); }
+	protected override void OnUpdate(float f) { UIWidget w = GetComponent<UIWidget>(); if (w != null) w.color = Color.Lerp(from, to, f); }
 }

@@ -25,11 +25,9 @@ public class UIButtonPlayAnimation : MonoBehaviour
 	public GameObject target;
 	public bool enableBeforePlay;
 	public bool disableWhenFinished;
-	public bool lastForward;
 
 	public void Play(bool forward)
 	{
-		lastForward = forward;
 		if (target == null) return;
 		if (enableBeforePlay) target.SetActive(true);
 		if (disableWhenFinished) target.SetActive(false);

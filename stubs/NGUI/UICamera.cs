@@ -7,7 +7,6 @@ public class UICamera : MonoBehaviour
 
 	public class MouseOrTouch
 	{
-		public Vector2 delta;
 		public ClickNotification clickNotification = ClickNotification.Always;
 	}
 
@@ -28,7 +27,6 @@ public class UICamera : MonoBehaviour
 	{
 		if (!Reaches(go)) return false;
 		currentTouch = new MouseOrTouch();
-		currentTouch.delta = delta;
 		go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
 		return true;
 	}

@@ -10,13 +10,8 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal string m_name, m_tag;
-		internal float m_time, m_length;
 		public bool IsName(string name) => m_name != null && (name == m_name || name == "Base Layer." + m_name);
 		public bool IsTag(string tag) => m_name != null && tag == m_tag;
-		public float normalizedTime => m_length > 0f ? m_time / m_length : 0f;
-		public float length => m_length;
-		public int nameHash => m_name == null ? 0 : Animator.StringToHash("Base Layer." + m_name);
-		public int tagHash => m_name == null ? 0 : Animator.StringToHash(m_tag ?? "");
 	}
 
 	public class Animator : Behaviour
@@ -34,7 +29,6 @@ namespace UnityEngine
 			public State cur;
 			public float time;
 			public int nextEvent;
-			public Dictionary<int, float> weights = new Dictionary<int, float>();
 		}
 		static readonly State s_idle = new State { name = "Idle", tag = "", length = 0f, events = new (float, string)[0] };
 		static readonly ConditionalWeakTable<Animator, Run> s_runs = new ConditionalWeakTable<Animator, Run>();
@@ -54,31 +48,24 @@ namespace UnityEngine
 			m_states = m_states.Where(x => x.name != name).Append(s).ToArray();
 		}
 
-		public static int StringToHash(string name) => name.GetHashCode();
-
 		public void SetBool(string name, bool value) => Set(name, value ? 1f : 0f, false);
-		public bool GetBool(string name) => Get(name) != 0f;
 		public void SetInteger(string name, int value) => Set(name, value, true);
-		public int GetInteger(string name) => (int)Get(name);
 		public void SetFloat(string name, float value) => Set(name, value, false);
-		public float GetFloat(string name) => Get(name);
 		void Set(string name, float v, bool isInt)
 		{
 			if (!R.ps.TryGetValue(name, out Param p)) R.ps[name] = p = new Param();
 			if (p.value != v) p.order = ++s_order;
 			p.value = v; p.isInt = isInt;
 		}
-		float Get(string name) => R.ps.TryGetValue(name, out Param p) ? p.value : 0f;
 
-		public void SetLayerWeight(int layer, float weight) => R.weights[layer] = weight;
-		public float GetLayerWeight(int layer) => R.weights.TryGetValue(layer, out float w) ? w : layer == 0 ? 1f : 0f;
+		public void SetLayerWeight(int layer, float weight) { }
 		public bool IsInTransition(int layer) => false;
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
 		{
 			if (layer != 0) return default;
 			State s = R.cur ?? Idle;
-			return new AnimatorStateInfo { m_name = s.name, m_tag = s.tag, m_time = R.time, m_length = s.length };
+			return new AnimatorStateInfo { m_name = s.name, m_tag = s.tag };
 		}
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) => default;
 
@@ -112,7 +99,7 @@ namespace UnityEngine
 		{
 			Run r = R;
 			if (r.cur == null) Enter(Idle);
-			// A newly entered state shows normalizedTime 0 for a frame; its clock starts next frame.
+			// A newly entered state's clock starts next frame.
 			State want = Wanted(false);
 			if (want != null) { Enter(want); return; }
 			State s = r.cur;

@@ -4,7 +4,6 @@ namespace UnityEngine
 	public sealed class Application
 	{
 		public static string loadedLevelName => Engine.levelName;
-		public static int loadedLevel => Engine.levelIndex;
 		public static void LoadLevel(int index) => Engine.Load(null, index, false);
 		public static void LoadLevel(string name) => Engine.Load(name, -1, false);
 		public static AsyncOperation LoadLevelAdditiveAsync(int index) => Engine.Load(null, index, true);

@@ -7,18 +7,13 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float depth;
-		public int cullingMask = -1;
 
 		public static Camera main => Engine.Live<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera");
 		public static Camera[] allCameras => Engine.Live<Camera>().Where(c => c.enabled).ToArray();
 
 		public float aspect => Screen.height > 0 ? (float)Screen.width / Screen.height : 1f;
-		public int pixelWidth => Screen.width;
-		public int pixelHeight => Screen.height;
 
 		// Half the view's width and height at distance 1 (perspective) or in world units (orthographic).
 		Vector2 Half()

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): Component and Behaviour (enabled sends OnEnable/OnDisable).
-using System;
-
 namespace UnityEngine
 {
 	public class Component : Object
@@ -11,23 +9,15 @@ namespace UnityEngine
 		public GameObject gameObject => go;
 		public Transform transform => go.transform;
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 
 		public T GetComponent<T>() where T : Component => go.GetComponent<T>();
-		public T[] GetComponents<T>() where T : Component => go.GetComponents<T>();
 		public T GetComponentInChildren<T>() where T : Component => go.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>() where T : Component => go.GetComponentsInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component => go.GetComponentsInChildren<T>(includeInactive);
 
-		public void SendMessage(string methodName) => go.SendMessage(methodName);
-		public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
-		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
-
 		public AudioSource audio => go.audio;
 		public Renderer renderer => go.renderer;
 		public Rigidbody rigidbody => go.rigidbody;
-		public Camera camera => go.camera;
 	}
 
 	public class Behaviour : Component

@@ -31,7 +31,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress => isDone ? 1f : 0f;
 	}
 
 	static class Coroutines

@@ -18,7 +18,6 @@ namespace UnityEngine
 		internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysNext = new HashSet<KeyCode>();
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		internal static string levelName = "";
-		internal static int levelIndex = -1;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -27,12 +26,12 @@ namespace UnityEngine
 		static readonly List<Action> loads = new List<Action>();
 		static List<GameObject> built = new List<GameObject>();
 		static int building;
-		static readonly Dictionary<string, (int index, Action build)> scenes = new Dictionary<string, (int, Action)>();
+		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<int, string> sceneNames = new Dictionary<int, string>();
 		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 
 		// ---- host API ----
-		public static void RegisterScene(string name, int index, Action build) { scenes[name] = (index, build); sceneNames[index] = name; }
+		public static void RegisterScene(string name, int index, Action build) { scenes[name] = build; sceneNames[index] = name; }
 		public static GameObject Prefab(GameObject go)
 		{
 			bool was = go.activeInHierarchy;
@@ -92,7 +91,7 @@ namespace UnityEngine
 			scenes.Clear(); sceneNames.Clear(); resources.Clear();
 			time = realtime = 0; deltaTime = 0f; timeScale = 1f; frameCount = 0;
 			keysDown.Clear(); keysNext.Clear(); axes.Clear(); mouse = Vector3.zero;
-			screenW = 960; screenH = 640; levelName = ""; levelIndex = -1;
+			screenW = 960; screenH = 640; levelName = "";
 			Systems.Reset();
 		}
 
@@ -263,10 +262,10 @@ namespace UnityEngine
 					foreach (var go in objects.ToArray())
 						if (!go.destroyed && !go.asset && !go.keep && go.transform.parent == null) DestroyNow(go);
 					Compact();
-					levelName = name; levelIndex = scene.index;
+					levelName = name;
 				}
 				building++;
-				try { scene.build(); }
+				try { scene(); }
 				finally { building--; }
 				if (building == 0)
 				{

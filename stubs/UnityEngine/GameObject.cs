@@ -40,8 +40,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var t in new[] { rc.m_Type0, rc.m_Type1 })
-					if (t != null && GetComponent(t) == null) AddComponent(t);
+				if (rc.m_Type0 != null && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
 			comps.Add(c);
@@ -96,7 +95,6 @@ namespace UnityEngine
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Renderer renderer => GetComponent<Renderer>();
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
-		public Camera camera => GetComponent<Camera>();
 
 		public static GameObject Find(string name)
 		{

@@ -7,49 +7,26 @@ namespace UnityEngine
 	{
 		public const float PI = MathF.PI;
 		public const float Infinity = float.PositiveInfinity;
-		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = MathF.PI / 180f;
 		public const float Rad2Deg = 180f / MathF.PI;
-		public static readonly float Epsilon = float.Epsilon;
 		public static float Sin(float f) => MathF.Sin(f);
-		public static float Cos(float f) => MathF.Cos(f);
 		public static float Tan(float f) => MathF.Tan(f);
-		public static float Asin(float f) => MathF.Asin(f);
-		public static float Acos(float f) => MathF.Acos(f);
-		public static float Atan(float f) => MathF.Atan(f);
-		public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-		public static float Sqrt(float f) => MathF.Sqrt(f);
 		public static float Pow(float f, float p) => MathF.Pow(f, p);
 		public static float Abs(float f) => MathF.Abs(f);
-		public static int Abs(int v) => Math.Abs(v);
 		public static float Min(float a, float b) => a < b ? a : b;
-		public static int Min(int a, int b) => a < b ? a : b;
 		public static float Max(float a, float b) => a > b ? a : b;
 		public static int Max(int a, int b) => a > b ? a : b;
 		public static float Sign(float f) => f >= 0f ? 1f : -1f;
 		public static float Floor(float f) => MathF.Floor(f);
-		public static float Ceil(float f) => MathF.Ceiling(f);
-		public static float Round(float f) => MathF.Round(f);
-		public static int FloorToInt(float f) => (int)MathF.Floor(f);
 		public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
 		public static int RoundToInt(float f) => (int)MathF.Round(f);
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-		public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0f;
 		public static float MoveTowards(float cur, float target, float maxDelta) =>
 			Abs(target - cur) <= maxDelta ? target : cur + Sign(target - cur) * maxDelta;
-		public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
-		public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Abs(t - length); }
-		public static float DeltaAngle(float cur, float target) { float d = Repeat(target - cur, 360f); return d > 180f ? d - 360f : d; }
-		public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Clamp01(t);
-		public static bool Approximately(float a, float b) =>
-			Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f);
 		public static float SmoothDamp(float cur, float target, ref float vel, float smoothTime) =>
 			SmoothDamp(cur, target, ref vel, smoothTime, Infinity, Time.deltaTime);
-		public static float SmoothDamp(float cur, float target, ref float vel, float smoothTime, float maxSpeed) =>
-			SmoothDamp(cur, target, ref vel, smoothTime, maxSpeed, Time.deltaTime);
 		public static float SmoothDamp(float cur, float target, ref float vel, float smoothTime, float maxSpeed, float dt)
 		{
 			smoothTime = Max(0.0001f, smoothTime);

@@ -5,10 +5,8 @@ namespace UnityEngine
 	{
 		public float speed = 3.5f;
 		public float angularSpeed = 120f;
-		public float acceleration = 8f;
 		public float stoppingDistance;
 		public float radius = 0.5f;
-		public float height = 2f;
 		public int avoidancePriority = 50;
 		public bool updatePosition = true;
 		public bool updateRotation = true;
@@ -16,21 +14,12 @@ namespace UnityEngine
 		Vector3 m_destination, m_velocity, m_sim, m_written;
 		bool m_hasPath, m_stopped;
 
-		public Vector3 destination { get { return m_destination; } set { SetDestination(value); } }
 		public Vector3 velocity => m_velocity;
-		public bool hasPath => m_hasPath;
-		public bool pathPending => false;
-		public bool isStopped => m_stopped;
-		// The agent's own simulated position; the transform follows it while updatePosition is on.
-		public Vector3 nextPosition => m_sim;
-		public float remainingDistance => m_hasPath ? Vector3.Distance(m_sim, m_destination) : 0f;
 
 		public bool SetDestination(Vector3 target) { m_destination = target; m_hasPath = true; return true; }
 		public void Stop() { m_stopped = true; m_velocity = Vector3.zero; }
-		public void Stop(bool stopUpdates) => Stop();
 		public void Resume() { m_stopped = false; }
 		public void ResetPath() { m_hasPath = false; m_velocity = Vector3.zero; }
-		public bool Warp(Vector3 newPosition) { m_sim = m_written = newPosition; transform.position = newPosition; return true; }
 
 		// Called by Systems.Tick. fresh: the agent was not live last frame (new, enabled or activated again).
 		internal void Step(float dt, bool fresh)

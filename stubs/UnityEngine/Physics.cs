@@ -45,43 +45,30 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public Collider collider { get; internal set; }
-		public Vector3 relativeVelocity { get; internal set; }
-		public Rigidbody rigidbody => collider.attachedRigidbody;
-		public Transform transform => collider.transform;
-		public GameObject gameObject => collider.gameObject;
 	}
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
 		static readonly bool[,] s_ignore = new bool[32, 32];
 		static HashSet<(Collider, Collider)> s_triggers = new HashSet<(Collider, Collider)>(), s_contacts = new HashSet<(Collider, Collider)>();
 
-		public static void IgnoreLayerCollision(int layer1, int layer2) => IgnoreLayerCollision(layer1, layer2, true);
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore) { s_ignore[layer1, layer2] = ignore; s_ignore[layer2, layer1] = ignore; }
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) => s_ignore[layer1, layer2];
 
 		static List<Collider> Live(int layerMask) =>
 			Engine.Live<Collider>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0).ToList();
 
-		public static Collider[] OverlapSphere(Vector3 position, float radius) => OverlapSphere(position, radius, AllLayers);
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) =>
 			Live(layerMask).Where(c => c.bounds.SqrDistance(position) <= radius * radius).ToArray();
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) => Raycast(ray, out hitInfo, distance, DefaultRaycastLayers);
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			var all = RaycastAll(ray, distance, layerMask);
 			hitInfo = all.Length > 0 ? all[0] : default;
 			return all.Length > 0;
 		}
-		public static bool Raycast(Ray ray, float distance, int layerMask) => Raycast(ray, out _, distance, layerMask);
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) =>
-			Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
 
 		// All hits nearest first; a ray that starts inside a box does not hit it.
 		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
@@ -91,17 +78,10 @@ namespace UnityEngine
 			{
 				Bounds b = c.bounds;
 				if (b.Contains(ray.origin) || !b.IntersectRay(ray, out float d) || d > distance) continue;
-				Vector3 p = ray.GetPoint(d), n = Vector3.zero, lo = b.min, hi = b.max;
-				for (int i = 0; i < 3; i++)
-				{
-					if (Math.Abs(p[i] - lo[i]) < 1e-4f) { n[i] = -1f; break; }
-					if (Math.Abs(p[i] - hi[i]) < 1e-4f) { n[i] = 1f; break; }
-				}
-				hits.Add(new RaycastHit { point = p, normal = n, distance = d, collider = c });
+				hits.Add(new RaycastHit { point = ray.GetPoint(d), distance = d, collider = c });
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
 		}
-		public static RaycastHit[] RaycastAll(Ray ray) => RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers);
 
 		internal static void MoveBodies(float dt)
 		{
@@ -136,13 +116,11 @@ namespace UnityEngine
 			foreach (var p in contacts)
 				if (!Has(oldContacts, p))
 				{
-					Vector3 v = Vel(p.Item1) - Vel(p.Item2);
-					Send(p.Item1, "OnCollisionEnter", new Collision { collider = p.Item2, relativeVelocity = v });
-					Send(p.Item2, "OnCollisionEnter", new Collision { collider = p.Item1, relativeVelocity = -v });
+					Send(p.Item1, "OnCollisionEnter", new Collision());
+					Send(p.Item2, "OnCollisionEnter", new Collision());
 				}
 		}
 		static bool Dynamic(Rigidbody rb) => rb != null && !rb.isKinematic;
-		static Vector3 Vel(Collider c) { var rb = c.attachedRigidbody; return rb != null ? rb.velocity : Vector3.zero; }
 		static bool Has(HashSet<(Collider, Collider)> set, (Collider a, Collider b) p) => set.Contains(p) || set.Contains((p.b, p.a));
 		static void Send(Collider to, string message, object arg)
 		{

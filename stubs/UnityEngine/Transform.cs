@@ -33,8 +33,6 @@ namespace UnityEngine
 			}
 		}
 		public Transform root { get { var t = this; while (t.p != null) t = t.p; return t; } }
-		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
 		public Transform Find(string name)
@@ -67,8 +65,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale => p != null ? Vector3.Scale(p.lossyScale, ls) : ls;
 		public Vector3 forward => rotation * Vector3.forward;
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
 		public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 		public Vector3 TransformPoint(Vector3 position)

@@ -4,7 +4,6 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		public int value;
-		public static implicit operator int(LayerMask m) => m.value;
 		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
 	}
 
@@ -25,18 +24,15 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; set; }
 		public Transform transform => collider != null ? collider.transform : null;
-		public Rigidbody rigidbody => collider != null ? collider.GetComponent<Rigidbody>() : null;
 	}
 
 	public struct Bounds
 	{
 		public Vector3 center, extents;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-		public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
 		public Vector3 min => center - extents;
 		public Vector3 max => center + extents;
 		public bool Contains(Vector3 p) =>

@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
 		public float this[int i]
 		{
 			get { return i == 0 ? x : i == 1 ? y : i == 2 ? z : throw new IndexOutOfRangeException(); }
@@ -17,41 +16,25 @@ namespace UnityEngine
 		public static Vector3 zero => new Vector3(0f, 0f, 0f);
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
 		public static Vector3 up => new Vector3(0f, 1f, 0f);
-		public static Vector3 down => new Vector3(0f, -1f, 0f);
 		public static Vector3 forward => new Vector3(0f, 0f, 1f);
-		public static Vector3 back => new Vector3(0f, 0f, -1f);
 		public static Vector3 right => new Vector3(1f, 0f, 0f);
 		public static Vector3 left => new Vector3(-1f, 0f, 0f);
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public float magnitude => MathF.Sqrt(sqrMagnitude);
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public void Normalize() { this = normalized; }
-		public void Set(float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-		public void Scale(Vector3 s) { x *= s.x; y *= s.y; z *= s.z; }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static Vector3 MoveTowards(Vector3 cur, Vector3 target, float maxDelta)
-		{
-			Vector3 d = target - cur; float m = d.magnitude;
-			return m <= maxDelta || m == 0f ? target : cur + d / m * maxDelta;
-		}
-		public static float Angle(Vector3 a, Vector3 b) => MathF.Acos(Mathf.Clamp(Dot(a.normalized, b.normalized), -1f, 1f)) * Mathf.Rad2Deg;
-		public static Vector3 ClampMagnitude(Vector3 v, float max) => v.sqrMagnitude > max * max ? v.normalized * max : v;
-		public static Vector3 Project(Vector3 v, Vector3 n) { float d = Dot(n, n); return d < 1e-12f ? zero : n * Dot(v, n) / d; }
 		public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(MathF.Min(a.x, b.x), MathF.Min(a.y, b.y), MathF.Min(a.z, b.z));
 		public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(MathF.Max(a.x, b.x), MathF.Max(a.y, b.y), MathF.Max(a.z, b.z));
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
 		public bool Equals(Vector3 o) => x == o.x && y == o.y && z == o.z;
 		public override bool Equals(object o) => o is Vector3 v && Equals(v);
@@ -63,29 +46,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public float this[int i]
-		{
-			get { return i == 0 ? x : i == 1 ? y : throw new IndexOutOfRangeException(); }
-			set { if (i == 0) x = value; else if (i == 1) y = value; else throw new IndexOutOfRangeException(); }
-		}
-		public static Vector2 zero => new Vector2(0f, 0f);
-		public static Vector2 one => new Vector2(1f, 1f);
-		public static Vector2 up => new Vector2(0f, 1f);
-		public static Vector2 right => new Vector2(1f, 0f);
-		public float sqrMagnitude => x * x + y * y;
-		public float magnitude => MathF.Sqrt(sqrMagnitude);
-		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
-		public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
-		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-		public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
-		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 		public bool Equals(Vector2 o) => x == o.x && y == o.y;
 		public override bool Equals(object o) => o is Vector2 v && Equals(v);
 		public override int GetHashCode() => HashCode.Combine(x, y);
@@ -96,9 +56,7 @@ namespace UnityEngine
 	{
 		public float x, y, z, w;
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-		public static Vector4 zero => new Vector4(0f, 0f, 0f, 0f);
 		public static implicit operator Vector4(Vector3 v) => new Vector4(v.x, v.y, v.z, 0f);
-		public static implicit operator Vector3(Vector4 v) => new Vector3(v.x, v.y, v.z);
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 	}
 }
