@@ -287,6 +287,26 @@ public class BattleTests : GameTest
 		Assert.Equal(256, Get<UICamera>("UI Root (2D)/Camera").eventReceiverMask.value);
 	}
 
+	[Theory] // Job 20: levels 2 (skill 1 steps) and 3 (ally steps) play through OK clicks and the pointed buttons to the win
+	[InlineData(0, 2)]
+	[InlineData(3, 3)]
+	public void Level2And3TutorialsLeadToTheWin(int hero, int level)
+	{
+		Role(hero, level);
+		Menu();
+		ToBattle(0);
+		for (int t = 0; t < 120 && Int("slot0game_level") == level; t++)
+		{
+			Transform pointed = LL.pl.transform.parent;
+			if (pointed && !pointed.name.StartsWith("Button")) Click(pointed.name);
+			if (Go("Panel - Tutorial").transform.localPosition.x == 0f) Click("Button - OK");
+			Wait(1f);
+		}
+		Assert.Equal(level + 1, Int("slot0game_level"));
+		Assert.True(LL.currentStep > 2);
+		Assert.True(WaitUntil(() => Go("Panel - Win").transform.localPosition.x == 0f, 5f));
+	}
+
 	[Fact] // Job 10: pause stops time and resume runs it; sound and music settings are kept; return goes to the menu
 	public void PauseStopsTimeAndTheSoundSettingsAreKept()
 	{

@@ -60,7 +60,6 @@ namespace UnityEngine
 			inFrame = true;
 			try
 			{
-				FlushDestroys();
 				Compact();
 				frameCount++;
 				realtime += dt;
@@ -199,7 +198,7 @@ namespace UnityEngine
 
 		// ---- destroy ----
 		internal static void QueueDestroy(Object obj, float t) => destroys.Add((obj, time + t));
-		// Due destroys run at the end of a frame; those asked for between frames (host input) run before the next frame or load.
+		// Destroys run at the end of the frame they are due in; those asked for between frames (host input) at the end of the next.
 		static void FlushDestroys()
 		{
 			for (int guard = 0; guard < 100; guard++)
