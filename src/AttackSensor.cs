@@ -1,18 +1,7 @@
 using UnityEngine;
 
-public class AttackSensor : MonoBehaviour {
-
-	public delegate void EventHandler(Collider collider);
-	public event EventHandler Enter;
-	public event EventHandler Exit;
-
-	private void OnTriggerEnter(Collider collider)
-	{
-		Enter(collider);
-	}
-
-	private void OnTriggerExit(Collider collider)
-	{
-		Exit(collider);
-	}
+/// <summary>
+/// The wider trigger in which a unit notices foes; raises Enter and Exit like AttackRange.
+/// </summary>
+public class AttackSensor : AttackRange {
 }
