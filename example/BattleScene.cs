@@ -136,7 +136,7 @@ public static class BattleScene
 		case 0:
 			RTSBarbarian barbarian = (RTSBarbarian)pc;
 			barbarian.bloodlust = Assets.Bloodlust;
-			barbarian.attackClips = new AudioClip[] { clip };
+			barbarian.attackVocals = new AudioClip[] { clip };
 			an.AddState("Attack", "Attack", 0.8f, (0.4f, "AttackHit"));
 			an.AddState("Storm", "Cast", 3f);
 			an.AddState("Roar", "Cast", 1f);

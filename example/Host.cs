@@ -43,7 +43,7 @@ public static class Host
 
 	// Actions: send <object> <Message> [arg] | click <object> | drag <object> <dx> | tap <x> <y> | tapat <object>
 	// | type <object> <text> | show <object> <member>... | key <KeyCode> | mouse <x> <y> | mouse <object> | axis <name> <value>
-	// | wait <seconds> | load <scene> | prefs | fresh | obb <folder> | # comment
+	// | pause <bool> | screen <w> <h> | wait <seconds> | load <scene> | prefs | fresh | obb <folder> | # comment
 	// (fresh: start as a new player, the saved data wiped; obb: the device's expansion folder, set before the start)
 	public static void Run(string line)
 	{
@@ -140,6 +140,12 @@ public static class Host
 			break;
 		case "load":
 			Application.LoadLevel(a[0]);
+			break;
+		case "pause":
+			Engine.Pause(bool.Parse(a[0]));
+			break;
+		case "screen":
+			Engine.SetScreen((int)F(a[0]), (int)F(a[1]));
 			break;
 		default:
 			Out("  unknown action " + verb);

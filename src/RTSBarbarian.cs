@@ -7,7 +7,6 @@ public class RTSBarbarian : PlayerController
 	public UIFilledSprite f1slider, f4slider;
 	public TweenColor f1Color;
 	public Transform bloodlust;
-	public AudioClip[] attackClips;
 	public AudioClip stormClip;
 	public AudioClip bloodlustClip;
 
@@ -95,8 +94,7 @@ public class RTSBarbarian : PlayerController
 	/// </summary>
 	void AttackHit()
 	{
-		if (AudioController.GetAudio())
-			aud.PlayOneShot(attackClips[UnityEngine.Random.Range(0, attackClips.Length)]);
+		PlayAttackVocal();
 		if (!attackTarget)
 			return;
 		foreach (Collider c in Physics.OverlapSphere(attackTrans.position, attackRange, 1 << 16))

@@ -328,7 +328,7 @@ public class BattleTests : GameTest
 		Assert.Equal(-1, Int("Play_Sound"));
 		Assert.True(pg.mute_vol.activeSelf && pg.mute_music.activeSelf);
 		Assert.True(Camera.main.GetComponent<AudioSource>().mute);
-		Engine.Pause(true);
+		Run("pause true");
 		Assert.Equal(0f, Time.timeScale);
 		Click("Panel - Pause/panel_pause/Button - Return");
 		Wait(2f);

@@ -454,7 +454,7 @@ public class MenuTests : GameTest
 	[InlineData(960, 640, 640)]
 	public void UiHeightFollowsTheScreenShape(int w, int h, int height)
 	{
-		Engine.SetScreen(w, h);
+		Run("screen " + w + " " + h);
 		Menu();
 		Assert.Equal(height, Get<UIRoot>("UI Root (2D)").manualHeight);
 	}

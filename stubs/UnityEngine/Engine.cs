@@ -142,15 +142,9 @@ namespace UnityEngine
 		static void WakeTree(GameObject go)
 		{
 			var all = new List<GameObject>();
-			GatherActive(go, all);
+			Gather(go, all, true);
 			foreach (var g in all)
 				foreach (var c in g.comps.ToArray()) if (c is MonoBehaviour mb) Wake(mb);
-		}
-		static void GatherActive(GameObject go, List<GameObject> all)
-		{
-			if (!go.activeInHierarchy) return;
-			all.Add(go);
-			foreach (var ch in go.transform.children) GatherActive(ch.gameObject, all);
 		}
 		internal static void Wake(MonoBehaviour mb)
 		{
@@ -210,10 +204,11 @@ namespace UnityEngine
 			}
 		}
 
-		static void Gather(GameObject go, List<GameObject> all)
+		static void Gather(GameObject go, List<GameObject> all, bool activeOnly = false)
 		{
+			if (activeOnly && !go.activeInHierarchy) return;
 			all.Add(go);
-			foreach (var ch in go.transform.children) Gather(ch.gameObject, all);
+			foreach (var ch in go.transform.children) Gather(ch.gameObject, all, activeOnly);
 		}
 		internal static void DestroyNow(Object obj)
 		{
