@@ -349,11 +349,11 @@ public static class MenuScene
 		return levels;
 	}
 
-	// Allies: prefab, unlock level (unlocked once past it), battle cost and cooldown.
+	// Allies: prefab, unlock level (unlocked once past it), battle cost and cooldown, the first level's life and damage.
 	static void Allies()
 	{
 		Transform[] prefabs = { Assets.Swordsman, Assets.Bowman, Assets.Knight };
-		int[] unlock = { 1, 3, 5 }, cost = { 10, 15, 25 };
+		int[] unlock = { 1, 3, 5 }, cost = { 10, 15, 25 }, health = { 120, 80, 200 }, damage = { 14, 12, 20 };
 		ui.allyData.allies = new Ally[prefabs.Length];
 		for (int id = 0; id < prefabs.Length; id++)
 		{
@@ -371,8 +371,8 @@ public static class MenuScene
 			{
 				a.allyLevels[l] = new AllyLevel();
 				a.allyLevels[l].level = l + 1;
-				a.allyLevels[l].health = (int)prefabs[id].GetComponent<EnemyController>().maxLife + 20 * l;
-				a.allyLevels[l].damage = (int)prefabs[id].GetComponent<EnemyController>().baseDamage + 3 * l;
+				a.allyLevels[l].health = health[id] + 20 * l;
+				a.allyLevels[l].damage = damage[id] + 3 * l;
 				a.allyLevels[l].price = 100 * l;
 			}
 			ui.allyData.allies[id] = a;

@@ -44,7 +44,6 @@ public class EnemySpawner : MonoBehaviour
 	void Start ()
 	{
 		
-		intervalPlus = Time.time + interval;
 		ll = GameObject.Find ("Level_logic").GetComponent<Level_logic> ();
 		dim = ll.GetComponent<DropItemManager> ();
 	}
@@ -54,6 +53,7 @@ public class EnemySpawner : MonoBehaviour
 		
 		
 		myT = GameObject.Find ("_EnemySpawnPoint").transform;
+		intervalPlus = Time.time + interval;
 		mark = GameObject.Find ("Tutorial_Mark");
 		yield return new WaitForSeconds (1);
 		Debug.Log ("Begin wave");
@@ -81,7 +81,7 @@ public class EnemySpawner : MonoBehaviour
 	{
 		// A timed wave starts only while fewer than five enemies are counted; each call restarts
 		// the interval.
-		if(Time.time > intervalPlus && enemyCount < 5)
+		if(myT != null && Time.time > intervalPlus && enemyCount < 5)
 		{
 			// Timed waves stop when interval is zero, and in KillBoss levels once every wave has
 			// been spawned, so only kills can trigger a wave there.
@@ -149,9 +149,9 @@ public class EnemySpawner : MonoBehaviour
 		dim.Drop (tran);
 
 		enemyCount--;
-		// Tutorial levels below 3 end through step 999 once all waves are out and the count is
+		// Tutorial levels 1 to 3 end through step 999 once all waves are out and the count is
 		// zero, skipping the win and next-wave checks.
-		if (ll != null && ll.isTutorial && ll.level < 3 && waveCount == waves.Length && enemyCount == 0) {
+		if (ll != null && ll.isTutorial && ll.level <= 3 && waveCount == waves.Length && enemyCount == 0) {
 			
 			StartCoroutine (ll.Tutorial (999));
 			return;

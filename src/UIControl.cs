@@ -754,9 +754,9 @@ public class UIControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Pays for the selected equipment upgrade. Coins are debited first, then iron, silver and gold
-    /// stones in that order, and the level rises only when all succeed. A coin shortfall offers the
-    /// store through a confirm dialog.
+    /// Pays for the selected equipment upgrade. Coins are checked first, then the stones; coins and
+    /// stones are taken together, and only then the level rises. A coin shortfall offers the store
+    /// through a confirm dialog.
     /// </summary>
     public void EquipUpgrade()
     {
@@ -766,9 +766,9 @@ public class UIControl : MonoBehaviour
         if (selectedEquipId < 4)
         {
             Armor armor = hero.armors[selectedEquipId];
-            if(Unibiller.DebitBalance("gold",armor.GetNextPrice()))
+            if(Unibiller.GetCurrencyBalance("gold") >= armor.GetNextPrice())
             {
-                if(stone.SubIron(armor.GetNextIron()) && stone.SubSilver(armor.GetNextSilver()) && stone.SubGold(armor.GetNextGold()))
+                if(PayUpgrade(armor.GetNextPrice(), armor.GetNextIron(), armor.GetNextSilver(), armor.GetNextGold()))
                 {
                     armor.Upgrade();
                     is_lvup = true;
@@ -785,9 +785,9 @@ public class UIControl : MonoBehaviour
         else if (selectedEquipId == 4)
         {
             PrimaryWeapon primaryWeapon = hero.primaryWeapon;
-            if(Unibiller.DebitBalance("gold",primaryWeapon.GetNextPrice()))
+            if(Unibiller.GetCurrencyBalance("gold") >= primaryWeapon.GetNextPrice())
             {
-                if(stone.SubIron(primaryWeapon.GetNextIron()) && stone.SubSilver(primaryWeapon.GetNextSilver()) && stone.SubGold(primaryWeapon.GetNextGold()))
+                if(PayUpgrade(primaryWeapon.GetNextPrice(), primaryWeapon.GetNextIron(), primaryWeapon.GetNextSilver(), primaryWeapon.GetNextGold()))
                 {
                     primaryWeapon.Upgrade();
                     is_lvup = true;
@@ -803,9 +803,9 @@ public class UIControl : MonoBehaviour
         else if (selectedEquipId == 5)
         {
             SecondWeapon secondWeapon = hero.secondWeapon;
-            if(Unibiller.DebitBalance("gold",secondWeapon.GetNextPrice()))
+            if(Unibiller.GetCurrencyBalance("gold") >= secondWeapon.GetNextPrice())
             {
-                if(stone.SubIron(secondWeapon.GetNextIron()) && stone.SubSilver(secondWeapon.GetNextSilver()) && stone.SubGold(secondWeapon.GetNextGold()))
+                if(PayUpgrade(secondWeapon.GetNextPrice(), secondWeapon.GetNextIron(), secondWeapon.GetNextSilver(), secondWeapon.GetNextGold()))
                 {
                     secondWeapon.Upgrade();
                     is_lvup = true;
@@ -827,6 +827,17 @@ public class UIControl : MonoBehaviour
             UpdateMoney();
             StartCoroutine(PlayUpgradeEquipAnim());
         }
+    }
+
+    /// <summary>
+    /// Takes an upgrade's coins and stones together; short of any stone it takes nothing.
+    /// </summary>
+    bool PayUpgrade(int price, int iron, int silver, int gold)
+    {
+        if(stone.GetIronNumber() < iron || stone.GetSilverNumber() < silver || stone.GetGoldNumber() < gold)
+            return false;
+        Unibiller.DebitBalance("gold", price);
+        return stone.SubIron(iron) && stone.SubSilver(silver) && stone.SubGold(gold);
     }
 
     /// <summary>
@@ -1039,12 +1050,13 @@ public class UIControl : MonoBehaviour
 
     /// <summary>
     /// The same skill index is refreshed, then the dialog is reopened to show the new values.
-    /// OnSkillUpgrade calls ShowMask again, adding a mask layer.
+    /// OnSkillUpgrade shows the mask again, so the dialog's own mask layer is hidden first.
     /// </summary>
     public void SkillUpgrade()
     {
         selectedSkill.Upgrade();
         UpdateSkillUI(selectedSkill.id, selectedSkill.id + 1);
+        HideMask();
         OnSkillUpgrade(selectedSkill.id);
     }
 
@@ -1710,6 +1722,8 @@ public class UIControl : MonoBehaviour
             Ally a = selected_Allies[i] as Ally;
             GameObject obj = Resources.Load("Ally/" + a.prefab_name) as GameObject;
             EnemyController ec = obj.GetComponent<EnemyController>();
+            ec.maxLife = a.GetCurrentLevelInfo().health;
+            ec.baseDamage = a.GetCurrentLevelInfo().damage;
             Transform tran = obj.transform;
             PrefabPool pp = new PrefabPool(tran);
             pp.preloadAmount = 20;

@@ -7,13 +7,14 @@ using Object = UnityEngine.Object;
 
 public class BattleTests : GameTest
 {
-	// Level 4 (kill the boss) with a ranger in top gear.
+	// Level 4 (kill the boss) with a ranger in top gear, after a minute in the menu (its level scene's timed waves wait for the battle).
 	static void StrongRangerAtLevel4()
 	{
 		Role(1, 4);
 		PlayerPrefs.SetInt("slot0Hero1PrimaryWeapon_Level", 5);
 		for (int i = 0; i < 4; i++) PlayerPrefs.SetInt("slot0Hero1Armor" + i + "_Level", 5);
 		Menu();
+		Wait(70f);
 		ToBattle(0);
 	}
 
@@ -94,10 +95,11 @@ public class BattleTests : GameTest
 		Assert.True(heroLow < hero.maxLife);
 	}
 
-	[Fact] // Job 16: an ally costs its slot's gold and waits its cooldown; short of gold nothing spawns; deaths are counted
+	[Fact] // Job 16: an ally costs its slot's gold, fights at its barracks level and waits its cooldown; short of gold nothing spawns; deaths are counted
 	public void AllyIsDeployedForItsGoldAfterItsCooldown()
 	{
 		Role(1, 4);
+		PlayerPrefs.SetInt("slot0Ally0_Level", 2);
 		Menu();
 		ToBattle(0);
 		AllySpawner sp = Get<AllySpawner>("_PlayerSpawn");
@@ -110,6 +112,8 @@ public class BattleTests : GameTest
 		Assert.Equal(gold - 10, LL.win_money);
 		EnemyController ally = Units(true).Single();
 		Assert.Equal("Swordsman", ally.name);
+		Assert.Equal(160f, ally.maxLife);
+		Assert.Equal(20f, ally.baseDamage);
 		Assert.True(Vector3.Distance(Go("_PlayerSpawnPoint").transform.position, ally.transform.position) < 3f);
 		Wait(0.5f);
 		Assert.True(Get<UIFilledSprite>("Ally1").fillAmount > 0f);
@@ -287,10 +291,10 @@ public class BattleTests : GameTest
 		Assert.Equal(256, Get<UICamera>("UI Root (2D)/Camera").eventReceiverMask.value);
 	}
 
-	[Theory] // Job 20: levels 2 (skill 1 steps) and 3 (ally steps) play through OK clicks and the pointed buttons to the win
-	[InlineData(0, 2)]
-	[InlineData(3, 3)]
-	public void Level2And3TutorialsLeadToTheWin(int hero, int level)
+	[Theory] // Job 20: levels 2 (skill 1 steps) and 3 (ally steps) play through OK clicks and the pointed buttons to the win and its button to the menu
+	[InlineData(0, 2, "Button - Barrack")]
+	[InlineData(3, 3, "Button - Hero")]
+	public void Level2And3TutorialsLeadToTheWin(int hero, int level, string next)
 	{
 		Role(hero, level);
 		Menu();
@@ -305,6 +309,9 @@ public class BattleTests : GameTest
 		Assert.Equal(level + 1, Int("slot0game_level"));
 		Assert.True(LL.currentStep > 2);
 		Assert.True(WaitUntil(() => Go("Panel - Win").transform.localPosition.x == 0f, 5f));
+		Click(next);
+		Wait(3f);
+		Assert.Equal("Menu", Scene);
 	}
 
 	[Fact] // Job 10: pause stops time and resume runs it; sound and music settings are kept; return goes to the menu

@@ -143,7 +143,7 @@ public class MenuTests : GameTest
 		Assert.False(m.heads[0].activeSelf);
 	}
 
-	[Fact] // EquipUpgrade short of stones: the level stays and the message says so
+	[Fact] // EquipUpgrade short of stones: the level and the gold stay and the message says so
 	public void UpgradeShortOfStonesKeepsTheLevelAndSaysSo()
 	{
 		Role(0, 5, gold: 500);
@@ -152,6 +152,7 @@ public class MenuTests : GameTest
 		Click("Panel - EquipUpgrade/Button - Upgrade");
 		Wait(1f);
 		Assert.Equal(0, Int("slot0Hero0Armor1_Level"));
+		Assert.Equal(500m, Gold);
 		Assert.True(UI.message_panel.activeSelf);
 		Assert.Equal("NoStone", UI.message_panel.transform.Find("Label - title").GetComponent<UILabel>().text);
 		Click("Button - OK");
@@ -224,6 +225,7 @@ public class MenuTests : GameTest
 		Assert.Equal(1, Int("slot0Hero1Skill1_Level"));
 		Assert.Equal("2", Get<SkillItem>("Skill1").level.text);
 		Click("Panel - SkillUpgrade/Button - Close");
+		Assert.False(UI.maskLayer.activeSelf);
 		Click("Skill5");
 		Assert.True(p.lock_icon.gameObject.activeSelf);
 		Click("Panel - SkillUpgrade/Button - Upgrade");
