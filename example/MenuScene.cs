@@ -120,7 +120,14 @@ public static class MenuScene
 		// Hero screen: equipment, skills and their upgrade dialogs.
 		ui.heroPanel = Tween<TweenPosition>(Make.Go("Panel - Hero", root));
 		Transform hp = ui.heroPanel.transform;
-		ui.initCheckbox = Make.Go("Tab - Equip", hp).AddComponent<UICheckbox>();
+		string[] heroTabs = { "Tab - Equip", "Tab - Skill", "Tab - Attribute" };
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject tab = Btn(heroTabs[i], hp, "ShowHeroPanel");
+			tab.GetComponent<UIButtonMessage>().argument = i;
+			tab.AddComponent<UICheckbox>().radioButtonRoot = hp;
+		}
+		ui.initCheckbox = hp.Find("Tab - Equip").GetComponent<UICheckbox>();
 		ui.equipPanel = Make.Go("Panel - Equip", hp);
 		EquipUIPanel equips = ui.equipPanel.AddComponent<EquipUIPanel>();
 		equips.equipUIItems = new EquipUIItem[6];
@@ -164,8 +171,7 @@ public static class MenuScene
 		ui.upgrade_anim.SetActive(false);
 
 		// Hero picker and role name: the cards, the introduction, the name panel.
-		GameObject picker = Make.Go("Panel - SelectHero", root, 2000f, 0f, 0f);
-		Tween<TweenPosition>(picker);
+		TweenPosition picker = Slide(Make.Go("Panel - SelectHero", root, 2000f, 0f, 0f));
 		ui.heroUiPanel = Make.Go("Panel - Heroes", picker.transform);
 		Tween<TweenAlpha>(ui.heroUiPanel);
 		foreach (Hero hero in ui.heroesData.heroes)
@@ -214,7 +220,7 @@ public static class MenuScene
 		Btn("Button - Close", ui.credites_panel.transform, "HideCreadits");
 		ui.credites_panel.SetActive(false);
 		Btn("Button - Credits", root, "ShowCredits");
-		ui.shop = Tween<TweenPosition>(Make.Go("Panel - Store", root));
+		ui.shop = Slide(Make.Go("Panel - Store", root, 2000f, 0f, 0f));
 		ui.gold_parent = Make.Go("Grid", ui.shop.transform).AddComponent<UIGrid>().transform;
 		ui.btn_store = Btn("Button - Store", root, "ShowShop");
 		ui.btn_store.AddComponent<UICheckbox>();
@@ -230,6 +236,17 @@ public static class MenuScene
 		ui.upgrade_completed_audio = Make.Clip("upgrade_completed");
 		ui.audio_source = root.gameObject.AddComponent<AudioSource>();
 		Make.Fill(ui);
+
+		// The return and store buttons' tweens that ShowStore and CreateRole play: the hero picker's return takes the
+		// picker out and the role screen in, the role screen's return takes it out and the login panels in, the
+		// bars' return takes the screens and bars out and the login panels in, the login's store button the reverse.
+		UITweener[] roles = { ui.SelectRole_L, ui.SelectRole_R, ui.SelectRole, ui.CR_Return }, login = { ui.lLogin, ui.rLogin, ui.login_SelectRole, ui.playButton };
+		UITweener[] bars = { ui.shop, ui.topBar, ui.returnButton, ui.moneyAndGem, ui.bottomButton };
+		Moves(ui.sh_return, new UITweener[] { picker, ui.SH_Return }, roles);
+		Moves(ui.CR_Return.gameObject, roles, login);
+		Moves(ui.btn_return, bars, login);
+		Moves(ui.btn_return, new UITweener[] { ui.heroPanel, ui.barrackPanel });
+		Moves(ui.login_store, login, bars);
 	}
 
 	// A button whose click sends message to UIControl.
@@ -245,6 +262,25 @@ public static class MenuScene
 		T t = go.AddComponent<T>();
 		t.enabled = false;
 		return t;
+	}
+
+	// A panel that its TweenPosition slides from where it is built to the centre.
+	static TweenPosition Slide(GameObject go)
+	{
+		TweenPosition t = Tween<TweenPosition>(go);
+		t.from = go.transform.localPosition;
+		return t;
+	}
+
+	// A button's tweens (UIButtonTween), one for each panel it moves: back, then forth.
+	static void Moves(GameObject button, UITweener[] back, params UITweener[] forth)
+	{
+		for (int i = 0; i < back.Length + forth.Length; i++)
+		{
+			UIButtonTween bt = button.AddComponent<UIButtonTween>();
+			bt.tweenTarget = (i < back.Length ? back[i] : forth[i - back.Length]).gameObject;
+			bt.playDirection = i < back.Length ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward;
+		}
 	}
 
 	static GameObject Dialog(string name, Transform parent, string yes, string yesMsg, string no, string noMsg)
@@ -331,10 +367,11 @@ public static class MenuScene
 		ui.heroesData.heroes = heroes;
 	}
 
-	// Six levels of a piece: its values, the prices and stone costs that rise with the level.
+	// Six levels of a piece: its values, the prices and stone costs that rise with the level, at most two stone kinds a
+	// level (the upgrade dialog has two stone boxes).
 	static EquipLevel[] Levels(string icon, params int[] value)
 	{
-		int[] price = { 0, 100, 250, 500, 900, 1500 }, iron = { 0, 1, 2, 3, 4, 5 }, silver = { 0, 0, 1, 2, 3, 4 }, gold = { 0, 0, 0, 1, 2, 3 };
+		int[] price = { 0, 100, 250, 500, 900, 1500 }, iron = { 0, 1, 2, 3, 0, 0 }, silver = { 0, 0, 1, 2, 3, 4 }, gold = { 0, 0, 0, 0, 1, 2 };
 		EquipLevel[] levels = new EquipLevel[value.Length];
 		for (int i = 0; i < value.Length; i++)
 		{

@@ -15,7 +15,8 @@ public class MenuTests : GameTest
 		Wait(1f);
 	}
 
-	[Fact] // Job 2: a new player picks a hero, names the role; the slot, name and hero are saved and the level loads
+	[Fact] // Job 2: a new player picks a hero, names the role; the slot, name and hero are saved, the level loads and the
+	// return tweens take the picker out and bring the login panels in
 	public void FirstRoleIsSavedAndItsLevelLoads()
 	{
 		Menu();
@@ -36,6 +37,8 @@ public class MenuTests : GameTest
 		Assert.Equal(1, Int("slot0hero"));
 		Assert.Equal(1, Get<Level_logic>("Level_logic").level);
 		Assert.Equal(1024f, UI.RoleNamePanel.transform.localPosition.x);
+		Assert.Equal(1f, UI.lLogin.tweenFactor);
+		Assert.Equal(2000f, Go("Panel - SelectHero").transform.localPosition.x);
 	}
 
 	[Fact] // CreateRole refuses an empty name: nothing saved, the name panel stays
@@ -175,6 +178,8 @@ public class MenuTests : GameTest
 		Assert.False(UI.equipUpgradePanel.gameObject.activeSelf);
 		Assert.True(UI.btn_store.GetComponent<UICheckbox>().isChecked);
 		Assert.False(UI.maskLayer.activeSelf);
+		Wait(1.5f);
+		Assert.Equal(Vector3.zero, UI.shop.transform.localPosition);
 	}
 
 	[Fact] // at the top level the upgrade button is off and no dialog opens
@@ -190,8 +195,8 @@ public class MenuTests : GameTest
 		Assert.False(UI.maskLayer.activeSelf);
 	}
 
-	[Fact] // two stone boxes: iron first, then silver before gold; a third cost has no box, yet all three are paid
-	public void StoneCostsShowIronThenSilverAndAllArePaid()
+	[Fact] // two stone boxes: iron first, then silver before gold; a level costs at most two kinds, and those are paid
+	public void StoneCostsShowIronThenSilverAndBothArePaid()
 	{
 		Role(0, 5, gold: 2000, stones: 5);
 		PlayerPrefs.SetInt("slot0Hero0Armor3_Level", 2);
@@ -205,7 +210,7 @@ public class MenuTests : GameTest
 		Assert.False(p.icon_gold.activeSelf || p.icon_gold_2.activeSelf || p.icon_silver.activeSelf);
 		Click("Panel - EquipUpgrade/Button - Upgrade");
 		Assert.Equal(3, Int("slot0Hero0Armor3_Level"));
-		Assert.Equal(new[] { 2, 3, 4 }, new[] { Int("IronStone"), Int("SilverStone"), Int("GoldStone") });
+		Assert.Equal(new[] { 2, 3, 5 }, new[] { Int("IronStone"), Int("SilverStone"), Int("GoldStone") });
 	}
 
 	[Fact] // Job 5: a skill's click shows it, SkillUpgrade raises it; a locked skill is shown locked and stays
@@ -287,7 +292,7 @@ public class MenuTests : GameTest
 		Assert.Equal("Level full", Get<AllyItem>("Ally1").level.GetComponent<UILabel>().text);
 	}
 
-	[Fact] // Job 7: the hero screen opens as remembered, its tabs switch, the camera slides, credits show and hide
+	[Fact] // Job 7: the hero screen opens as remembered, its three tabs switch, the camera slides, credits show and hide
 	public void HeroScreenTabsCameraAndCredits()
 	{
 		Role(0, 5);
@@ -295,9 +300,14 @@ public class MenuTests : GameTest
 		Assert.True(UI.btn_hero.isChecked);
 		Assert.Equal(1f, UI.heroPanel.tweenFactor);
 		Assert.Equal(4f, Go("Camera_3D").transform.position.x, 2);
-		Send("ShowHeroPanel", "2");
+		Click("Tab - Skill");
+		Assert.Equal(0f, UI.skillPanel.transform.localPosition.x);
+		Click("Tab - Attribute");
 		Assert.Equal(0f, UI.attributePanel.transform.localPosition.x);
-		Assert.Equal(1000f, UI.equipPanel.transform.localPosition.x);
+		Assert.Equal(1000f, UI.skillPanel.transform.localPosition.x);
+		Click("Tab - Equip");
+		Assert.Equal(0f, UI.equipPanel.transform.localPosition.x);
+		Assert.Equal(1000f, UI.attributePanel.transform.localPosition.x);
 		Click("Button - Credits");
 		Assert.True(UI.credites_panel.activeSelf && UI.maskLayer.activeSelf);
 		Click("Panel - Credits/Button - Close");
@@ -338,6 +348,7 @@ public class MenuTests : GameTest
 			break;
 		case GotoType.shop:
 			Assert.True(UI.btn_store.GetComponent<UICheckbox>().isChecked);
+			Assert.Equal(Vector3.zero, UI.shop.transform.localPosition);
 			break;
 		case GotoType.barrack:
 			Assert.True(UI.btn_barrack.isChecked);
