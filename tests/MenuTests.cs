@@ -146,16 +146,19 @@ public class MenuTests : GameTest
 		Assert.False(m.heads[0].activeSelf);
 	}
 
-	[Fact] // EquipUpgrade short of stones: the level and the gold stay and the message says so
+	[Fact] // EquipUpgrade short of one stone kind: the level, the gold and the other stones stay and the message says so
 	public void UpgradeShortOfStonesKeepsTheLevelAndSaysSo()
 	{
 		Role(0, 5, gold: 500);
+		PlayerPrefs.SetInt("slot0Hero0Armor1_Level", 1);
+		PlayerPrefs.SetInt("IronStone", 5);
 		Menu(GotoType.hero);
 		Click("Equip1");
 		Click("Panel - EquipUpgrade/Button - Upgrade");
 		Wait(1f);
-		Assert.Equal(0, Int("slot0Hero0Armor1_Level"));
+		Assert.Equal(1, Int("slot0Hero0Armor1_Level"));
 		Assert.Equal(500m, Gold);
+		Assert.Equal(5, Int("IronStone"));
 		Assert.True(UI.message_panel.activeSelf);
 		Assert.Equal("NoStone", UI.message_panel.transform.Find("Label - title").GetComponent<UILabel>().text);
 		Click("Button - OK");
@@ -219,9 +222,7 @@ public class MenuTests : GameTest
 	{
 		Role(1, 5);
 		Menu(GotoType.hero);
-		Send("ShowHeroPanel", "1");
-		Assert.Equal(0f, UI.skillPanel.transform.localPosition.x);
-		Assert.Equal(1000f, UI.equipPanel.transform.localPosition.x);
+		Click("Tab - Skill");
 		Click("Skill1");
 		SkillUpgradePanel p = UI.skillUpgradePanel;
 		Assert.True(p.gameObject.activeSelf);
