@@ -4,12 +4,12 @@ using UnityEngine;
 public static class Assets
 {
 	// Layers: 8 UI, 9 ground, 10/11 friendly/enemy unit roots, 12/13 their sensors, 14 pickups, 15/16 hit
-	// colliders, 17 auras, 18 move and tutorial triggers, 19/20 friendly/enemy shots, 29 tutorial highlight.
+	// colliders, 17 auras, 18 move and tutorial triggers, 19/20 friendly/enemy shots, 21 bombs, 29 tutorial highlight.
 	public const int UI = 8, Ground = 9, Friend = 10, Foe = 11, FriendSensor = 12, FoeSensor = 13, Loot = 14,
-		FriendHit = 15, FoeHit = 16, Aura = 17, Trigger = 18, FriendShot = 19, FoeShot = 20;
+		FriendHit = 15, FoeHit = 16, Aura = 17, Trigger = 18, FriendShot = 19, FoeShot = 20, Bomb = 21;
 
-	public static Transform Goblin, Archer, Ogre, Swordsman, Bowman, Knight;
-	public static Transform Blood, GreedBlood, ArrowF, ArrowE, Spear, IceSpear, Nova, ArrowRain, Starfall;
+	public static Transform Goblin, Archer, Ogre, Crossbowman, Rifleman, Shaman, FireImp, FrostTroll, Brute, Swordsman, Bowman, Knight;
+	public static Transform Blood, GreedBlood, ArrowF, ArrowE, Bolt, Spear, IceSpear, Nova, ArrowRain, Starfall;
 	public static Transform IceShield, Bloodlust, Heal, Revive, AngelShield;
 	public static ItemCollider[] Pickups;
 	public static GameObject LifeBar, MapIcon, GoldItemPrefab;
@@ -17,8 +17,8 @@ public static class Assets
 
 	public static void Build()
 	{
-		// Which layers meet in trigger tests: sensors, auras, triggers and shots each meet one layer.
-		int[,] meet = { { FriendSensor, Foe }, { FoeSensor, Friend }, { Aura, Friend }, { Trigger, Friend }, { FriendShot, FoeHit }, { FoeShot, FriendHit } };
+		// Which layers meet in trigger tests: sensors, auras, triggers and shots each meet one layer; bombs hit the ground.
+		int[,] meet = { { FriendSensor, Foe }, { FoeSensor, Friend }, { Aura, Friend }, { Trigger, Friend }, { FriendShot, FoeHit }, { FoeShot, FriendHit }, { Bomb, Ground } };
 		for (int a = 0; a < 32; a++)
 		{
 			for (int b = a; b < 32; b++)
@@ -57,6 +57,7 @@ public static class Assets
 		AngelShield.GetComponent<TweenScale>().enabled = false;
 		ArrowF = Shot("Arrow", FriendShot, 15f);
 		ArrowE = Shot("EnemyArrow", FoeShot, 12f);
+		Bolt = Shot("EnemyBolt", FoeShot, 10f);
 		Spear = Shot("WandBolt", FriendShot, 12f);
 		IceSpear = Shot("IceSpear", FriendShot, 15f);
 		Transform star = Fx("Star", typeof(TimedParticleEmitter), typeof(RotateStar));
@@ -69,13 +70,21 @@ public static class Assets
 		Pickups = new ItemCollider[] { Pickup("Gold", ItemsKind.gold), Pickup("Gem", ItemsKind.gem), Pickup("IronStone", ItemsKind.iron_stone),
 			Pickup("SilverStone", ItemsKind.silver_stone), Pickup("GoldStone", ItemsKind.gold_stone), Pickup("HeroPiece", ItemsKind.hero_piece) };
 
-		// name, ally, life, damage, shield, reach, ranged, boss
-		Goblin = Unit("Goblin", false, 90f, 12f, 0f, 1.5f, false, false);
-		Archer = Unit("Orc Archer", false, 70f, 10f, 0f, 7f, true, false);
-		Ogre = Unit("Ogre", false, 400f, 25f, 3f, 2f, false, true);
-		Swordsman = Unit("Swordsman", true, 120f, 14f, 2f, 1.5f, false, false);
-		Bowman = Unit("Bowman", true, 80f, 12f, 0f, 7f, true, false);
-		Knight = Unit("Knight", true, 200f, 20f, 4f, 1.5f, false, false);
+		// name, ally, life, damage, shield, reach (over 3: a ranged unit), attack event, boss
+		Goblin = Unit("Goblin", false, 90f, 12f, 0f, 1.5f, "Attack", false);
+		Archer = Unit("Orc Archer", false, 70f, 10f, 0f, 7f, "ReleaseArrow", false);
+		Ogre = Unit("Ogre", false, 400f, 25f, 3f, 2f, "Attack", true);
+		Crossbowman = Unit("Orc Crossbowman", false, 220f, 14f, 0f, 7f, "CrossbowShoot", false);
+		Rifleman = Unit("Goblin Rifleman", false, 200f, 12f, 0f, 7f, "RifleShoot", false);
+		Shaman = Unit("Orc Shaman", false, 200f, 14f, 0f, 7f, "OnWandAttack", false);
+		FireImp = Unit("Fire Imp", false, 220f, 6f, 0f, 2.5f, "FireStart", false);
+		FrostTroll = Unit("Frost Troll", false, 400f, 14f, 0f, 1.5f, "Attack", false);
+		FrostTroll.GetComponent<EnemyController>().iceAttack = true;
+		Brute = Unit("Orc Brute", false, 400f, 16f, 0f, 1.5f, "Attack", false);
+		Brute.GetComponent<EnemyController>().bashAttack = true;
+		Swordsman = Unit("Swordsman", true, 120f, 14f, 2f, 1.5f, "Attack", false);
+		Bowman = Unit("Bowman", true, 80f, 12f, 0f, 7f, "ReleaseArrow", false);
+		Knight = Unit("Knight", true, 200f, 20f, 4f, 1.5f, "Attack", false);
 		foreach (Transform t in new Transform[] { Swordsman, Bowman, Knight })
 		{
 			Engine.RegisterResource("Ally/" + t.name, t.gameObject);
@@ -133,9 +142,11 @@ public static class Assets
 	}
 
 	// An enemy or an ally: root collider, hit collider, sensor and range triggers, an animated body whose
-	// events reach the controller through EventController.
-	static Transform Unit(string name, bool ally, float life, float damage, float shield, float reach, bool ranged, bool boss)
+	// events reach the controller through EventController; its attack clip fires the attack event, with the parts
+	// that attack uses (bow or crossbow and arrow, rifle's muzzle flash, wand and bolt, flame and where it burns).
+	static Transform Unit(string name, bool ally, float life, float damage, float shield, float reach, string attack, bool boss)
 	{
+		bool ranged = reach > 3f;
 		GameObject go = Make.Prefab(name);
 		Make.Box(go, ally ? Friend : Foe, new Vector3(1f, 2f, 1f), false, 1f);
 		NavMeshAgent agent = go.AddComponent<NavMeshAgent>();
@@ -160,22 +171,37 @@ public static class Assets
 		GameObject body = Make.Go("EnemyBody", go.transform);
 		body.AddComponent<EventController>().ec = ec;
 		ec.avatar = body.AddComponent<Animator>();
-		if (ranged)
+		float length = 1f;
+		switch (attack)
 		{
-			ec.avatar.AddState("Attack", "Attack", 1f, (0.2f, "PullArrow"), (0.5f, "ReleaseArrow"));
+		case "ReleaseArrow":
+		case "CrossbowShoot":
 			ec.arrowTransform = Make.Go("Bow", go.transform, 0f, 1.4f, 0.5f).transform;
 			ec.arrowProjectile = ally ? ArrowF : ArrowE;
+			break;
+		case "RifleShoot":
+			ec.muzzleFlash = Make.Go("Muzzle", go.transform, 0f, 1.4f, 0.8f).AddComponent<ParticleSystem>();
+			break;
+		case "OnWandAttack":
+			ec.wandTransform = Make.Go("Wand", go.transform, 0.3f, 1.5f, 0.5f).transform;
+			ec.wandProjectile = Bolt;
+			break;
+		case "FireStart":
+			// The flame burns for about 2.75 s; the clip and the time between attacks last as long.
+			ec.acd = length = 3f;
+			ec.fireParticle = Make.Go("Flame", go.transform, 0f, 1.2f, 0.6f).AddComponent<ParticleSystem>();
+			ec.firePos = Make.Go("FirePos", go.transform, 0f, 1f, 1.5f).transform;
+			break;
 		}
-		else
-		{
-			ec.avatar.AddState("Attack", "Attack", 1f, (0.5f, "Attack"));
-		}
+		ec.avatar.AddState("Attack", "Attack", length, attack == "ReleaseArrow" ? new[] { (0.2f, "PullArrow"), (0.5f, attack) } : new[] { (0.5f, attack) });
 		ec.avatar.AddState("Die", "Die", 1.5f);
 		Make.Box(Make.Go("HitBox", go.transform), ally ? FriendHit : FoeHit, new Vector3(1f, 2f, 1f), false, 1f);
 		ec.attackSensorMethod = Sensor<AttackSensor>("Sensor", go.transform, ally ? FriendSensor : FoeSensor, 16f);
 		ec.attackRangeMethod = Sensor<AttackRange>("Range", go.transform, ally ? FriendSensor : FoeSensor, reach * 2f + 1f);
 		Make.Go("HUDPivot", go.transform, 0f, 2.5f, 0f);
 		ec.neckTransform = Make.Go("Neck", go.transform, 0f, 1.6f, 0f).transform;
+		ec.stunObj = Make.Go("Stun", go.transform, 0f, 2.4f, 0f);
+		ec.stunObj.SetActive(false);
 		Make.Fill(ec, "attackTrans");
 		return go.transform;
 	}

@@ -117,6 +117,11 @@ public static class BattleScene
 		GameObject[] buttons = new GameObject[4];
 		for (int k = 1; k <= 4; k++)
 		{
+			// The barbarian has skill 1 and bloodlust only.
+			if (id == 0 && (k == 2 || k == 3))
+			{
+				continue;
+			}
 			GameObject b = buttons[k - 1] = Make.Go("Progress Bar-Skill" + k, sb.transform, 100f * k - 400f, 0f, 0f);
 			Set(pc, "f" + k + "slider", b.AddComponent<UIFilledSprite>());
 			Set(pc, "f" + k + "Color", Tween<TweenColor>(b));
@@ -126,8 +131,7 @@ public static class BattleScene
 				Assets.Button(b, go, "Cast" + k);
 			}
 		}
-		bool one = id == 0;
-		sb.AddComponent<SkillIconIndex>().skills_ui = new GameObject[] { buttons[0], one ? null : buttons[1], one ? null : buttons[2], null, null, buttons[3] };
+		sb.AddComponent<SkillIconIndex>().skills_ui = new GameObject[] { buttons[0], buttons[1], buttons[2], null, null, buttons[3] };
 
 		Animator an = pc.avatar;
 		AudioClip clip = Make.Clip(names[id] + "_attack");
@@ -207,15 +211,20 @@ public static class BattleScene
 		Make.Box(Make.Go("HitBox", go.transform), Assets.FriendHit, new Vector3(1f, 2f, 1f), false, 1f);
 		pc.attackRangeMethod = Assets.Sensor<AttackRange>("AttackRange", go.transform, Assets.FriendSensor, 16f);
 		pc.neckTransform = Make.Go("Neck", go.transform, 0f, 1.6f, 0f).transform;
+		pc.stunObj = Make.Go("Stun", go.transform, 0f, 2.4f, 0f);
+		pc.stunObj.SetActive(false);
 		return pc;
 	}
 
+	// The ranger's bow (and its mirror's): arrows every 0.6 s (the interval rapid fire restores), and the Cast1 clip's
+	// events (slow motion and camera, rapid fire, the cast's arrow).
 	static void Bow(PlayerController pc, Animator an)
 	{
 		Set(pc, "arrowTransform", Make.Go("Bow", pc.transform, 0f, 1.4f, 0.5f).transform);
 		Set(pc, "arrowProjectile", Assets.ArrowF);
+		pc.acd = 0.6f;
 		an.AddState("Attack", "Attack", 0.7f, (0.1f, "PullArrow"), (0.4f, "ReleaseArrow"));
-		an.AddState("Cast1", "Cast", 1f);
+		an.AddState("Cast1", "Cast", 1f, (0.1f, "Cast1Prepare"), (0.5f, "Cast1Start"), (0.8f, "Cast1End"));
 		an.AddState("Cast2", "Cast", 1f);
 		an.AddState("Cast3", "Cast", 1f);
 	}

@@ -24,8 +24,9 @@ public static class Scenes
 		Engine.RegisterScene("Effects", 4 + LevelCount, Effects);
 	}
 
-	// Small parts in one view: the free camera (CameraFly), a shield that ripples where it is clicked (ForceField)
-	// and the enemy kinds laid out from the "Enemy" pool (ShowEnemiesKind).
+	// Small parts in one view: the free camera (CameraFly), a shield that ripples where it is clicked (ForceField),
+	// the enemy kinds laid out from the "Enemy" pool (ShowEnemiesKind) and a bomb thrown at the ground
+	// (BombProjectile; the blast sounds from the thrower, tagged Player).
 	static void Effects()
 	{
 		GameObject cam = Make.Go("Main Camera", null, 0f, 1f, -10f);
@@ -46,6 +47,18 @@ public static class Scenes
 			pool._perPrefabPoolOptions.Add(pp);
 		}
 		Make.Go("ShowEnemiesKind").AddComponent<ShowEnemiesKind>();
+		GameObject thrower = Make.Go("Thrower", null, 6f, 3f, 6f);
+		thrower.tag = "Player";
+		thrower.AddComponent<AudioSource>();
+		Make.Box(Make.Go("Ground", null, 6f, -0.5f, 10f), Assets.Ground, new Vector3(6f, 1f, 8f), false);
+		GameObject bomb = Make.Go("Bomb", null, 6f, 3f, 6.5f);
+		bomb.transform.rotation = Quaternion.Euler(45f, 0f, 0f);
+		Make.Box(bomb, Assets.Bomb, new Vector3(0.3f, 0.3f, 0.3f), false);
+		bomb.AddComponent<Rigidbody>();
+		bomb.AddComponent<ParticleSystem>().Play();
+		BombProjectile bp = bomb.AddComponent<BombProjectile>();
+		bp.flame = Make.Prefab("Flame");
+		bp.expClip = Make.Clip("blast");
 	}
 
 	static void Story()
@@ -83,7 +96,7 @@ public static class Scenes
 			new EnemyWave[] { W(Assets.Goblin, 2), W(Assets.Goblin, 1, Assets.Archer, 1) },
 			new EnemyWave[] { W(Assets.Goblin, 2), W(Assets.Ogre, 1) },
 			new EnemyWave[] { W(Assets.Goblin, 3), W(Assets.Goblin, 1, Assets.Archer, 2), W(Assets.Ogre, 1) },
-			new EnemyWave[] { W(Assets.Goblin, 3), W(Assets.Archer, 2) },
+			new EnemyWave[] { W(Assets.Goblin, 3), W(Assets.Crossbowman, 1), W(Assets.Rifleman, 1), W(Assets.Shaman, 1), W(Assets.FireImp, 1), W(Assets.FrostTroll, 1), W(Assets.Brute, 1) },
 			new EnemyWave[] { W(Assets.Goblin, 4), W(Assets.Goblin, 2, Assets.Archer, 2) },
 		};
 		Item[][] loot = {

@@ -64,10 +64,11 @@ public class BattleTests : GameTest
 		Assert.Equal(LL.win_money, (int)Gold);
 	}
 
-	[Fact] // Job 15: units walk, sense and attack; hits cost the table's damage less the shield; the dead return to the pool
+	[Fact] // Job 15: units walk, sense and attack; hits cost the table's damage less the shield; the dead return to the pool;
+	// level 5's kinds each hit the hero: crossbow, rifle, wand, fire, ice (freeze) and bash (stun, its mark shown)
 	public void UnitsFightAndTheDeadReturnToThePool()
 	{
-		Role(1, 4);
+		Role(1, 5);
 		Menu();
 		ToBattle(0);
 		EnemyController first = null;
@@ -75,6 +76,7 @@ public class BattleTests : GameTest
 		Assert.True(WaitUntil(() => (first = Units().FirstOrDefault()) != null, 4f));
 		float x0 = first.transform.position.x, xMin = x0;
 		PlayerController hero = Hero;
+		Assert.False(first.stunObj.activeSelf || hero.stunObj.activeSelf);
 		float heroLow = hero.maxLife;
 		WaitUntil(() =>
 		{
@@ -88,10 +90,25 @@ public class BattleTests : GameTest
 		}, 40f);
 		Assert.True(first.IsDead());
 		Assert.True(x0 - xMin > 20f);
-		Assert.All(lives.Distinct(), l => Assert.Equal(0f, (first.maxLife - l) % 25f));
+		Assert.All(lives.Distinct(), l => Assert.Equal(0f, (first.maxLife - l) % Field<float>(hero, "currentDamage")));
 		Assert.True(lives.Distinct().Count() > 2);
 		Assert.True(WaitUntil(() => !first.gameObject.activeInHierarchy, 6f));
 		Assert.True(heroLow < hero.maxLife);
+		HashSet<string> seen = new HashSet<string>();
+		float life = Life(hero);
+		string[] all = { "Orc Crossbowman", "Goblin Rifleman", "Orc Shaman", "Fire Imp", "Frost Troll", "Orc Brute", "EnemyArrow(Clone)", "EnemyBolt(Clone)", "flash", "flame", "frozen", "stunned" };
+		Assert.True(WaitUntil(() =>
+		{
+			List<EnemyController> now = Units();
+			if (Life(hero) < life && now.Count == 1) seen.Add(now[0].name); // hurt by the one unit fighting
+			life = Life(hero);
+			if (now.Exists(e => e.muzzleFlash.isPlaying)) seen.Add("flash");
+			if (now.Exists(e => e.fireParticle.isPlaying)) seen.Add("flame");
+			if (Field<bool>(hero, "isFreezed")) seen.Add("frozen");
+			if (Field<bool>(hero, "isStuned") && hero.stunObj.activeSelf) seen.Add("stunned");
+			foreach (SpearProjectile s in Object.FindObjectsOfType(typeof(SpearProjectile))) if (!Field<bool>(s, "isMoving")) seen.Add(s.name); // stopped on a hit
+			return seen.IsSupersetOf(all);
+		}, 240f), string.Join(",", all.Except(seen)));
 	}
 
 	[Fact] // Job 16: an ally costs its slot's gold and waits its cooldown; short of gold nothing spawns; deaths are counted
@@ -148,8 +165,11 @@ public class BattleTests : GameTest
 		Assert.Equal(RTSController.ControlState.Normal, Field<RTSController.ControlState>(Get<RTSController>("_Scripts"), "state"));
 	}
 
-	[Theory] // Job 17: area cast (arrow rain: stars fall, turn, vanish), instant nova (freezes around), heal mode, angel (invincible)
+	[Theory] // Job 17: area cast (arrow rain: stars fall, turn, vanish), the ranger's Cast1 clip (slow motion, camera, rapid fire,
+	// the cast's arrow), instant nova (freezes around), heal mode, angel (invincible), the barbarian's storm (its only cast button)
 	[InlineData(1, 3)]
+	[InlineData(1, 2)]
+	[InlineData(0, 1)]
 	[InlineData(3, 2)]
 	[InlineData(2, 1)]
 	[InlineData(2, 3)]
@@ -162,7 +182,17 @@ public class BattleTests : GameTest
 		string button = "Progress Bar-Skill" + skill;
 		Assert.True(WaitUntil(() => Get<UIFilledSprite>(button).fillAmount == 0f, 60f));
 		EnemyController e = null;
-		if (hero == 1)
+		if (hero == 1 && skill == 2)
+		{
+			// The mirror plays the ranger's Cast1 clip; rapid fire brings the 0.6 s attack interval down to 0.4.
+			Assert.Equal(0.6f, p.acd);
+			Assert.True(WaitUntil(() => Field<Transform>(p, "attackTarget") != null, 30f));
+			Vector3 cam = Camera.main.transform.position;
+			Click(button);
+			Assert.True(WaitUntil(() => Time.timeScale == 0.4f && Camera.main.transform.position != cam, 1f));
+			Assert.True(WaitUntil(() => p.acd == 0.4f && Object.FindObjectsOfType(typeof(SpearProjectile)).Any(s => Field<DamageEffect>(s, "damage").bounty == 3), 3f));
+		}
+		else if (hero == 1)
 		{
 			Assert.True(WaitUntil(() => (e = Units().FirstOrDefault(u => u.transform.position.x < 25f)) != null, 30f));
 			Click(button);
@@ -181,6 +211,12 @@ public class BattleTests : GameTest
 			Assert.True(WaitUntil(() => (e = Units().FirstOrDefault(u => Vector3.Distance(u.transform.position, p.transform.position) < 2.5f)) != null, 30f));
 			Click(button);
 			Assert.True(WaitUntil(() => Field<bool>(e, "isFreezed") || e.IsDead(), 1.5f));
+		}
+		else if (hero == 0)
+		{
+			Assert.Null(Go("Progress Bar-Skill2") ?? Go("Progress Bar-Skill3"));
+			Click(button);
+			Assert.True(Get<UIFilledSprite>(button).fillAmount > 0.9f);
 		}
 		else if (skill == 1)
 		{

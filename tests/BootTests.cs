@@ -42,7 +42,8 @@ public class BootTests : GameTest
 		Assert.Equal("Menu", Scene);
 		Assert.Equal(GotoType.main, TransformControl.Instance.GetMenuType());
 	}
-	[Fact] // Job 21: the effects view: enemy kinds laid out from the pool, the free camera flies, the shield ripples where clicked
+	[Fact] // Job 21 (and 17): the effects view: enemy kinds laid out from the pool, the free camera flies, the shield ripples where
+	// clicked, the bomb flies to the ground and bursts into a flame
 	public void EffectsViewShowsEnemiesFliesAndRipples()
 	{
 		Run("load Effects");
@@ -64,6 +65,8 @@ public class BootTests : GameTest
 		Assert.True(Field<float>(ff, "collTime") < 0.2f);
 		Wait(1.2f);
 		Assert.True(Field<float>(ff, "collTime") >= 1f);
+		Assert.Null(Go("Bomb"));
+		Assert.Equal(0f, Go("Flame(Clone)").transform.position.y, 0);
 	}
 
 	[Fact] // Job 21: AP_Timer counts game time, holds while the game is paused, and keeps its reading once stopped

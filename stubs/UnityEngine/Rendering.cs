@@ -47,10 +47,11 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
+		public bool isPlaying { get; private set; }
 		public void Play() => Play(true);
-		public void Play(bool withChildren) { }
+		public void Play(bool withChildren) { isPlaying = true; }
 		public void Stop() => Stop(true);
-		public void Stop(bool withChildren) { }
+		public void Stop(bool withChildren) { isPlaying = false; }
 	}
 
 	public class ParticleEmitter : Component
