@@ -62,7 +62,6 @@ public static class Host
 			Boot(true);
 			return;
 		case "prefs":
-			PlayerPrefs.Save();
 			Out(File.Exists(PlayerPrefs.FilePath) ? File.ReadAllText(PlayerPrefs.FilePath) : "(no saved data)");
 			return;
 		case "obb":

@@ -34,7 +34,7 @@ public static class Scenes
 		cam.AddComponent<CameraFly>();
 		GameObject shield = Make.Go("Shield", null, 0f, 1f, 5f);
 		Make.Box(shield, 0, new Vector3(6f, 4f, 0.2f), false);
-		shield.AddComponent<Renderer>().sharedMaterial = new Material(Shader.Find("ForceField"));
+		shield.AddComponent<Renderer>();
 		shield.AddComponent<ForceField>();
 		Make.Go("EnemiesKind", null, -2f, 0f, 15f);
 		SpawnPool pool = Make.Go("_EnemyPool").AddComponent<SpawnPool>();

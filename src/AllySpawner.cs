@@ -58,10 +58,25 @@ public class AllySpawner : MonoBehaviour {
 		}
 	}
 
-	public void Spawn1() { Spawn(0); }
-	public void Spawn2() { Spawn(1); }
-	public void Spawn3() { Spawn(2); }
-	public void Spawn4() { Spawn(3); }
+	public void Spawn1()
+	{
+		Spawn(0);
+	}
+
+	public void Spawn2()
+	{
+		Spawn(1);
+	}
+
+	public void Spawn3()
+	{
+		Spawn(2);
+	}
+
+	public void Spawn4()
+	{
+		Spawn(3);
+	}
 
 	void Spawn(int i)
 	{

@@ -7,7 +7,7 @@ using UnityEngine;
 public class Item {
 	public ItemsKind kind;
 	public int Item_value;
-	public Texture icon;
+	Texture icon;
 
 	public Texture Icon {
 		get { return icon; }

@@ -7,8 +7,6 @@ public class RTSBarbarian : PlayerController
 	public UIFilledSprite f1slider, f4slider;
 	public TweenColor f1Color;
 	public Transform bloodlust;
-	public AudioClip stormClip;
-	public AudioClip bloodlustClip;
 
 	/// <summary>
 	/// Cooldowns in seconds for the storm (skill 1) and bloodlust.
@@ -44,7 +42,10 @@ public class RTSBarbarian : PlayerController
 
 	void ResetSkillCooldown()
 	{
-		f1slider.fillAmount = Time.time < f1cdPlus ? (f1cdPlus - Time.time) / f1cd : 0;
+		if (Time.time < f1cdPlus)
+			f1slider.fillAmount = (f1cdPlus - Time.time) / f1cd;
+		else
+			f1slider.fillAmount = 0;
 		if (f1flash)
 		{
 			f1Color.Play(true);
@@ -55,7 +56,10 @@ public class RTSBarbarian : PlayerController
 			f1Color.enabled = false;
 			f1flash = true;
 		}
-		f4slider.fillAmount = Time.time < f4cdPlus ? (f4cdPlus - Time.time) / f4cd : 0;
+		if (Time.time < f4cdPlus)
+			f4slider.fillAmount = (f4cdPlus - Time.time) / f4cd;
+		else
+			f4slider.fillAmount = 0;
 	}
 
 	protected override void AttackTrigger()
@@ -126,8 +130,6 @@ public class RTSBarbarian : PlayerController
 	IEnumerator StormRoutine()
 	{
 		avatar.SetBool("Storm", true);
-		if (AudioController.GetAudio())
-			aud.PlayOneShot(stormClip);
 		for (int i = 0; i < 6 && !isDead; i++)
 		{
 			yield return new WaitForSeconds(0.5f);
@@ -153,8 +155,6 @@ public class RTSBarbarian : PlayerController
 			f4slider.fillAmount = 0;
 			avatar.SetBool("Roar", true);
 			uc.AddBloodlust(bloodlust);
-			if (AudioController.GetAudio())
-				aud.PlayOneShot(bloodlustClip);
 			f4cdPlus = Time.time + f4cd;
 		}
 	}

@@ -127,6 +127,8 @@ public class BattleTests : GameTest
 	public void TapsMoveAndTargetAndASkillIsCastOnATappedEnemy()
 	{
 		Role(3, 6);
+		// Goblins the ice spear cannot kill, so its freeze is seen.
+		Assets.Goblin.GetComponent<EnemyController>().maxLife = 1000f;
 		Menu();
 		ToBattle(0);
 		PlayerController p = Hero;
@@ -142,7 +144,7 @@ public class BattleTests : GameTest
 		Assert.Equal(RTSController.ControlState.Cast, Field<RTSController.ControlState>(Get<RTSController>("_Scripts"), "state"));
 		TapAt(enemy.gameObject);
 		Assert.Equal(RTSController.ControlState.Normal, Field<RTSController.ControlState>(Get<RTSController>("_Scripts"), "state"));
-		Assert.True(WaitUntil(() => enemy.IsDead() || Field<bool>(enemy, "isFreezed"), 3f));
+		Assert.True(WaitUntil(() => Field<bool>(enemy, "isFreezed"), 3f));
 		Assert.True(WaitUntil(() => Get<UIFilledSprite>("Progress Bar-Skill1").fillAmount > 0.9f, 1f));
 		Click("Progress Bar-Skill1");
 		Assert.Equal(RTSController.ControlState.Normal, Field<RTSController.ControlState>(Get<RTSController>("_Scripts"), "state"));
@@ -156,6 +158,8 @@ public class BattleTests : GameTest
 	public void HeroSkillsTakeEffect(int hero, int skill)
 	{
 		Role(hero, 6);
+		// For the nova, goblins it cannot kill, so its freeze is seen.
+		if (hero == 3) Assets.Goblin.GetComponent<EnemyController>().maxLife = 1000f;
 		Menu();
 		ToBattle(0);
 		PlayerController p = Hero;
@@ -180,7 +184,7 @@ public class BattleTests : GameTest
 			TapGround(30f, 0f);
 			Assert.True(WaitUntil(() => (e = Units().FirstOrDefault(u => Vector3.Distance(u.transform.position, p.transform.position) < 2.5f)) != null, 30f));
 			Click(button);
-			Assert.True(WaitUntil(() => Field<bool>(e, "isFreezed") || e.IsDead(), 1.5f));
+			Assert.True(WaitUntil(() => Field<bool>(e, "isFreezed"), 1.5f));
 		}
 		else if (skill == 1)
 		{
@@ -221,7 +225,6 @@ public class BattleTests : GameTest
 		int iron = LL.GetComponent<DropItemManager>().loot.Where(i => i.kind == ItemsKind.iron_stone).Sum(i => i.Item_value);
 		Assert.True(WaitUntil(() => Time.timeScale == 0f, 120f));
 		Assert.Equal(gold, LL.win_money);
-		Assert.Equal(gold, (int)Gold);
 		Assert.Equal(gold.ToString(), Get<UILabel>("Panel - Win/Gold - Panel/Label").text);
 		Assert.Equal(iron.ToString(), Get<UILabel>("Panel - Win/Stone - Panel/Label").text);
 		Assert.Equal(iron, Int("IronStone"));

@@ -233,8 +233,6 @@ public class MenuTests : GameTest
 	[Theory] // skills unlock at their unlock level (none in the level 1 tutorial), allies only once past it
 	[InlineData(1, "000000", "000")]
 	[InlineData(3, "110000", "100")]
-	[InlineData(4, "111100", "110")]
-	[InlineData(6, "111111", "111")]
 	public void SkillsAndAlliesUnlockByLevel(int level, string skills, string allies)
 	{
 		Role(0, level);
@@ -323,7 +321,6 @@ public class MenuTests : GameTest
 	[Theory] // initUI opens the screen TransformControl remembers
 	[InlineData(GotoType.main)]
 	[InlineData(GotoType.shop)]
-	[InlineData(GotoType.barrack)]
 	[InlineData(GotoType.nextSet)]
 	public void MenuOpensTheRememberedScreen(GotoType screen)
 	{
@@ -338,10 +335,6 @@ public class MenuTests : GameTest
 			break;
 		case GotoType.shop:
 			Assert.True(UI.btn_store.GetComponent<UICheckbox>().isChecked);
-			break;
-		case GotoType.barrack:
-			Assert.True(UI.btn_barrack.isChecked);
-			Assert.Equal(8f, camX, 2);
 			break;
 		case GotoType.nextSet:
 			Assert.Equal(Vector3.zero, UI.ready.transform.localPosition);

@@ -3,8 +3,10 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-	public enum ClickNotification { None, Always, BasedOnDelta }
+	public enum ClickNotification { None, Always }
 
+	// A handler may clear clickNotification (SpinWithMouse's drag does); nothing here reads it, as a tap and a drag are
+	// separate host actions, each with a touch of its own, so no click ever follows a drag.
 	public class MouseOrTouch
 	{
 		public ClickNotification clickNotification = ClickNotification.Always;
@@ -13,7 +15,7 @@ public class UICamera : MonoBehaviour
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
 	public LayerMask eventReceiverMask = -1;
 
-	// Host: a tap on a UI object: OnClick, unless a handler cleared the click.
+	// Host: a tap on a UI object: OnClick.
 	public static bool Click(GameObject go)
 	{
 		if (!Reaches(go)) return false;

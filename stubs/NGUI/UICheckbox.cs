@@ -3,25 +3,13 @@ using UnityEngine;
 
 public class UICheckbox : MonoBehaviour
 {
-	public bool startsChecked;
 	public Transform radioButtonRoot;
-	public bool optionCanBeNone;
 	bool mChecked;
-	bool mInit;
 
 	public bool isChecked
 	{
-		get { Init(); return mChecked; }
-		set { Init(); if (radioButtonRoot == null || value || optionCanBeNone) Set(value); }
-	}
-
-	void Awake() { Init(); }
-
-	void Init()
-	{
-		if (mInit) return;
-		mInit = true;
-		mChecked = startsChecked;
+		get { return mChecked; }
+		set { if (radioButtonRoot == null || value) Set(value); }
 	}
 
 	void OnClick()
@@ -34,7 +22,7 @@ public class UICheckbox : MonoBehaviour
 		if (mChecked == state) return;
 		if (radioButtonRoot != null && state)
 		{
-			foreach (UICheckbox cb in radioButtonRoot.GetComponentsInChildren<UICheckbox>(true))
+			foreach (UICheckbox cb in radioButtonRoot.gameObject.GetComponentsInChildren<UICheckbox>(true))
 			{
 				if (cb != this && cb.radioButtonRoot == radioButtonRoot) cb.Set(false);
 			}

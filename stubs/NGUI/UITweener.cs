@@ -1,13 +1,8 @@
-// Stand-in for NGUI (UI toolkit): UITweener, the base of tweens: runs over duration in real time, then sends callWhenFinished.
+// Stand-in for NGUI (UI toolkit): UITweener, the base of tweens: runs for one second of real time, then sends callWhenFinished.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
-
-	public Style style = Style.Once;
-	public float duration = 1f;
-	public bool ignoreTimeScale = true;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
 	float mFactor;
@@ -21,20 +16,10 @@ public abstract class UITweener : MonoBehaviour
 	void Update()
 	{
 		float now = Time.realtimeSinceStartup;
-		float delta = ignoreTimeScale ? Mathf.Min(1f, now - mLastTime) : Time.deltaTime;
+		float step = Mathf.Min(1f, now - mLastTime);
 		mLastTime = now;
-		float step = duration > 0f ? delta / duration : 1000f;
 		mFactor += (mAmountPerDelta < 0f ? -step : step);
-		if (style == Style.Loop)
-		{
-			if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-		}
-		else if (style == Style.PingPong)
-		{
-			if (mFactor > 1f) { mFactor = 1f - (mFactor - Mathf.Floor(mFactor)); mAmountPerDelta = -mAmountPerDelta; }
-			else if (mFactor < 0f) { mFactor = -mFactor; mFactor -= Mathf.Floor(mFactor); mAmountPerDelta = -mAmountPerDelta; }
-		}
-		if (style == Style.Once && (mFactor > 1f || mFactor < 0f))
+		if (mFactor > 1f || mFactor < 0f)
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			OnUpdate(mFactor);
@@ -42,7 +27,7 @@ public abstract class UITweener : MonoBehaviour
 			{
 				eventReceiver.SendMessage(callWhenFinished, SendMessageOptions.DontRequireReceiver);
 			}
-			if ((mFactor == 1f && mAmountPerDelta > 0f) || (mFactor == 0f && mAmountPerDelta < 0f)) enabled = false;
+			enabled = false;
 		}
 		else OnUpdate(mFactor);
 	}

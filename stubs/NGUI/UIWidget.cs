@@ -5,7 +5,7 @@ public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
 
-	public float alpha
+	internal float alpha
 	{
 		get { return color.a; }
 		set { Color c = color; c.a = value; color = c; }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class OpenClikManager
 {
-	public enum AdType { phone, tablet }
+	public enum AdType { tablet }
 
 	public static readonly OpenClikManager instance = new OpenClikManager();
 	public bool showing;

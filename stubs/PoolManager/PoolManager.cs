@@ -9,7 +9,7 @@ public static class PoolManager
 
 public class SpawnPoolsDict : Dictionary<string, SpawnPool>
 {
-	public void Add(SpawnPool pool) { this[pool.poolName] = pool; }
+	internal void Add(SpawnPool pool) { this[pool.poolName] = pool; }
 
 	// Drops the pool from the table and destroys its object with every instance under it.
 	public bool Destroy(string poolName)

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class PrefabPool
 {
-	public Transform prefab;
+	internal Transform prefab;
 	public int preloadAmount = 1;
 	internal SpawnPool spawnPool;
 	internal readonly List<Transform> spawned = new List<Transform>();

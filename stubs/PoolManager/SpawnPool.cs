@@ -66,7 +66,6 @@ public class SpawnPool : MonoBehaviour
 			if (!pp.spawned.Contains(instance)) continue;
 			pp.spawned.Remove(instance);
 			pp.despawned.Add(instance);
-			instance.gameObject.SendMessage("OnDespawned", SendMessageOptions.DontRequireReceiver);
 			instance.gameObject.SetActive(false);
 			if (instance.parent != transform) instance.parent = transform;
 			return;

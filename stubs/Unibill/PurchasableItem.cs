@@ -1,7 +1,7 @@
 // Stand-in for Unibill (in-app billing plug-in): a product of the game's inventory, its kind, and the biller's state.
-public enum PurchaseType { Consumable, NonConsumable, Subscription }
+public enum PurchaseType { Consumable, NonConsumable }
 
-public enum UnibillState { SUCCESS, SUCCESS_WITH_ERRORS, CRITICAL_ERROR }
+public enum UnibillState { SUCCESS, CRITICAL_ERROR }
 
 public class PurchasableItem
 {
@@ -13,6 +13,6 @@ public class PurchasableItem
 	public decimal localizedPrice;
 	public string localizedPriceString;
 	// Virtual currency a purchase credits (from the inventory line), e.g. "gold" 1000.
-	public string currencyId;
-	public decimal currencyAmount;
+	internal string currencyId;
+	internal decimal currencyAmount;
 }

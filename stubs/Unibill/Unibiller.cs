@@ -8,7 +8,7 @@ using UnityEngine;
 public static class Unibiller
 {
 	// Inventory lines: id|name|price|kind[|currency amount]; the file ships in the game's output.
-	public static string InventoryPath = Path.Combine(AppContext.BaseDirectory, "Resources", "unibillInventory.txt");
+	static readonly string InventoryPath = Path.Combine(AppContext.BaseDirectory, "Resources", "unibillInventory.txt");
 
 	public static event Action<UnibillState> onBillerReady;
 	public static event Action<PurchasableItem> onPurchaseComplete;
@@ -96,7 +96,8 @@ public static class Unibiller
 
 	public static decimal GetCurrencyBalance(string id)
 	{
-		return decimal.Parse(PlayerPrefs.GetString("unibill_currency_" + id, "0"), CultureInfo.InvariantCulture);
+		string s = PlayerPrefs.GetString("unibill_currency_" + id);
+		return s == "" ? 0 : decimal.Parse(s, CultureInfo.InvariantCulture);
 	}
 
 	public static void CreditBalance(string id, decimal amount)

@@ -9,7 +9,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0;
+		internal Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 	}
 
@@ -19,5 +19,5 @@ namespace UnityEngine
 		public AddComponentMenu(string menuName) { }
 	}
 
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+	internal enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 }

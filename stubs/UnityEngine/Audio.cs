@@ -11,7 +11,6 @@ namespace UnityEngine
 		public bool mute;
 		public void Play() { }
 		public void Stop() { }
-		public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+		public void PlayOneShot(AudioClip clip) { }
 	}
 }

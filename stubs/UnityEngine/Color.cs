@@ -11,7 +11,7 @@ namespace UnityEngine
 		public static Color black => new Color(0f, 0f, 0f, 1f);
 		public static Color white => new Color(1f, 1f, 1f, 1f);
 		public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
-		public static Color Lerp(Color x, Color y, float t)
+		internal static Color Lerp(Color x, Color y, float t)
 		{
 			t = Mathf.Clamp01(t);
 			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);

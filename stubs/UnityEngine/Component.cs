@@ -13,11 +13,10 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component => go.GetComponent<T>();
 		public T GetComponentInChildren<T>() where T : Component => go.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>() where T : Component => go.GetComponentsInChildren<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component => go.GetComponentsInChildren<T>(includeInactive);
 
 		public AudioSource audio => go.audio;
-		public Renderer renderer => go.renderer;
-		public Rigidbody rigidbody => go.rigidbody;
+		public Renderer renderer => go.GetComponent<Renderer>();
+		public Rigidbody rigidbody => go.GetComponent<Rigidbody>();
 	}
 
 	public class Behaviour : Component

@@ -5,6 +5,6 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild { get; set; } = true;
 		public static void Log(object message) => Engine.Log(message?.ToString() ?? "Null");
-		public static void LogError(object message) => Engine.Log("Error: " + (message?.ToString() ?? "Null"));
+		internal static void LogError(object message) => Engine.Log("Error: " + (message?.ToString() ?? "Null"));
 	}
 }

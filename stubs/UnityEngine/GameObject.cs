@@ -48,7 +48,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		public Component GetComponent(Type type)
+		internal Component GetComponent(Type type)
 		{
 			foreach (var c in comps) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
@@ -81,8 +81,8 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		internal void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
+		internal void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			if (!activeInHierarchy) return;
 			bool found = false;
@@ -93,8 +93,6 @@ namespace UnityEngine
 		}
 
 		public AudioSource audio => GetComponent<AudioSource>();
-		public Renderer renderer => GetComponent<Renderer>();
-		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 
 		public static GameObject Find(string name)
 		{

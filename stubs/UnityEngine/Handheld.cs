@@ -20,7 +20,7 @@ namespace UnityEngine
 		public bool isDone => true;
 		public float progress => 1f;
 
-		public WWW(string url)
+		internal WWW(string url)
 		{
 			if (!url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) { error = "Cannot connect to destination host (no network): " + url; return; }
 			string path = Uri.UnescapeDataString(url.Substring(7));

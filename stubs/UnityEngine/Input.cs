@@ -5,7 +5,7 @@ namespace UnityEngine
 	{
 		public static bool GetKeyDown(KeyCode key) => Engine.keysDown.Contains(key);
 		public static bool GetButtonDown(string buttonName) =>
-			buttonName == "Fire1" && (Engine.keysDown.Contains(KeyCode.Mouse0) || Engine.keysDown.Contains(KeyCode.LeftControl));
+			buttonName == "Fire1" && Engine.keysDown.Contains(KeyCode.Mouse0);
 		public static float GetAxis(string axisName) => Engine.axes.TryGetValue(axisName, out var v) ? v : 0f;
 		public static Vector3 mousePosition => Engine.mouse;
 	}

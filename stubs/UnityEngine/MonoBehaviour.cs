@@ -20,7 +20,7 @@ namespace UnityEngine
 		{
 			foreach (var c in routines.ToArray()) if (c.name == methodName) Coroutines.Stop(c);
 		}
-		public void StopAllCoroutines()
+		internal void StopAllCoroutines()
 		{
 			foreach (var c in routines.ToArray()) Coroutines.Stop(c);
 		}

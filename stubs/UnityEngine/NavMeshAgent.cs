@@ -4,8 +4,6 @@ namespace UnityEngine
 	public class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
-		public float angularSpeed = 120f;
-		public float stoppingDistance;
 		public float radius = 0.5f;
 		public int avoidancePriority = 50;
 		public bool updatePosition = true;
@@ -33,15 +31,16 @@ namespace UnityEngine
 			{
 				Vector3 to = m_destination - m_sim;
 				float dist = to.magnitude;
-				if (dist <= Mathf.Max(stoppingDistance, 1e-4f)) m_velocity = Vector3.zero;
+				if (dist <= 1e-4f) m_velocity = Vector3.zero;
 				else
 				{
 					Vector3 dir = to / dist;
 					m_sim = dist <= speed * dt ? m_destination : m_sim + dir * (speed * dt);
 					m_velocity = dir * speed;
 					var flat = new Vector3(dir.x, 0f, dir.z);
+					// Turns at the engine's default angular speed, 120 degrees a second.
 					if (updateRotation && flat.sqrMagnitude > 1e-8f)
-						t.rotation = Quaternion.RotateTowards(t.rotation, Quaternion.LookRotation(flat), angularSpeed * dt);
+						t.rotation = Quaternion.RotateTowards(t.rotation, Quaternion.LookRotation(flat, Vector3.up), 120f * dt);
 				}
 			}
 			else m_velocity = Vector3.zero;

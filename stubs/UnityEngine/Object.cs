@@ -26,7 +26,6 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) => Cloner.Clone(original, null, default);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, position, rotation);
-		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, default);
 
 		public static void Destroy(Object obj) => Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t) { if (obj) Engine.QueueDestroy(obj, t); }

@@ -10,8 +10,8 @@ namespace UnityEngine
 		bool m_enabled = true;
 		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
 		public bool isTrigger;
-		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
-		public Rigidbody attachedRigidbody
+		internal virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+		internal Rigidbody attachedRigidbody
 		{
 			get { for (Transform t = transform; t != null; t = t.parent) { var rb = t.GetComponent<Rigidbody>(); if (rb) return rb; } return null; }
 		}
@@ -22,7 +22,7 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 		// World box: the transformed center, the scaled size, rotated and enclosed in an axis-aligned box.
-		public override Bounds bounds
+		internal override Bounds bounds
 		{
 			get
 			{
@@ -49,8 +49,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
+		const int DefaultRaycastLayers = -5;
 		static readonly bool[,] s_ignore = new bool[32, 32];
 		static HashSet<(Collider, Collider)> s_triggers = new HashSet<(Collider, Collider)>(), s_contacts = new HashSet<(Collider, Collider)>();
 
@@ -63,24 +62,17 @@ namespace UnityEngine
 			Live(layerMask).Where(c => c.bounds.SqrDistance(position) <= radius * radius).ToArray();
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
+		// The nearest hit; a ray that starts inside a box does not hit it.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
-			var all = RaycastAll(ray, distance, layerMask);
-			hitInfo = all.Length > 0 ? all[0] : default;
-			return all.Length > 0;
-		}
-
-		// All hits nearest first; a ray that starts inside a box does not hit it.
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
-		{
-			var hits = new List<RaycastHit>();
+			hitInfo = default;
 			foreach (var c in Live(layerMask))
 			{
 				Bounds b = c.bounds;
 				if (b.Contains(ray.origin) || !b.IntersectRay(ray, out float d) || d > distance) continue;
-				hits.Add(new RaycastHit { point = ray.GetPoint(d), distance = d, collider = c });
+				if (hitInfo.collider == null || d < hitInfo.distance) hitInfo = new RaycastHit { point = ray.GetPoint(d), distance = d, collider = c };
 			}
-			return hits.OrderBy(h => h.distance).ToArray();
+			return hitInfo.collider != null;
 		}
 
 		internal static void MoveBodies(float dt)
@@ -92,7 +84,7 @@ namespace UnityEngine
 		// Sends trigger enter/exit and collision enter for pairs of colliders that start or stop touching.
 		internal static void Contacts()
 		{
-			var cs = Live(AllLayers);
+			var cs = Live(-1);
 			var bs = cs.Select(c => c.bounds).ToArray();
 			var rbs = cs.Select(c => c.attachedRigidbody).ToArray();
 			var triggers = new HashSet<(Collider, Collider)>();

@@ -52,15 +52,12 @@ namespace UnityEngine
 			File.WriteAllText(path, b.ToString(), Encoding.UTF8);
 		}
 
-		public static int GetInt(string key) => GetInt(key, 0);
-		public static int GetInt(string key, int defaultValue) => Data.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+		public static int GetInt(string key) => Data.TryGetValue(key, out var v) && v is int i ? i : 0;
 		public static void SetInt(string key, int value) { Data[key] = value; Write(); }
-		public static string GetString(string key) => GetString(key, "");
-		public static string GetString(string key, string defaultValue) => Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
+		public static string GetString(string key) => Data.TryGetValue(key, out var v) && v is string s ? s : "";
 		public static void SetString(string key, string value) { Data[key] = value ?? ""; Write(); }
 		public static bool HasKey(string key) => Data.ContainsKey(key);
 		public static void DeleteKey(string key) { if (Data.Remove(key)) Write(); }
 		public static void DeleteAll() { Data.Clear(); Write(); }
-		public static void Save() { if (data != null) Write(); }
 	}
 }

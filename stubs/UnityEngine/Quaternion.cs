@@ -7,10 +7,10 @@ namespace UnityEngine
 	public struct Quaternion : IEquatable<Quaternion>
 	{
 		public float x, y, z, w;
-		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+		internal Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 		public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
-		public static Quaternion AngleAxis(float angle, Vector3 axis)
+		internal static Quaternion AngleAxis(float angle, Vector3 axis)
 		{
 			axis = axis.normalized;
 			float h = angle * Mathf.Deg2Rad * 0.5f, s = MathF.Sin(h);
@@ -18,9 +18,9 @@ namespace UnityEngine
 		}
 		public static Quaternion Euler(float x, float y, float z) =>
 			AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
+		internal static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 
-		public Vector3 eulerAngles
+		internal Vector3 eulerAngles
 		{
 			get
 			{
@@ -42,17 +42,16 @@ namespace UnityEngine
 		}
 		static float Wrap(float a) { a %= 360f; if (a < 0f) a += 360f; return a >= 359.9999f ? 0f : a + 0f; }
 
-		public static Quaternion Inverse(Quaternion q)
+		internal static Quaternion Inverse(Quaternion q)
 		{
 			float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
 			return n > 0f ? new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n) : identity;
 		}
-		public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-		public static float Angle(Quaternion a, Quaternion b) =>
+		internal static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+		internal static float Angle(Quaternion a, Quaternion b) =>
 			MathF.Acos(MathF.Min(MathF.Abs(Dot(a, b)), 1f)) * 2f * Mathf.Rad2Deg;
 
-		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
+		internal static Quaternion LookRotation(Vector3 forward, Vector3 up)
 		{
 			if (forward.sqrMagnitude < 1e-12f) return identity;
 			Vector3 f = forward.normalized, r = Vector3.Cross(up, f);
@@ -69,7 +68,7 @@ namespace UnityEngine
 			return q;
 		}
 
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+		internal static Quaternion Slerp(Quaternion a, Quaternion b, float t)
 		{
 			t = Mathf.Clamp01(t);
 			float d = Dot(a, b);
@@ -78,7 +77,7 @@ namespace UnityEngine
 			float th = MathF.Acos(d), s = MathF.Sin(th), wa = MathF.Sin((1f - t) * th) / s, wb = MathF.Sin(t * th) / s;
 			return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
 		}
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
+		internal static Quaternion Lerp(Quaternion a, Quaternion b, float t)
 		{
 			t = Mathf.Clamp01(t);
 			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
@@ -86,7 +85,7 @@ namespace UnityEngine
 			float n = MathF.Sqrt(Dot(q, q));
 			return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
 		}
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegrees)
+		internal static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegrees)
 		{
 			float a = Angle(from, to);
 			return a == 0f ? to : Slerp(from, to, MathF.Min(1f, maxDegrees / a));

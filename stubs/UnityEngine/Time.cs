@@ -6,6 +6,6 @@ namespace UnityEngine
 		public static float time => (float)Engine.time;
 		public static float deltaTime => Engine.deltaTime;
 		public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value < 0f ? 0f : value; } }
-		public static float realtimeSinceStartup => (float)Engine.realtime;
+		internal static float realtimeSinceStartup => (float)Engine.realtime;
 	}
 }

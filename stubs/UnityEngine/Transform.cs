@@ -32,7 +32,7 @@ namespace UnityEngine
 				if (was != now) { if (now) Engine.Activated(go); else Engine.Deactivate(go); }
 			}
 		}
-		public Transform root { get { var t = this; while (t.p != null) t = t.p; return t; } }
+		internal Transform root { get { var t = this; while (t.p != null) t = t.p; return t; } }
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
 		public Transform Find(string name)
@@ -63,7 +63,7 @@ namespace UnityEngine
 			set { lr = p != null ? Quaternion.Inverse(p.rotation) * value : value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 lossyScale => p != null ? Vector3.Scale(p.lossyScale, ls) : ls;
+		internal Vector3 lossyScale => p != null ? Vector3.Scale(p.lossyScale, ls) : ls;
 		public Vector3 forward => rotation * Vector3.forward;
 
 		public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
@@ -79,23 +79,16 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
-		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		public void LookAt(Transform target) => LookAt(target.position);
+		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 d = worldPosition - position;
-			if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, worldUp);
+			if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, Vector3.up);
 		}
-		public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-		public void Translate(Vector3 translation, Space relativeTo) =>
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		public void Rotate(Vector3 eulerAngles) => Rotate(eulerAngles, Space.Self);
-		public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-		public void Rotate(Vector3 eulerAngles, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self) lr = lr * q; else rotation = q * rotation;
-		}
+		public void Translate(Vector3 translation) => position += TransformDirection(translation);
+		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+		public void Rotate(Vector3 eulerAngles) => lr = lr * Quaternion.Euler(eulerAngles);
+		public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle));
+		public void Rotate(Vector3 eulerAngles, Space relativeTo) => Rotate(eulerAngles);
 	}
 }

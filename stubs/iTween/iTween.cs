@@ -1,18 +1,18 @@
-// Stand-in for iTween (tweening plug-in): MoveTo moves an object to "position" over "time" seconds, frame by frame, eased.
+// Stand-in for iTween (tweening plug-in): MoveTo moves an object to "position" over "time" seconds, frame by frame, eased by "easetype".
 using System;
 using System.Collections;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInCubic, easeOutExpo, easeInElastic, easeInOutElastic }
+	public enum EaseType { easeInCubic, easeInElastic, easeInOutElastic }
 
 	Vector3 from;
 	Vector3 to;
-	float time = 1f;
+	float time;
 	float elapsed;
 	bool started;
-	EaseType easeType = EaseType.easeOutExpo;
+	EaseType easeType;
 
 	public static Hashtable Hash(params object[] args)
 	{
@@ -30,11 +30,9 @@ public class iTween : MonoBehaviour
 			Destroy(old);
 		}
 		iTween tw = target.AddComponent<iTween>();
-		Hashtable a = new Hashtable(args, StringComparer.OrdinalIgnoreCase);
-		tw.to = (Vector3)a["position"];
-		if (a.ContainsKey("time")) tw.time = Convert.ToSingle(a["time"]);
-		if (a["easetype"] is EaseType) tw.easeType = (EaseType)a["easetype"];
-		else if (a["easetype"] is string) tw.easeType = (EaseType)Enum.Parse(typeof(EaseType), (string)a["easetype"]);
+		tw.to = (Vector3)args["position"];
+		tw.time = Convert.ToSingle(args["time"]);
+		tw.easeType = (EaseType)args["easetype"];
 	}
 
 	void Update()
@@ -61,18 +59,16 @@ public class iTween : MonoBehaviour
 		const float p = 0.3f, s = p / 4f;
 		switch (easeType)
 		{
-			case EaseType.linear: return v;
 			case EaseType.easeInCubic: return v * v * v;
 			case EaseType.easeInElastic:
 				if (v == 0f) return 0f;
 				v -= 1f;
 				return -(Mathf.Pow(2f, 10f * v) * Mathf.Sin((v - s) * (2f * Mathf.PI) / p));
-			case EaseType.easeInOutElastic:
+			default: // easeInOutElastic
 				if (v == 0f) return 0f;
 				v = v * 2f - 1f;
 				if (v < 0f) return -0.5f * Mathf.Pow(2f, 10f * v) * Mathf.Sin((v - s) * (2f * Mathf.PI) / p);
 				return Mathf.Pow(2f, -10f * v) * Mathf.Sin((v - s) * (2f * Mathf.PI) / p) * 0.5f + 1f;
-			default: return 1f - Mathf.Pow(2f, -10f * v);
 		}
 	}
 }
