@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Holds the heroes' data. Begin points every hero at slotId, which starts as the active slot.
-/// The allies chosen for the last battle are kept as Ready keeps them.
+/// The allies chosen for the last battle are kept by the Ready on the same object.
 /// </summary>
 public class HeroesManager : MonoBehaviour
 {
@@ -34,28 +34,19 @@ public class HeroesManager : MonoBehaviour
 		return null;
 	}
 
-	/// <summary>
-	/// Same key and comma-joined format as Ready.SetAllyIds; an empty slot is stored as -1.
-	/// </summary>
+	// An empty slot is stored as -1.
 	public void SetReadyAllyIds(int[] ids)
 	{
-		PlayerPrefs.SetString("Ready_Selected_Ally", string.Join(",", ids));
+		GetComponent<Ready>().SetAllyIds(ids);
 	}
 
 	// Null when nothing was saved.
 	public int[] GetReadyAllyIds()
 	{
-		string str = PlayerPrefs.GetString("Ready_Selected_Ally");
-		if (str == string.Empty)
+		if (PlayerPrefs.GetString("Ready_Selected_Ally") == string.Empty)
 		{
 			return null;
 		}
-		string[] id = str.Split(',');
-		int[] ids = new int[id.Length];
-		for (int i = 0; i < id.Length; i++)
-		{
-			ids[i] = System.Convert.ToInt32(id[i]);
-		}
-		return ids;
+		return GetComponent<Ready>().GetAllyIds();
 	}
 }
