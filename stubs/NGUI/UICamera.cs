@@ -3,13 +3,13 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-	public enum ClickNotification { None, Always }
+	public enum ClickNotification { None }
 
 	// A handler may clear clickNotification (SpinWithMouse's drag does); nothing here reads it, as a tap and a drag are
-	// separate host actions, each with a touch of its own, so no click ever follows a drag.
+	// separate host actions, so no click ever follows a drag.
 	public class MouseOrTouch
 	{
-		public ClickNotification clickNotification = ClickNotification.Always;
+		public ClickNotification clickNotification;
 	}
 
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
@@ -19,7 +19,6 @@ public class UICamera : MonoBehaviour
 	public static bool Click(GameObject go)
 	{
 		if (!Reaches(go)) return false;
-		currentTouch = new MouseOrTouch();
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		return true;
 	}
@@ -28,7 +27,6 @@ public class UICamera : MonoBehaviour
 	public static bool Drag(GameObject go, Vector2 delta)
 	{
 		if (!Reaches(go)) return false;
-		currentTouch = new MouseOrTouch();
 		go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
 		return true;
 	}

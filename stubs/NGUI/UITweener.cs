@@ -44,5 +44,5 @@ public abstract class UITweener : MonoBehaviour
 		OnUpdate(mFactor);
 	}
 
-	protected abstract void OnUpdate(float factor);
+	protected virtual void OnUpdate(float factor) { }
 }

@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): Camera (plain perspective or orthographic projection from its transform).
+using System;
 using System.Linq;
 
 namespace UnityEngine
@@ -17,7 +18,7 @@ namespace UnityEngine
 		// Half the view's width and height at distance 1 (perspective) or in world units (orthographic).
 		Vector2 Half()
 		{
-			float h = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float h = orthographic ? orthographicSize : MathF.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 			return new Vector2(h * aspect, h);
 		}
 

@@ -63,8 +63,7 @@ namespace UnityEngine
 			if (fieldCache.TryGetValue(type, out var r)) return r;
 			var list = new List<FieldInfo>();
 			for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
-				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsNotSerialized) list.Add(f);
+				list.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly));
 			return fieldCache[type] = list.ToArray();
 		}
 

@@ -2,21 +2,18 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForEndOfFrame { }
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal IEnumerator it;
 		internal MonoBehaviour owner;
@@ -28,15 +25,14 @@ namespace UnityEngine
 		internal Coroutine() { }
 	}
 
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
-		public bool isDone { get; internal set; }
+		internal bool isDone;
 	}
 
 	static class Coroutines
 	{
 		internal static readonly List<Coroutine> running = new List<Coroutine>();
-		static readonly Dictionary<Type, PropertyInfo> isDoneProps = new Dictionary<Type, PropertyInfo>();
 
 		internal static Coroutine Start(MonoBehaviour owner, IEnumerator it, string name)
 		{
@@ -84,16 +80,9 @@ namespace UnityEngine
 				case WaitForEndOfFrame _: return false;
 				case WaitForSeconds _: return Engine.time >= c.until - 1e-5;
 				case Coroutine o: return o.done;
-				case null: return true;
+				case AsyncOperation o: return o.isDone;
 			}
-			Type t = c.wait.GetType();
-			if (!isDoneProps.TryGetValue(t, out var p))
-			{
-				p = t.GetProperty("isDone", BindingFlags.Instance | BindingFlags.Public);
-				isDoneProps[t] = p != null && p.PropertyType == typeof(bool) ? p : null;
-				p = isDoneProps[t];
-			}
-			return p == null || (bool)p.GetValue(c.wait);
+			return true;
 		}
 
 		internal static void Tick(bool endOfFrame)

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -94,14 +95,7 @@ namespace UnityEngine
 			Systems.Reset();
 		}
 
-		internal static IEnumerable<T> Live<T>() where T : Component
-		{
-			var r = new List<T>();
-			foreach (var go in objects)
-				if (!go.destroyed && go.activeInHierarchy)
-					foreach (var c in go.comps) if (!c.destroyed && c is T t) r.Add(t);
-			return r;
-		}
+		internal static IEnumerable<T> Live<T>() where T : Component => LiveObjects().SelectMany(go => go.GetComponents<T>());
 		internal static List<GameObject> LiveObjects() => objects.FindAll(go => !go.destroyed && go.activeInHierarchy);
 
 		internal static void Report(Exception e, Component where, string what) =>

@@ -7,8 +7,7 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		bool m_enabled = true;
-		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
+		public bool enabled { get; set; } = true;
 		public bool isTrigger;
 		internal virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 		internal Rigidbody attachedRigidbody
@@ -61,7 +60,7 @@ namespace UnityEngine
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) =>
 			Live(layerMask).Where(c => c.bounds.SqrDistance(position) <= radius * radius).ToArray();
 
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
 		// The nearest hit; a ray that starts inside a box does not hit it.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{

@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-	public struct Quaternion : IEquatable<Quaternion>
+	public struct Quaternion
 	{
 		public float x, y, z, w;
 		internal Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
@@ -100,12 +100,9 @@ namespace UnityEngine
 		{
 			// v + 2w(u x v) + 2 u x (u x v)
 			var u = new Vector3(q.x, q.y, q.z);
-			Vector3 t = 2f * Vector3.Cross(u, v);
-			return v + q.w * t + Vector3.Cross(u, t);
+			Vector3 t = Vector3.Cross(u, v) * 2f;
+			return v + t * q.w + Vector3.Cross(u, t);
 		}
-		public bool Equals(Quaternion o) => x == o.x && y == o.y && z == o.z && w == o.w;
-		public override bool Equals(object o) => o is Quaternion q && Equals(q);
-		public override int GetHashCode() => HashCode.Combine(x, y, z, w);
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 	}
 }

@@ -1,13 +1,10 @@
 // Stand-in for the Unity engine (UnityEngine): Random (seedable).
-using System;
-
 namespace UnityEngine
 {
 	public static class Random
 	{
-		static int s_seed = Environment.TickCount;
-		static System.Random s_rng = new System.Random(s_seed);
-		public static int seed { get { return s_seed; } set { s_seed = value; s_rng = new System.Random(value); } }
+		static System.Random s_rng = new System.Random();
+		public static int seed { set { s_rng = new System.Random(value); } }
 		public static float value => (float)s_rng.NextDouble();
 		public static float Range(float min, float max) => min + (float)s_rng.NextDouble() * (max - min);
 		public static int Range(int min, int max) => max <= min ? min : s_rng.Next(min, max);

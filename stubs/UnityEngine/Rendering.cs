@@ -8,15 +8,13 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public void SetFloat(string name, float value) { }
-		public void SetVector(string name, Vector4 value) { }
+		public void SetVector(string name, Vector3 value) { }
 	}
 
 	public class Renderer : Component
 	{
-		bool m_enabled = true;
-		readonly Material m_material = new Material();
-		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
-		public Material material => m_material;
+		public bool enabled { get; set; } = true;
+		public Material material { get; } = new Material();
 	}
 
 	public class LineRenderer : Renderer

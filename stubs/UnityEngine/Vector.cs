@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Vector2, Vector3, Vector4 value types.
+// Stand-in for the Unity engine (UnityEngine): Vector2, Vector3 value types.
 using System;
 using System.Globalization;
 
@@ -31,7 +31,6 @@ namespace UnityEngine
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
@@ -42,19 +41,10 @@ namespace UnityEngine
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
 	}
 
-	public struct Vector2 : IEquatable<Vector2>
+	public struct Vector2
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public bool Equals(Vector2 o) => x == o.x && y == o.y;
-		public override bool Equals(object o) => o is Vector2 v && Equals(v);
-		public override int GetHashCode() => HashCode.Combine(x, y);
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
-	}
-
-	// Only Material.SetVector takes one, and a material keeps nothing here.
-	public struct Vector4
-	{
-		public static implicit operator Vector4(Vector3 v) => new Vector4();
 	}
 }

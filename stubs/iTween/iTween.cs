@@ -11,7 +11,6 @@ public class iTween : MonoBehaviour
 	Vector3 to;
 	float time;
 	float elapsed;
-	bool started;
 	EaseType easeType;
 
 	public static Hashtable Hash(params object[] args)
@@ -35,13 +34,13 @@ public class iTween : MonoBehaviour
 		tw.easeType = (EaseType)args["easetype"];
 	}
 
+	void Start()
+	{
+		from = transform.position;
+	}
+
 	void Update()
 	{
-		if (!started)
-		{
-			started = true;
-			from = transform.position;
-		}
 		elapsed += Time.deltaTime;
 		if (elapsed >= time)
 		{
@@ -63,12 +62,12 @@ public class iTween : MonoBehaviour
 			case EaseType.easeInElastic:
 				if (v == 0f) return 0f;
 				v -= 1f;
-				return -(Mathf.Pow(2f, 10f * v) * Mathf.Sin((v - s) * (2f * Mathf.PI) / p));
+				return -(MathF.Pow(2f, 10f * v) * MathF.Sin((v - s) * (2f * MathF.PI) / p));
 			default: // easeInOutElastic
 				if (v == 0f) return 0f;
 				v = v * 2f - 1f;
-				if (v < 0f) return -0.5f * Mathf.Pow(2f, 10f * v) * Mathf.Sin((v - s) * (2f * Mathf.PI) / p);
-				return Mathf.Pow(2f, -10f * v) * Mathf.Sin((v - s) * (2f * Mathf.PI) / p) * 0.5f + 1f;
+				if (v < 0f) return -0.5f * MathF.Pow(2f, 10f * v) * MathF.Sin((v - s) * (2f * MathF.PI) / p);
+				return MathF.Pow(2f, -10f * v) * MathF.Sin((v - s) * (2f * MathF.PI) / p) * 0.5f + 1f;
 		}
 	}
 }
