@@ -9,7 +9,7 @@ public static class Assets
 		FriendHit = 15, FoeHit = 16, Aura = 17, Trigger = 18, FriendShot = 19, FoeShot = 20, Bomb = 21;
 
 	public static Transform Goblin, Archer, Ogre, Crossbowman, Rifleman, Shaman, FireImp, FrostTroll, Brute, Swordsman, Bowman, Knight;
-	public static Transform Blood, GreedBlood, ArrowF, ArrowE, Bolt, Spear, IceSpear, Nova, ArrowRain, Starfall;
+	public static Transform Blood, ArrowF, ArrowE, Bolt, Spear, IceSpear, Nova, ArrowRain, Starfall;
 	public static Transform IceShield, Bloodlust, Heal, Revive, AngelShield;
 	public static ItemCollider[] Pickups;
 	public static GameObject LifeBar, MapIcon, GoldItemPrefab;
@@ -37,7 +37,7 @@ public static class Assets
 		Make.Go("Foreground", LifeBar.transform).AddComponent<UIFilledSprite>();
 		GameObject fg1 = Make.Go("Foreground1", LifeBar.transform);
 		fg1.AddComponent<UIFilledSprite>();
-		fg1.AddComponent<TweenColor>().enabled = false;
+		Make.Tween<TweenColor>(fg1);
 		MapIcon = Make.Prefab("MapIcon", UI);
 		MapIcon.AddComponent<UISprite>();
 		EnemyName = Make.Prefab("EnemyName", UI).transform;
@@ -47,7 +47,6 @@ public static class Assets
 		Button(GoldItemPrefab, null, "PurchaseItem");
 
 		Blood = Fx("Blood");
-		GreedBlood = Fx("GreedBlood");
 		Nova = Fx("Nova");
 		IceShield = Fx("IceShield", typeof(TransformConstraint));
 		Bloodlust = Fx("Bloodlust", typeof(TransformConstraint));

@@ -34,7 +34,7 @@ public static class BattleScene
 		Transform hud = Make.Go("Panel-HUD", root).transform;
 		Make.Go("mapBar", Make.Go("Panel - MapIcon", root, -200f, 280f, 0f).transform).transform.localScale = new Vector3(400f, 1f, 1f);
 		GameObject win = Make.Go("Panel - Win", root, 2000f, 0f, 0f);
-		Tween<TweenAlpha>(win);
+		Make.Tween<TweenAlpha>(win);
 		Widgets("Stone - Panel", win.transform, true);
 		Widgets("Gold - Panel", win.transform, false);
 		// The end panels' buttons go back to the menu: hero screen, barracks, the next battle's ready pages.
@@ -42,15 +42,15 @@ public static class BattleScene
 		Assets.Button(Make.Go("Button - Barrack", win.transform), rts.gameObject, "ToBarrack");
 		Assets.Button(Make.Go("Button - Next", win.transform), rts.gameObject, "ToNextSet");
 		GameObject fail = Make.Go("Panel - Failure", root, 2000f, 0f, 0f);
-		Tween<TweenPosition>(fail);
+		Make.Tween<TweenPosition>(fail);
 		Widgets("Gold - Panel", fail.transform, false);
 		Assets.Button(Make.Go("Button - Retry", fail.transform), rts.gameObject, "ToNextSet");
 		Make.Go("Panel - mask", root, 2000f, 0f, 0f);
-		Tween<TweenScale>(Make.Go("Sprite  - winFont", root, 2000f, 0f, 0f));
+		Make.Tween<TweenScale>(Make.Go("Sprite  - winFont", root, 2000f, 0f, 0f));
 		Make.Go("shengli-particle", root).AddComponent<ParticleSystem>();
 		GameObject collect = Widgets("Collect  Gold Panel", root, true);
-		Tween<TweenPosition>(collect);
-		Tween<TweenAlpha>(collect);
+		Make.Tween<TweenPosition>(collect);
+		Make.Tween<TweenAlpha>(collect);
 
 		GameObject spawn = GameObject.Find("_PlayerSpawn");
 		GameObject ll = GameObject.Find("Level_logic");
@@ -69,7 +69,7 @@ public static class BattleScene
 		}
 
 		PauseGame pause = Make.Go("Panel - Pause", root, 400f, 300f, 0f).AddComponent<PauseGame>();
-		Tween<TweenPosition>(pause.gameObject);
+		Make.Tween<TweenPosition>(pause.gameObject);
 		Make.Fill(pause);
 		Assets.Button(pause.btn_pause, pause.gameObject, "Pause");
 		Assets.Button(pause.btn_play, pause.gameObject, "Resume");
@@ -79,10 +79,8 @@ public static class BattleScene
 		Assets.Button(Make.Go("Button - Vol", pause.panel_pause.transform), pause.gameObject, "Vol");
 		Assets.Button(Make.Go("Button - Music", pause.panel_pause.transform), pause.gameObject, "Music");
 
-		Assets.Button(Make.Go("Button - Return", fail.transform), pause.gameObject, "ReturnGame");
 		rts.tint = Make.Go("Texture - Tint", root).AddComponent<UITexture>();
 		rts.blood1 = rts.blood2 = rts.blood3 = Assets.Blood;
-		rts.greedBlood1 = rts.greedBlood2 = rts.greedBlood3 = Assets.GreedBlood;
 		rts.bossMusic = Make.Clip("boss");
 		rts.heroes = new PlayerController[4];
 		for (int id = 0; id < 4; id++)
@@ -101,17 +99,14 @@ public static class BattleScene
 		PlayerController pc = (PlayerController)Unit(go, new System.Type[] { typeof(RTSBarbarian), typeof(RTSRanger), typeof(RTSPaladin), typeof(RTSSorceress) }[id], pm, ranged);
 		Assets.Gear(go, id, id == 2);
 		pc.miniMap = Assets.MapIcon;
-		GameObject bar = Make.Go("LifeBar - " + names[id], hud);
-		bar.AddComponent<UIFollowTarget>().target = go.transform;
-		Make.Go("Foreground", bar.transform).AddComponent<UIFilledSprite>();
-		Make.Go("Foreground1", bar.transform).AddComponent<UIFilledSprite>();
-		Tween<TweenColor>(bar.transform.Find("Foreground1").gameObject);
-		pc.lifeBarRoot = bar;
+		pc.lifeBarRoot = (GameObject)Object.Instantiate(Assets.LifeBar);
+		pc.lifeBarRoot.transform.parent = hud;
+		pc.lifeBarRoot.GetComponent<UIFollowTarget>().target = go.transform;
 
 		// Skill buttons: "Progress Bar-SkillN" carries skill N's cooldown fill, flash and highlight; the first
 		// three cast by click, the fourth is the skill an ally asks for.
 		GameObject sb = Make.Go("Skills - " + names[id], go.transform, Assets.UI);
-		TweenPosition slide = Tween<TweenPosition>(sb);
+		TweenPosition slide = Make.Tween<TweenPosition>(sb);
 		slide.from = new Vector3(1000f, 0f, 0f);
 		pc.skillButton = sb.transform;
 		GameObject[] buttons = new GameObject[4];
@@ -124,8 +119,8 @@ public static class BattleScene
 			}
 			GameObject b = buttons[k - 1] = Make.Go("Progress Bar-Skill" + k, sb.transform, 100f * k - 400f, 0f, 0f);
 			Set(pc, "f" + k + "slider", b.AddComponent<UIFilledSprite>());
-			Set(pc, "f" + k + "Color", Tween<TweenColor>(b));
-			Set(pc, "f" + k + "Tweener", Tween<TweenScale>(b));
+			Set(pc, "f" + k + "Color", Make.Tween<TweenColor>(b));
+			Set(pc, "f" + k + "Tweener", Make.Tween<TweenScale>(b));
 			if (k < 4)
 			{
 				Assets.Button(b, go, "Cast" + k);
@@ -231,11 +226,10 @@ public static class BattleScene
 
 	static GameObject Aura(GameObject hero, AuraCollider.AuraType type)
 	{
-		GameObject a = Make.Go("Aura", hero.transform);
-		Make.Box(a, Assets.Aura, new Vector3(12f, 4f, 12f), true, 1f);
-		a.AddComponent<AuraCollider>().auraType = type;
-		a.SetActive(false);
-		return a;
+		AuraCollider a = Assets.Sensor<AuraCollider>("Aura", hero.transform, Assets.Aura, 12f);
+		a.auraType = type;
+		a.gameObject.SetActive(false);
+		return a.gameObject;
 	}
 
 	// A UI part with an icon and a label under it.
@@ -248,13 +242,6 @@ public static class BattleScene
 		}
 		Make.Go("Label", go.transform).AddComponent<UILabel>();
 		return go;
-	}
-
-	static T Tween<T>(GameObject go) where T : UITweener
-	{
-		T t = go.AddComponent<T>();
-		t.enabled = false;
-		return t;
 	}
 
 	static void Set(object o, string field, object value)

@@ -100,11 +100,9 @@ public static class Host
 			FingerGestures.Tap(new Vector2(F(a[0]), F(a[1])));
 			break;
 		case "tapat":
-			GameObject go = Find(string.Join(" ", a));
-			if (go != null)
+			Vector2 p;
+			if (At(a, "tap", out p))
 			{
-				Vector2 p = ScreenPoint(go);
-				Out("  tap at " + Mathf.RoundToInt(p.x) + " " + Mathf.RoundToInt(p.y));
 				FingerGestures.Tap(p);
 			}
 			break;
@@ -127,11 +125,9 @@ public static class Host
 			{
 				Engine.SetMouse(new Vector3(mx, F(a[1]), 0f));
 			}
-			else if (Find(string.Join(" ", a)) != null)
+			else if (At(a, "mouse", out p))
 			{
-				Vector2 m = ScreenPoint(Find(string.Join(" ", a)));
-				Out("  mouse at " + Mathf.RoundToInt(m.x) + " " + Mathf.RoundToInt(m.y));
-				Engine.SetMouse(m);
+				Engine.SetMouse(p);
 			}
 			break;
 		case "axis":
@@ -195,6 +191,18 @@ public static class Host
 		BoxCollider box = go.GetComponent<BoxCollider>();
 		Vector3 p = Camera.main.WorldToScreenPoint(box != null ? go.transform.TransformPoint(box.center) : go.transform.position);
 		return new Vector2(p.x, p.y);
+	}
+
+	// The screen point of the object the words name, said in the log as "<what> at x y".
+	static bool At(List<string> words, string what, out Vector2 p)
+	{
+		GameObject go = Find(string.Join(" ", words));
+		p = go != null ? ScreenPoint(go) : default(Vector2);
+		if (go != null)
+		{
+			Out("  " + what + " at " + Mathf.RoundToInt(p.x) + " " + Mathf.RoundToInt(p.y));
+		}
+		return go != null;
 	}
 
 	static float F(string s)

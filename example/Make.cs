@@ -44,6 +44,14 @@ public static class Make
 		return go;
 	}
 
+	// A tween that waits, switched off, for the game to play it.
+	public static T Tween<T>(GameObject go) where T : UITweener
+	{
+		T t = go.AddComponent<T>();
+		t.enabled = false;
+		return t;
+	}
+
 	public static BoxCollider Box(GameObject go, int layer, Vector3 size, bool trigger, float cy = 0f)
 	{
 		BoxCollider box = go.AddComponent<BoxCollider>();

@@ -52,15 +52,14 @@ public static class MenuScene
 		// Main screen and the ready pages.
 		GameObject play = Btn("Button - Play", root, "Next");
 		ui.btn_play_coll = play.AddComponent<BoxCollider>();
-		ui.playButton = Tween<TweenPosition>(play);
-		ui.login_SelectRole = Tween<TweenPosition>(Make.Go("Button - SelectRole", root));
+		ui.playButton = Make.Tween<TweenPosition>(play);
 		ui.ready = Make.Go("Panel - Ready", root, 2000f, 0f, 0f);
 		GameObject next = Btn("Button - Next", ui.ready.transform, "Next");
 		ui.btn_next_coll = next.AddComponent<BoxCollider>();
-		ui.nextButton = Tween<TweenPosition>(next);
+		ui.nextButton = Make.Tween<TweenPosition>(next);
 		GameObject back = Btn("Button - Back", ui.ready.transform, "Back");
 		ui.btn_back_coll = back.AddComponent<BoxCollider>();
-		ui.backButton = Tween<TweenPosition>(back);
+		ui.backButton = Make.Tween<TweenPosition>(back);
 		ui.ready_titilePanel = Make.Go("Panel - ReadyTitle", root, 2000f, 0f, 0f);
 		ui.ready_titile = Make.Add<UILabel>("Label - title", ui.ready_titilePanel.transform);
 		ui.ready_objective = Make.Add<UILabel>("Label - objective", ui.ready_titilePanel.transform);
@@ -69,7 +68,7 @@ public static class MenuScene
 		// Ally choice for the battle: the list of allies and the chosen slots.
 		GameObject select = Make.Go("Panel - SelectAlly", root);
 		ui.selectAllyPanel = select;
-		Tween<TweenPosition>(select);
+		Make.Tween<TweenPosition>(select);
 		Transform grid = Make.Go("Grid", select.transform).AddComponent<UIGrid>().transform;
 		Ready_SelectedAllyPanel chosen = Make.Go("Panel - SelectedAllies", select.transform).AddComponent<Ready_SelectedAllyPanel>();
 		ui.selectedAllyPanel = chosen;
@@ -87,7 +86,7 @@ public static class MenuScene
 		}
 
 		// Barracks: the allies' grid and the ally upgrade dialog.
-		ui.barrackPanel = Tween<TweenPosition>(Make.Go("Panel - Barrack", root));
+		ui.barrackPanel = Make.Tween<TweenPosition>(Make.Go("Panel - Barrack", root));
 		ui.grids = Make.Go("Grid", ui.barrackPanel.transform);
 		for (int i = 0; i < ui.allyData.allies.Length; i++)
 		{
@@ -106,9 +105,7 @@ public static class MenuScene
 		{
 			GameObject tab = Btn("Tab - " + screens[i].Substring(4), tabs.transform, screens[i]);
 			tab.AddComponent<CameraControl>().percentage = i * 0.5f;
-			UICheckbox box = tab.AddComponent<UICheckbox>();
-			box.radioButtonRoot = tabs.transform;
-			tab.AddComponent<CheckedButton>().checkbox = box;
+			tab.AddComponent<UICheckbox>().radioButtonRoot = tabs.transform;
 		}
 		ui.btn_hero = tabs.transform.Find("Tab - Hero").GetComponent<UICheckbox>();
 		ui.btn_barrack = tabs.transform.Find("Tab - Barrack").GetComponent<UICheckbox>();
@@ -118,7 +115,7 @@ public static class MenuScene
 		Make.Go("RunChartBoost").AddComponent<RunChartBoost>();
 
 		// Hero screen: equipment, skills and their upgrade dialogs.
-		ui.heroPanel = Tween<TweenPosition>(Make.Go("Panel - Hero", root));
+		ui.heroPanel = Make.Tween<TweenPosition>(Make.Go("Panel - Hero", root));
 		Transform hp = ui.heroPanel.transform;
 		string[] heroTabs = { "Tab - Equip", "Tab - Skill", "Tab - Attribute" };
 		for (int i = 0; i < 3; i++)
@@ -158,8 +155,8 @@ public static class MenuScene
 		ui.equipUpgradePanel.btn_upgrade = Btn("Button - Upgrade", eup, "EquipUpgrade");
 		ui.equipUpgradePanel.btn_upgrade.AddComponent<UIButton>();
 		ui.btn_equip_upgrade = ui.equipUpgradePanel.btn_upgrade.AddComponent<BoxCollider>();
-		ui.equipUpgradePanel.anim_object.AddComponent<TweenAlpha>().enabled = false;
-		ui.equipUpgradePanel.next_level.AddComponent<TweenPosition>().enabled = false;
+		Make.Tween<TweenAlpha>(ui.equipUpgradePanel.anim_object);
+		Make.Tween<TweenPosition>(ui.equipUpgradePanel.next_level);
 		Btn("Button - Close", eup, "ClickClose");
 		ui.equipUpgradePanel.gameObject.SetActive(false);
 		ui.skillUpgradePanel = Make.Add<SkillUpgradePanel>("Panel - SkillUpgrade", root, "uiButton");
@@ -167,13 +164,13 @@ public static class MenuScene
 		Btn("Button - Close", ui.skillUpgradePanel.transform, "CloseUpgradeSkillPanel");
 		ui.skillUpgradePanel.gameObject.SetActive(false);
 		ui.upgrade_anim = Make.Go("Upgrade - Anim", root);
-		Tween<TweenScale>(ui.upgrade_anim);
+		Make.Tween<TweenScale>(ui.upgrade_anim);
 		ui.upgrade_anim.SetActive(false);
 
 		// Hero picker and role name: the cards, the introduction, the name panel.
 		TweenPosition picker = Slide(Make.Go("Panel - SelectHero", root, 2000f, 0f, 0f));
 		ui.heroUiPanel = Make.Go("Panel - Heroes", picker.transform);
-		Tween<TweenAlpha>(ui.heroUiPanel);
+		Make.Tween<TweenAlpha>(ui.heroUiPanel);
 		foreach (Hero hero in ui.heroesData.heroes)
 		{
 			HeroUIItem card = Make.Add<HeroUIItem>("Hero" + hero.id, ui.heroUiPanel.transform, "manager");
@@ -184,10 +181,10 @@ public static class MenuScene
 		ui.hero_introduce = Make.Add<HeroIntroduce>("Panel - HeroIntroduce", picker.transform, "btn_select", "btn_unlock");
 		ui.hero_introduce.btn_select = Btn("Button - Select", ui.hero_introduce.transform, "UnlockOrInputRoleName");
 		ui.hero_introduce.btn_unlock = Btn("Button - Unlock", ui.hero_introduce.transform, "UnlockOrInputRoleName");
-		ui.Hero_introduce = Tween<TweenScale>(ui.hero_introduce.gameObject);
+		ui.Hero_introduce = Make.Tween<TweenScale>(ui.hero_introduce.gameObject);
 		ui.hero_icon = Make.Add<UITexture>("Texture - Hero", picker.transform);
-		Tween<TweenAlpha>(ui.hero_icon.gameObject);
-		Tween<TweenPosition>(ui.hero_icon.gameObject);
+		Make.Tween<TweenAlpha>(ui.hero_icon.gameObject);
+		Make.Tween<TweenPosition>(ui.hero_icon.gameObject);
 		ui.hero_icon.gameObject.SetActive(false);
 		ui.RoleNamePanel = Make.Go("Panel - RoleName", root, 1024f, 0f, 0f);
 		ui.roleName = Make.Go("Input - Name", ui.RoleNamePanel.transform).AddComponent<UIInput>();
@@ -216,14 +213,16 @@ public static class MenuScene
 		ui.waiting_shopping_panel = Make.Go("Panel - Waiting", root);
 		ui.waiting_shopping_panel.SetActive(false);
 		ui.credites_panel = Make.Go("Panel - Credits", root);
-		Tween<TweenAlpha>(Make.Go("Sprite - Credits", ui.credites_panel.transform));
+		Make.Tween<TweenAlpha>(Make.Go("Sprite - Credits", ui.credites_panel.transform));
 		Btn("Button - Close", ui.credites_panel.transform, "HideCreadits");
 		ui.credites_panel.SetActive(false);
 		Btn("Button - Credits", root, "ShowCredits");
 		ui.shop = Slide(Make.Go("Panel - Store", root, 2000f, 0f, 0f));
 		ui.gold_parent = Make.Go("Grid", ui.shop.transform).AddComponent<UIGrid>().transform;
 		ui.btn_store = Btn("Button - Store", root, "ShowShop");
-		ui.btn_store.AddComponent<UICheckbox>();
+		// The store button's checkbox stays checked when clicked again (CheckedButton after the checkbox's own toggle).
+		UICheckbox storeBox = ui.btn_store.AddComponent<UICheckbox>();
+		ui.btn_store.AddComponent<CheckedButton>().checkbox = storeBox;
 		Btn("Button - Restore", ui.shop.transform, "Restore");
 		ui.prompt = Make.Add<UI_prompt>("Panel - prompt", root, "myLevel", "camera");
 		ui.prompt.camera = root.Find("Camera").GetComponent<UICamera>();
@@ -257,17 +256,10 @@ public static class MenuScene
 		return go;
 	}
 
-	static T Tween<T>(GameObject go) where T : UITweener
-	{
-		T t = go.AddComponent<T>();
-		t.enabled = false;
-		return t;
-	}
-
 	// A panel that its TweenPosition slides from where it is built to the centre.
 	static TweenPosition Slide(GameObject go)
 	{
-		TweenPosition t = Tween<TweenPosition>(go);
+		TweenPosition t = Make.Tween<TweenPosition>(go);
 		t.from = go.transform.localPosition;
 		return t;
 	}
@@ -332,8 +324,6 @@ public static class MenuScene
 			h.desc = "Hero" + id + "_desc";
 			h.icon = Make.Tex(heroNames[id]);
 			h.headIcon = Make.Tex(heroNames[id] + "_head");
-			h.modelPath = "";
-			h.hirePrice = "";
 			int[] unlock = { 1, 3, 4, 4, 5, 6 };
 			h.skills = new Skill[6];
 			for (int i = 0; i < 6; i++)
@@ -343,8 +333,6 @@ public static class MenuScene
 				s.heroId = id;
 				s.unlock_level = unlock[i];
 				s.icon = Make.Tex(heroNames[id] + "_skill" + i);
-				s.name = "";
-				s.desc = "";
 				s.skillLevels = new SkillLevel[] { new SkillLevel(), new SkillLevel(), new SkillLevel() };
 				h.skills[i] = s;
 			}

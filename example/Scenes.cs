@@ -165,7 +165,6 @@ public static class Scenes
 			w.enemies[i] = new EnemyLevelAndPrefab();
 			w.enemies[i].tran = (Transform)a[2 * i];
 			w.enemies[i].number = (int)a[2 * i + 1];
-			w.enemies[i].level = 1;
 		}
 		return w;
 	}

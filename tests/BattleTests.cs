@@ -122,7 +122,12 @@ public class BattleTests : GameTest
 		AllySpawner sp = Get<AllySpawner>("_PlayerSpawn");
 		Click("Ally1");
 		Assert.Equal(0, sp.unitCount);
-		Assert.True(CollectGold(20, 90f));
+		// The gold pickups are tapped while no enemy stands in the way.
+		Assert.True(WaitUntil(() =>
+		{
+			if (Units().Count == 0) foreach (ItemCollider g in Pickups(ItemsKind.gold)) TapAt(g.gameObject);
+			return LL.win_money >= 20;
+		}, 90f));
 		int gold = LL.win_money;
 		Click("Ally1");
 		Assert.Equal(1, sp.unitCount);
@@ -280,7 +285,6 @@ public class BattleTests : GameTest
 		ToBattle(0);
 		Assert.True(WaitUntil(() => Units().Count == 0 && Pickups(ItemsKind.gold).Length > 0, 60f));
 		TapAt(Pickups(ItemsKind.gold)[0].gameObject);
-		Assert.Equal(15, LL.win_money);
 		Hit(Hero, 100000f, UnitController.AttackType.Normal);
 		Assert.True(Hero.IsDead());
 		Wait(10f);

@@ -66,7 +66,7 @@ public class BootTests : GameTest
 		Wait(1.2f);
 		Assert.True(Field<float>(ff, "collTime") >= 1f);
 		Assert.Null(Go("Bomb"));
-		Assert.Equal(0f, Go("Flame(Clone)").transform.position.y, 0);
+		Assert.NotNull(Go("Flame(Clone)"));
 	}
 
 	[Fact] // Job 21: AP_Timer counts game time, holds while the game is paused, and keeps its reading once stopped

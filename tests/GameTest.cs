@@ -118,16 +118,6 @@ public abstract class GameTest : IDisposable
 		return done();
 	}
 
-	// Taps the gold pickups while no enemy stands in the way, until the battle's gold reaches atLeast.
-	protected static bool CollectGold(int atLeast, float seconds)
-	{
-		return WaitUntil(() =>
-		{
-			if (Units().Count == 0) foreach (ItemCollider g in Pickups(ItemsKind.gold)) TapAt(g.gameObject);
-			return LL.win_money >= atLeast;
-		}, seconds);
-	}
-
 	protected static void TapAt(GameObject go)
 	{
 		FingerGestures.Tap(Host.ScreenPoint(go));

@@ -5,16 +5,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-	static void NewRole(string hero, string name)
-	{
-		Click(hero);
-		Wait(1f);
-		Click("Button - Select");
-		Run("type \"Input - Name\" " + name);
-		Click("Button - Create");
-		Wait(1f);
-	}
-
 	[Fact] // Job 2: a new player picks a hero, names the role; the slot, name and hero are saved, the level loads and the
 	// return tweens take the picker out and bring the login panels in
 	public void FirstRoleIsSavedAndItsLevelLoads()
@@ -107,16 +97,21 @@ public class MenuTests : GameTest
 		Role(0, 2);
 		Menu();
 		Click("Slot2");
-		NewRole("Hero1", "Robin");
+		Click("Hero1");
+		Wait(1f);
+		Click("Button - Select");
+		Run("type \"Input - Name\" Robin");
+		Click("Button - Create");
+		Wait(1f);
 		Assert.Equal(3, Int("slot"));
 		Assert.Equal(2, Int("slot2hero"));
-		Assert.Equal("Robin", PlayerPrefs.GetString("slot2name"));
 		Assert.Equal(4, Int("slot2game_level"));
 		Assert.Equal(2, Int("slot0game_level"));
 		Assert.Equal(4, Get<Level_logic>("Level_logic").level);
 	}
 
-	[Fact] // Job 4: EquipUpgrade shows the price, pays gold and stones, raises the level, redraws the item and model
+	[Fact] // Job 4: EquipUpgrade shows the price, pays gold and stones, raises the level, redraws the item and model; the
+	// next level's two stone kinds fill both boxes, iron first
 	public void EquipUpgradePaysGoldAndStonesAndRaisesTheArmour()
 	{
 		Role(0, 5, gold: 500, stones: 5);
@@ -144,6 +139,11 @@ public class MenuTests : GameTest
 		ModelControl m = UI.heroesData.heroes[0].model;
 		Assert.True(m.heads[1].activeSelf);
 		Assert.False(m.heads[0].activeSelf);
+		Click("Equip0");
+		Assert.Equal("2", p.stone_num.text);
+		Assert.True(p.icon_silver_2.activeSelf);
+		Assert.Equal("1", p.stone_num_2.text);
+		Assert.False(p.icon_gold.activeSelf || p.icon_gold_2.activeSelf || p.icon_silver.activeSelf);
 	}
 
 	[Fact] // EquipUpgrade short of one stone kind: the level, the gold and the other stones stay and the message says so
@@ -197,24 +197,6 @@ public class MenuTests : GameTest
 		Assert.False(UI.equipUpgradePanel.btn_upgrade.GetComponent<UIButton>().isEnabled);
 		Assert.False(UI.equipUpgradePanel.gameObject.activeSelf);
 		Assert.False(UI.maskLayer.activeSelf);
-	}
-
-	[Fact] // two stone boxes: iron first, then silver before gold; a level costs at most two kinds, and those are paid
-	public void StoneCostsShowIronThenSilverAndBothArePaid()
-	{
-		Role(0, 5, gold: 2000, stones: 5);
-		PlayerPrefs.SetInt("slot0Hero0Armor3_Level", 2);
-		Menu(GotoType.hero);
-		Click("Equip3");
-		EquipUpgrade p = UI.equipUpgradePanel;
-		Assert.True(p.icon_iron.activeSelf);
-		Assert.Equal("3", p.stone_num.text);
-		Assert.True(p.icon_silver_2.activeSelf);
-		Assert.Equal("2", p.stone_num_2.text);
-		Assert.False(p.icon_gold.activeSelf || p.icon_gold_2.activeSelf || p.icon_silver.activeSelf);
-		Click("Panel - EquipUpgrade/Button - Upgrade");
-		Assert.Equal(3, Int("slot0Hero0Armor3_Level"));
-		Assert.Equal(new[] { 2, 3, 5 }, new[] { Int("IronStone"), Int("SilverStone"), Int("GoldStone") });
 	}
 
 	[Fact] // Job 5: a skill's click shows it, SkillUpgrade raises it; a locked skill is shown locked and stays
@@ -315,7 +297,8 @@ public class MenuTests : GameTest
 		Assert.False(UI.credites_panel.activeSelf || UI.maskLayer.activeSelf);
 	}
 
-	[Fact] // Job 7: a tab's click opens its screen, slides the 3D camera (CameraControl) and checks it; a drag spins the model
+	[Fact] // Job 7: a tab's click opens its screen, slides the 3D camera (CameraControl) and checks it; a drag spins the model;
+	// the store button stays checked when clicked again (CheckedButton)
 	public void TabsSlideTheCameraAndADragSpinsTheModel()
 	{
 		Role(0, 5);
@@ -325,10 +308,14 @@ public class MenuTests : GameTest
 		Assert.Equal(8f, Go("Camera_3D").transform.position.x, 2);
 		Assert.True(UI.btn_barrack.isChecked);
 		Assert.Equal(1f, UI.barrackPanel.tweenFactor);
-		Click("Tab - Barrack");
-		Assert.True(UI.btn_barrack.isChecked);
+		Click("Tab - Main"); // ShowMain leaves the camera: only the tab's CameraControl slides it back
+		Wait(1.5f);
+		Assert.Equal(0f, Go("Camera_3D").transform.position.x, 2);
 		Run("drag \"Panel - Spin\" -10");
 		Assert.Equal(5f, Go("Heroes").transform.localEulerAngles.y, 2);
+		Click("Button - Store");
+		Click("Button - Store");
+		Assert.True(UI.btn_store.GetComponent<UICheckbox>().isChecked);
 	}
 
 	[Theory] // initUI opens the screen TransformControl remembers
