@@ -79,9 +79,9 @@ public class EnemySpawner : MonoBehaviour
 	
 	void Update ()
 	{
-		// A timed wave starts only while fewer than five enemies are counted; each call restarts
-		// the interval.
-		if(myT != null && Time.time > intervalPlus && enemyCount < 5)
+		// A timed wave starts only while fewer than five enemies are counted and no wave is
+		// spawning; each call restarts the interval.
+		if(myT != null && wave_completed && Time.time > intervalPlus && enemyCount < 5)
 		{
 			// Timed waves stop when interval is zero, and in KillBoss levels once every wave has
 			// been spawned, so only kills can trigger a wave there.

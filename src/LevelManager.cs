@@ -42,7 +42,10 @@ public class LevelManager : MonoBehaviour {
 
 	public int GetCurrentLevel(){
 		slotId = sm.GetSlotId();
-		// Unlike the setters, this read does not map a slot id of -1 to 0.
+		// Like the setters, a slot id of -1 reads slot 0.
+		if(slotId == -1){
+			slotId = 0;
+		}
 		int level = PlayerPrefs.GetInt("slot" + slotId +"game_level");
 		// A missing key reads as 0, which means a fresh slot; it is initialised to level 1 because
 		// level 0 is never played.
@@ -68,8 +71,8 @@ public class LevelManager : MonoBehaviour {
 	public int GetLevelBySlotId(int slotId){
 		int result = PlayerPrefs.GetInt ("slot" + slotId + "game_level");
 		if (result == 0) {
-			// SetCurrentLevel writes to the current slot, not to the slotId argument passed here.
-			SetCurrentLevel (1);
+			// The asked slot, not the current one, is initialised to level 1.
+			PlayerPrefs.SetInt ("slot" + slotId + "game_level", 1);
 			return 1;
 		}
 		return result;

@@ -299,13 +299,15 @@ public class Level_logic : MonoBehaviour {
 					Transform stone_panel = winPanel.transform.FindChild("Stone - Panel");
 					Transform gold_panel = winPanel.transform.FindChild("Gold - Panel");
 					
-					// Only one ore kind is shown and credited, in the order gold, iron, silver;
-					// any other ore collected in the same level is neither shown nor credited.
+					// Only one ore kind is shown, in the order gold, iron, silver; every ore
+					// collected is credited.
 					if(gold_stone != 0 ){
 						if(stone_panel){
 							stone_panel.GetComponentInChildren<UITexture>().mainTexture = stone_icon;
 							stone_panel.GetComponentInChildren<UILabel>().text = gold_stone.ToString();
 							stone.AddGold(gold_stone);
+							stone.AddIron(iron_stone);
+							stone.AddSilver(silver_stone);
 						}
 					}
 					else if(iron_stone != 0 ){
@@ -313,6 +315,7 @@ public class Level_logic : MonoBehaviour {
 							stone_panel.GetComponentInChildren<UITexture>().mainTexture = stone_icon;
 							stone_panel.GetComponentInChildren<UILabel>().text = iron_stone.ToString();
 							stone.AddIron(iron_stone);
+							stone.AddSilver(silver_stone);
 						}
 					}
 					else if(silver_stone != 0 ){
@@ -453,6 +456,8 @@ public class Level_logic : MonoBehaviour {
 							stone_panel.GetComponentInChildren<UITexture>().mainTexture = stone_icon;
 							stone_panel.GetComponentInChildren<UILabel>().text = gold_stone.ToString();
 							stone.AddGold(gold_stone);
+							stone.AddIron(iron_stone);
+							stone.AddSilver(silver_stone);
 						}
 					}
 					else if(iron_stone != 0 ){
@@ -460,6 +465,7 @@ public class Level_logic : MonoBehaviour {
 							stone_panel.GetComponentInChildren<UITexture>().mainTexture = stone_icon;
 							stone_panel.GetComponentInChildren<UILabel>().text = iron_stone.ToString();
 							stone.AddIron(iron_stone);
+							stone.AddSilver(silver_stone);
 						}
 					}
 					else if(silver_stone != 0 ){
@@ -605,6 +611,8 @@ public class Level_logic : MonoBehaviour {
 						stone_panel.GetComponentInChildren<UITexture>().mainTexture = stone_icon;
 						stone_panel.GetComponentInChildren<UILabel>().text = gold_stone.ToString();
 						stone.AddGold(gold_stone);
+						stone.AddIron(iron_stone);
+						stone.AddSilver(silver_stone);
 					}
 				}
 				else if(iron_stone != 0 ){
@@ -612,6 +620,7 @@ public class Level_logic : MonoBehaviour {
 						stone_panel.GetComponentInChildren<UITexture>().mainTexture = stone_icon;
 						stone_panel.GetComponentInChildren<UILabel>().text = iron_stone.ToString();
 						stone.AddIron(iron_stone);
+						stone.AddSilver(silver_stone);
 					}
 				}
 				else if(silver_stone != 0 ){
@@ -746,19 +755,20 @@ public class Level_logic : MonoBehaviour {
 		case ItemsKind.gold_stone:
 			Debug.Log("gold_stone");
 			gold_stone = gold_stone + value;
-			// The icon of the last ore collected is kept, and the win panel uses it for whichever
-			// ore kind it shows.
+			// The win panel shows gold, else iron, else silver ore, so the icon is of that kind.
 			stone_icon = item.Icon;
 			break;
 		case ItemsKind.iron_stone:
 			Debug.Log("iron_stone");
 			iron_stone = iron_stone + value;
-			stone_icon = item.Icon;
+			if(gold_stone == 0)
+				stone_icon = item.Icon;
 			break;
 		case ItemsKind.silver_stone:
 			Debug.Log("silver_stone");
 			silver_stone = silver_stone + value;
-			stone_icon = item.Icon;
+			if(gold_stone == 0 && iron_stone == 0)
+				stone_icon = item.Icon;
 			break;
 		}
 

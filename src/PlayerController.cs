@@ -565,13 +565,14 @@ public class PlayerController : UnitController
 	IEnumerator StunRoutine (float stunTime)
 	{
 		
-		StartStun ();
-		
-		// Stun and freeze exclude each other: starting one stops the other's routine and effect.
+		// Stun and freeze exclude each other: starting one stops the other's routine and effect,
+		// before its own start stops the agent.
 		if (isFreezed) {
 			StopCoroutine ("FreezeRoutine");
 			StopFreeze ();
 		}
+
+		StartStun ();
 		yield return new WaitForSeconds (stunTime);
 		
 		StopStun ();
@@ -615,12 +616,12 @@ public class PlayerController : UnitController
 			iceAppear.Play (true);
 		}
 		
-		StartFreeze ();
-
 		if (isStuned) {
 			StopCoroutine ("StunRoutine");
 			StopStun ();
 		}
+
+		StartFreeze ();
 
 		
 		yield return new WaitForSeconds (freezeTime);

@@ -46,7 +46,7 @@ public class RTSBarbarian : PlayerController
 			f1slider.fillAmount = (f1cdPlus - Time.time) / f1cd;
 		else
 			f1slider.fillAmount = 0;
-		if (f1flash)
+		if (f1flash && f1slider.fillAmount == 0)
 		{
 			f1Color.Play(true);
 			f1flash = false;

@@ -92,7 +92,7 @@ public class RTSPaladin : PlayerController
             f1slider.fillAmount = 0;
 
         //reset flash
-        if (f1flash)
+        if (f1flash && f1slider.fillAmount == 0)
         {
             f1Color.Play(true);
             f1flash = false;
@@ -108,7 +108,7 @@ public class RTSPaladin : PlayerController
             f2slider.fillAmount = 0;
 
         //reset flash
-        if (f2flash)
+        if (f2flash && f2slider.fillAmount == 0)
         {
             f2Color.Play(true);
             f2flash = false;
@@ -124,7 +124,7 @@ public class RTSPaladin : PlayerController
         else
             f3slider.fillAmount = 0;
         //reset flash
-        if (f3flash)
+        if (f3flash && f3slider.fillAmount == 0)
         {
             f3Color.Play(true);
             f3flash = false;

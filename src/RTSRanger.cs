@@ -78,7 +78,7 @@ public class RTSRanger : PlayerController
             f1slider.fillAmount = 0;
 
         //reset flash
-        if (f1flash)
+        if (f1flash && f1slider.fillAmount == 0)
         {
             f1Color.Play(true);
             f1flash = false;
@@ -94,7 +94,7 @@ public class RTSRanger : PlayerController
             f2slider.fillAmount = 0;
 
         //reset flash
-        if (f2flash)
+        if (f2flash && f2slider.fillAmount == 0)
         {
             f2Color.Play(true);
             f2flash = false;
@@ -110,7 +110,7 @@ public class RTSRanger : PlayerController
         else
             f3slider.fillAmount = 0;
         //reset flash
-        if (f3flash)
+        if (f3flash && f3slider.fillAmount == 0)
         {
             f3Color.Play(true);
             f3flash = false;
@@ -235,6 +235,7 @@ public class RTSRanger : PlayerController
         arrowTransform.gameObject.active = false;
         if (attackTarget)
         {
+            attackTargetCache = attackTarget;
             if (AudioController.GetAudio())
                 aud.PlayOneShot(attackClip);
             Transform t = PoolManager.Pools["Magic"].Spawn(arrowProjectile, arrowTransform.position, myT.rotation);

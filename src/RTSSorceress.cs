@@ -105,9 +105,9 @@ public class RTSSorceress : PlayerController {
 			f1slider.fillAmount = 0f;
 		}
 		
-		// The flash replays every other frame while the skill is ready, and is turned off only
-		// once the fill becomes nonzero after a cast.
-		if (f1flash) {
+		// The flash plays once when the skill becomes ready, and is turned off once the fill
+		// becomes nonzero after a cast.
+		if (f1flash && f1slider.fillAmount == 0f) {
 			f1Color.Play(true);
 			f1flash = false;
 		} else {
@@ -123,7 +123,7 @@ public class RTSSorceress : PlayerController {
 			f2slider.fillAmount = 0f;
 		}
 		
-		if (f2flash) {
+		if (f2flash && f2slider.fillAmount == 0f) {
 			f2Color.Play(true);
 			f2flash = false;
 		} else {
@@ -139,7 +139,7 @@ public class RTSSorceress : PlayerController {
 			f3slider.fillAmount = 0f;
 		}
 		
-		if (f3flash) {
+		if (f3flash && f3slider.fillAmount == 0f) {
 			f3Color.Play(true);
 			f3flash = false;
 		} else {

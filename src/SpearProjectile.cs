@@ -117,11 +117,14 @@ public class SpearProjectile : MonoBehaviour {
 				targetController.ApplyDamage(damage);
 				StopProjectile();
 			}	
-		} else {
+		} else if (isMoving && other.transform.parent) {
 			
+			// A spent spear, or a collider outside a unit, takes no hit.
 			UnitController otherController = other.transform.parent.GetComponent<UnitController>();
-			otherController.ApplyDamage(damage);
-			StopProjectile();
+			if (otherController) {
+				otherController.ApplyDamage(damage);
+				StopProjectile();
+			}
 		}
 	}
 }

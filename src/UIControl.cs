@@ -373,6 +373,7 @@ public class UIControl : MonoBehaviour
         // The level logic reference is taken from the newly loaded scene, replacing the destroyed
         // one.
         ll = GameObject.Find("Level_logic").GetComponent<Level_logic>();
+        ll.level = levelManager.GetCurrentLevel();
 
         Debug.Log (3333333);
         skillItems = skillPanel.GetComponentsInChildren<SkillItem>();

@@ -45,6 +45,11 @@ public class UI_prompt : MonoBehaviour
 			camera.eventReceiverMask = 536870912; //set 1 << 29
             Next();
         }
+        else
+        {
+            // Without the guide, level stays a game level, which Next must not use as an index.
+            canNext = false;
+        }
     }	
 
 

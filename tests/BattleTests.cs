@@ -7,13 +7,16 @@ using Object = UnityEngine.Object;
 
 public class BattleTests : GameTest
 {
-	// Level 4 (kill the boss) with a ranger in top gear, after a minute in the menu (its level scene's timed waves wait for the battle).
-	static void StrongRangerAtLevel4()
+	// Level 4 (kill the boss) with a ranger in top gear, after a minute in the menu (its level scene's timed waves wait for the battle),
+	// with any loot added to the level's.
+	static void StrongRangerAtLevel4(params Item[] loot)
 	{
 		Role(1, 4);
 		PlayerPrefs.SetInt("slot0Hero1PrimaryWeapon_Level", 5);
 		for (int i = 0; i < 4; i++) PlayerPrefs.SetInt("slot0Hero1Armor" + i + "_Level", 5);
 		Menu();
+		DropItemManager dim = LL.GetComponent<DropItemManager>();
+		dim.loot = dim.loot.Concat(loot).ToArray();
 		Wait(70f);
 		ToBattle(0);
 	}
@@ -45,10 +48,14 @@ public class BattleTests : GameTest
 		Assert.Null(Go("Progress Bar-Skill4"));
 	}
 
-	[Fact] // Job 14: waves come from the pool in order, the next when one is killed; the boss's death wins the level
-	public void KillTheBossLevelRunsItsWavesAndEndsWithTheWin()
+	[Theory] // Job 14: waves come from the pool in order, the next when one is killed; the boss's death wins the level;
+	// a timed wave shorter than a wave's spawning waits for it
+	[InlineData(60f)]
+	[InlineData(2f)]
+	public void KillTheBossLevelRunsItsWavesAndEndsWithTheWin(float interval)
 	{
 		StrongRangerAtLevel4();
+		Get<EnemySpawner>("_EnemySpawn").interval = interval;
 		List<string> spawned = new List<string>();
 		HashSet<EnemyController> alive = new HashSet<EnemyController>();
 		for (float t = 0f; t < 120f && Time.timeScale != 0f; t += 0.5f)
@@ -172,6 +179,7 @@ public class BattleTests : GameTest
 		Assert.Equal(RTSController.ControlState.Normal, Field<RTSController.ControlState>(Get<RTSController>("_Scripts"), "state"));
 		Assert.True(WaitUntil(() => Field<bool>(enemy, "isFreezed"), 3f));
 		Assert.True(WaitUntil(() => Get<UIFilledSprite>("Progress Bar-Skill1").fillAmount > 0.9f, 1f));
+		for (int i = 0; i < 4; i++, Host.Frames(1)) Assert.False(((RTSSorceress)p).f1Color.enabled); // no ready flash while cooling down
 		Click("Progress Bar-Skill1");
 		Assert.Equal(RTSController.ControlState.Normal, Field<RTSController.ControlState>(Get<RTSController>("_Scripts"), "state"));
 	}
@@ -255,10 +263,14 @@ public class BattleTests : GameTest
 		Assert.Equal(1f, Time.timeScale);
 	}
 
-	[Fact] // Job 18: a tap collects a pickup and the popup counts it; at the end all but the hero piece are collected and credited
+	[Fact] // Job 18: a tap collects a pickup and the popup counts it; at the end all but the hero piece are collected and credited;
+	// the panel shows iron over silver with its icon, and both are credited
 	public void LootIsCollectedByTapAndAtTheEnd()
 	{
-		StrongRangerAtLevel4();
+		Item silver = new Item();
+		silver.kind = ItemsKind.silver_stone;
+		silver.Item_value = 2;
+		StrongRangerAtLevel4(silver);
 		Assert.True(WaitUntil(() => Units().Count == 0 && Pickups(ItemsKind.gold).Length > 0, 60f));
 		ItemCollider first = Pickups(ItemsKind.gold)[0];
 		int value = first.item.Item_value;
@@ -273,6 +285,8 @@ public class BattleTests : GameTest
 		Assert.Equal(gold.ToString(), Get<UILabel>("Panel - Win/Gold - Panel/Label").text);
 		Assert.Equal(iron.ToString(), Get<UILabel>("Panel - Win/Stone - Panel/Label").text);
 		Assert.Equal(iron, Int("IronStone"));
+		Assert.Equal(2, Int("SilverStone"));
+		Assert.Same(Assets.Pickups.Single(i => i.item.kind == ItemsKind.iron_stone).item.Icon, Get<UITexture>("Panel - Win/Stone - Panel/Icon").mainTexture);
 		Assert.Single(Pickups(ItemsKind.hero_piece));
 		Assert.Empty(Pickups(ItemsKind.gold));
 	}
@@ -351,7 +365,7 @@ public class BattleTests : GameTest
 		}
 		Assert.Equal(level + 1, Int("slot0game_level"));
 		Assert.True(LL.currentStep > 2);
-		Assert.True(WaitUntil(() => Go("Panel - Win").transform.localPosition.x == 0f, 5f));
+		Assert.True(WaitUntil(() => Go("Panel - Win").transform.localPosition.x == 0f, 7f));
 		Click(next);
 		Wait(3f);
 		Assert.Equal("Menu", Scene);

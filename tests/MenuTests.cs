@@ -146,6 +146,17 @@ public class MenuTests : GameTest
 		Assert.False(p.icon_gold.activeSelf || p.icon_gold_2.activeSelf || p.icon_silver.activeSelf);
 	}
 
+	[Fact] // without the menu guide started (level 4 after a level 4 start), a dialog's click moves no guide and the dialog opens
+	public void MenuGuideNotStartedLeavesTheDialogsAlone()
+	{
+		Role(0, 4, gold: 500, stones: 5);
+		PlayerPrefs.SetInt("slot0game_prelevel", 4);
+		Menu(GotoType.hero);
+		Click("Equip0");
+		Assert.True(UI.equipUpgradePanel.gameObject.activeSelf);
+		Assert.False(Logged("Exception"));
+	}
+
 	[Fact] // EquipUpgrade short of one stone kind: the level, the gold and the other stones stay and the message says so
 	public void UpgradeShortOfStonesKeepsTheLevelAndSaysSo()
 	{

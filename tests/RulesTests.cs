@@ -56,6 +56,7 @@ public class RulesTests : GameTest
 		ToBattle(0);
 		Assert.True(WaitUntil(() => Units().Count > 0, 3f));
 		UnitController u = hero ? (UnitController)Hero : Units()[0];
+		if (hero) TapGround(30f, 0f);
 		Hit(u, 1f, UnitController.AttackType.Hero, freeze: 3f);
 		Vector3 at = u.transform.position;
 		Wait(0.5f);
@@ -63,9 +64,13 @@ public class RulesTests : GameTest
 		Assert.Equal(at, u.transform.position);
 		Hit(u, 1f, UnitController.AttackType.Hero, stun: 3f);
 		Assert.True(Field<bool>(u, "isStuned") && !Field<bool>(u, "isFreezed"));
+		Wait(0.5f);
+		Assert.Equal(at, u.transform.position);
 		Hit(u, 1f, UnitController.AttackType.Hero, freeze: 1f);
 		Assert.True(Field<bool>(u, "isFreezed") && !Field<bool>(u, "isStuned"));
-		Wait(1.5f);
+		Wait(0.5f);
+		Assert.Equal(at, u.transform.position);
+		Wait(1f);
 		Assert.False(Field<bool>(u, "isFreezed") || Field<bool>(u, "isStuned"));
 	}
 
@@ -124,6 +129,46 @@ public class RulesTests : GameTest
 		Assert.Equal(level, LL.level);
 		Assert.Equal("Level" + level + "_desc", UI.ready_desc.text);
 		Assert.Equal(saved == 0 ? 1 : saved, Int("slot0game_level"));
+	}
+
+	[Fact] // a slot with no saved level starts at 1 there, not in the active slot; with no active slot, slot 0 is read
+	public void EachSlotKeepsItsOwnLevel()
+	{
+		Role(1, 5, slot: 1);
+		Menu();
+		Assert.Equal(5, LL.level);
+		Assert.Equal(5, Int("slot1game_level"));
+		Assert.Equal(1, Int("slot0game_level"));
+		PlayerPrefs.SetInt("slot0game_level", 3);
+		PlayerPrefs.DeleteKey("slot");
+		Assert.Equal(3, UI.levelManager.GetCurrentLevel());
+		Assert.Equal(3, Int("slot0game_level"));
+	}
+
+	[Fact] // an untargeted spear hits the first unit it touches, once: spent, or on a collider outside a unit, it hits nothing
+	public void ASpearHitsOneUnitOnce()
+	{
+		Role(0, 6);
+		Menu();
+		ToBattle(0);
+		Assert.True(WaitUntil(() => Units().Count >= 2, 10f));
+		EnemyController a = Units()[0], b = Units()[1];
+		float lifeA = Life(a), lifeB = Life(b);
+		GameObject wall = Make.Go("Wall", null, 50f, 0f, 50f);
+		Make.Box(wall, Assets.FoeHit, Vector3.one, false);
+		SpearProjectile stray = PoolManager.Pools["Magic"].Spawn(Assets.ArrowF, wall.transform.position, Quaternion.identity).GetComponent<SpearProjectile>();
+		stray.SetDamage(new DamageEffect(10f, UnitController.AttackType.Normal));
+		Host.Frames(2);
+		Assert.False(Logged("Exception"));
+		Assert.True(Field<bool>(stray, "isMoving"));
+		SpearProjectile sp = PoolManager.Pools["Magic"].Spawn(Assets.ArrowF, a.transform.position + new Vector3(0f, 1f, 0f), Quaternion.identity).GetComponent<SpearProjectile>();
+		sp.SetDamage(new DamageEffect(10f, UnitController.AttackType.Normal));
+		Host.Frames(2);
+		Assert.True(Life(a) < lifeA);
+		Assert.False(Field<bool>(sp, "isMoving"));
+		b.transform.position = sp.transform.position - new Vector3(0f, 1f, 0f);
+		Host.Frames(2);
+		Assert.Equal(lifeB, Life(b));
 	}
 
 	[Fact] // the mask counts stacked dialogs: the second moves it forward, closing it steps back, the last hides it
