@@ -596,6 +596,7 @@ public class PlayerController : UnitController
 	{
 		
 		isStuned = false;
+		avatar.SetBool ("Stun", false);
 		stunObj.active = false;
 		agent.Resume ();
 		

@@ -323,6 +323,8 @@ public class BattleTests : GameTest
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(Get<TouchFliter>("_TouchFliter").canTouch);
 		Assert.Equal("Button - Hero", LL.pl.transform.parent.name);
+		Run("send \"Button - OK\" Sort");
+		Assert.True(Time.timeScale == 1f && Get<TouchFliter>("_TouchFliter").canTouch);
 		Click("Button - OK");
 		Assert.Equal(1f, Time.timeScale);
 		for (int i = 1; i <= 3; i++)
