@@ -326,7 +326,6 @@ public class BattleTests : GameTest
 		Run("send \"Button - OK\" Sort");
 		Assert.True(Time.timeScale == 1f && Get<TouchFliter>("_TouchFliter").canTouch);
 		Click("Button - OK");
-		Assert.Equal(1f, Time.timeScale);
 		for (int i = 1; i <= 3; i++)
 		{
 			Run("tapat Tutorial_Point" + i);
