@@ -181,7 +181,7 @@ public static class MenuScene
 		ui.hero_introduce = Make.Add<HeroIntroduce>("Panel - HeroIntroduce", picker.transform, "btn_select", "btn_unlock");
 		ui.hero_introduce.btn_select = Btn("Button - Select", ui.hero_introduce.transform, "UnlockOrInputRoleName");
 		ui.hero_introduce.btn_unlock = Btn("Button - Unlock", ui.hero_introduce.transform, "UnlockOrInputRoleName");
-		ui.Hero_introduce = Make.Tween<TweenScale>(ui.hero_introduce.gameObject);
+		ui.hero_introduce_tween = Make.Tween<TweenScale>(ui.hero_introduce.gameObject);
 		ui.hero_icon = Make.Add<UITexture>("Texture - Hero", picker.transform);
 		Make.Tween<TweenAlpha>(ui.hero_icon.gameObject);
 		Make.Tween<TweenPosition>(ui.hero_icon.gameObject);

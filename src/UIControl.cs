@@ -911,7 +911,7 @@ public class UIControl : MonoBehaviour
         PrimaryWeapon primaryWeapon = hero.primaryWeapon;
         SecondWeapon secondWeapon = hero.secondWeapon;
 
-        EquipUIItem[] age = equipPanel.GetComponent<EquipUIPanel>().equipUIItems;
+        EquipUIItem[] equipUIItems = equipPanel.GetComponent<EquipUIPanel>().equipUIItems;
         // eui is not reset between armour pieces. A piece with no matching UI item reuses the
         // previous match rather than being skipped, unless none has matched yet.
         EquipUIItem eui = null;
@@ -924,7 +924,7 @@ public class UIControl : MonoBehaviour
             if (i < 4)
             {
                 armor = armors[i];
-                foreach (EquipUIItem item in age)
+                foreach (EquipUIItem item in equipUIItems)
                 {
                     if (item.id == armor.id)
                     {
@@ -959,7 +959,7 @@ public class UIControl : MonoBehaviour
         // weapon
         if (primaryWeapon.weaponLevels.Length != 0)
         {
-            eui = age[4];
+            eui = equipUIItems[4];
             eui.max.text = primaryWeapon.GetMax().ToString();
             eui.value.text = primaryWeapon.GetDamage().ToString();
             eui.icon.mainTexture = primaryWeapon.GetIcon();
@@ -979,8 +979,8 @@ public class UIControl : MonoBehaviour
 
         if (secondWeapon.weaponLevels.Length != 0)
         {
-            age[5].gameObject.SetActive(true);
-            eui = age[5];
+            equipUIItems[5].gameObject.SetActive(true);
+            eui = equipUIItems[5];
             eui.max.text = secondWeapon.GetMax().ToString();
             eui.value.text = secondWeapon.GetDefence().ToString();
             eui.icon.mainTexture = secondWeapon.GetIcon();
@@ -999,7 +999,7 @@ public class UIControl : MonoBehaviour
         }
         else
         {
-            age[5].gameObject.SetActive(false);
+            equipUIItems[5].gameObject.SetActive(false);
         }
 
         // attribute
@@ -1155,27 +1155,27 @@ public class UIControl : MonoBehaviour
             }
 
             // select ally
-            AllyItem selecte_ally = null;
+            AllyItem selectedAllyItem = null;
             foreach (AllyItem ai in selectAllyItems)
             {
                 if (ai.id == ally.id)
                 {
-                    selecte_ally = ai;
+                    selectedAllyItem = ai;
                     break;
                 }
             }
-            if (selecte_ally != null)
+            if (selectedAllyItem != null)
             {
-                selecte_ally.icon.mainTexture = ally.icon;
+                selectedAllyItem.icon.mainTexture = ally.icon;
             }
 
-            if (ally.GetStatus() == 0 && selecte_ally)
+            if (ally.GetStatus() == 0 && selectedAllyItem)
             {
-                selecte_ally.gameObject.SetActive(false);
+                selectedAllyItem.gameObject.SetActive(false);
             }
 
             item.icon.mainTexture = ally.icon;
-            item.icon.color = new Color(1.0f,1.0f,1.0f,1.0f);
+            item.icon.color = Color.white;
 
             int status = ally.GetStatus();
             AllyLevel nextLevel = ally.GetNextLevelInfo();
@@ -1381,19 +1381,19 @@ public class UIControl : MonoBehaviour
         if (id == 0)
         {
             initCheckbox.isChecked = true;
-            equipPanel.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+            equipPanel.transform.localPosition = Vector3.zero;
             skillPanel.transform.localPosition = new Vector3(1000.0f, 0.0f, 0.0f);
             attributePanel.transform.localPosition = new Vector3(1000.0f, 0.0f, 0.0f);
         }
         else if (id == 1)
         {
-            skillPanel.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+            skillPanel.transform.localPosition = Vector3.zero;
             equipPanel.transform.localPosition = new Vector3(1000.0f, 0.0f, 0.0f);
             attributePanel.transform.localPosition = new Vector3(1000.0f, 0.0f, 0.0f);
         }
         else if (id == 2)
         {
-            attributePanel.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+            attributePanel.transform.localPosition = Vector3.zero;
             skillPanel.transform.localPosition = new Vector3(1000.0f, 0.0f, 0.0f);
             equipPanel.transform.localPosition = new Vector3(1000.0f, 0.0f, 0.0f);
         }
@@ -1478,7 +1478,7 @@ public class UIControl : MonoBehaviour
 
     private int prePage = -1;
     public UITexture hero_icon;
-    public UITweener Hero_introduce;
+    public UITweener hero_introduce_tween;
 
     public ParticleSystem ps;
 
@@ -1535,7 +1535,7 @@ public class UIControl : MonoBehaviour
                 yield return new WaitForSeconds(.2f);
                 ready_titilePanel.transform.localPosition = Vector3.zero;
                 camera_enemies_kind.SlideTo(0.5f);
-                ready.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+                ready.transform.localPosition = Vector3.zero;
                 ready_hero.transform.localPosition = new Vector3(2000.0f, 0.0f, 0.0f);
                 prePage = 1;
                 break;
@@ -1622,7 +1622,7 @@ public class UIControl : MonoBehaviour
     /// </summary>
     private void FillEnemyPool()
     {
-        Dictionary<Transform, int> my_dictionary = new Dictionary<Transform, int>();
+        Dictionary<Transform, int> maxCountByPrefab = new Dictionary<Transform, int>();
 
         EnemySpawner enemySpawner = GameObject.Find ("_EnemySpawn").GetComponent<EnemySpawner> ();
         for(int i = 0; i < enemySpawner.waves.Length; i++)
@@ -1631,19 +1631,18 @@ public class UIControl : MonoBehaviour
             for(int j = 0; j < wave.enemies.Length; j++)
             {
                 EnemyLevelAndPrefab item = wave.enemies[j];
-                EnemyController ec = item.tran.gameObject.GetComponent<EnemyController>();
                 // On the first time a prefab is seen its count is stored. After that the stored
                 // count only rises, so the pool always holds the per-wave maximum.
-                if(!my_dictionary.ContainsKey(item.tran)){
-                    my_dictionary.Add(item.tran, item.number);
-                }else if(my_dictionary[item.tran] < item.number)
+                if(!maxCountByPrefab.ContainsKey(item.tran)){
+                    maxCountByPrefab.Add(item.tran, item.number);
+                }else if(maxCountByPrefab[item.tran] < item.number)
                 {
-                    my_dictionary[item.tran] = item.number;
+                    maxCountByPrefab[item.tran] = item.number;
                 }
             }
         }
 
-        foreach(KeyValuePair<Transform, int> kv in my_dictionary)
+        foreach(KeyValuePair<Transform, int> kv in maxCountByPrefab)
         {
             // The pool is created under the "Enemy" pool name, which ShowEnemiesKind then reads
             // back as the list of enemy kinds. FillEnemyPool must run first.
@@ -1669,14 +1668,13 @@ public class UIControl : MonoBehaviour
         }
 
         PrefabsDict enemy_kind_list = PoolManager.Pools["Enemy"].prefabs;
-        int i = 0;
         float x = 0;
         foreach(KeyValuePair<string, Transform> kv in enemy_kind_list){
             EnemyController ec = kv.Value.GetComponent<EnemyController>();
             // The prefab's controller is switched on and only the clone's is switched off. The
             // pooled prefab keeps an enabled controller, and the gallery copy stays inert.
             ec.enabled = true;
-            // clone a player
+            // clone the enemy kind
             Transform enemy_kind_clone = Instantiate(kv.Value) as Transform;
             enemy_kind_clone.GetComponent<EnemyController>().enabled = false;
             // add name
@@ -1691,7 +1689,7 @@ public class UIControl : MonoBehaviour
             }
 
             enemy_kind_clone.parent = gallery.transform;
-            enemy_kind_clone.localScale = new Vector3(1,1,1);
+            enemy_kind_clone.localScale = Vector3.one;
             enemy_kind_clone.localEulerAngles = new Vector3(0,90,0);
             // Each clone takes twice its agent radius on both sides. The x cursor advances by
             // radius*2 before and after placing it, so clones do not overlap. For example, radii
@@ -1703,7 +1701,6 @@ public class UIControl : MonoBehaviour
             // Layer 8 puts the clones on the layer the enemy preview camera draws. The value must
             // match that camera's culling setup.
             enemy_kind_clone.gameObject.layer = 8;
-            i++;
         }
 
         // Shifting left by half the total width centres the row on the gallery's base offset. With
@@ -1720,39 +1717,39 @@ public class UIControl : MonoBehaviour
         // fill select ally
         for(int i = 0; i < selected_Allies.Count; i++)
         {
-            Ally a = selected_Allies[i] as Ally;
-            GameObject obj = Resources.Load("Ally/" + a.prefab_name) as GameObject;
-            EnemyController ec = obj.GetComponent<EnemyController>();
-            ec.maxLife = a.GetCurrentLevelInfo().health;
-            ec.baseDamage = a.GetCurrentLevelInfo().damage;
-            Transform tran = obj.transform;
+            Ally ally = selected_Allies[i] as Ally;
+            GameObject allyPrefab = Resources.Load("Ally/" + ally.prefab_name) as GameObject;
+            EnemyController ec = allyPrefab.GetComponent<EnemyController>();
+            ec.maxLife = ally.GetCurrentLevelInfo().health;
+            ec.baseDamage = ally.GetCurrentLevelInfo().damage;
+            Transform tran = allyPrefab.transform;
             PrefabPool pp = new PrefabPool(tran);
             pp.preloadAmount = 20;
             PoolManager.Pools["Ally"].CreatePrefabPool(pp);
             if(i == 0)
             {
                 ally_spawner.ally1 = tran;
-                ally_spawner.gold1 = a.gold;
-                ally_spawner.f1cd = a.cd;
-                ally_spawner.f1t = a.runing_icon;
+                ally_spawner.gold1 = ally.gold;
+                ally_spawner.f1cd = ally.cd;
+                ally_spawner.f1t = ally.runing_icon;
             }else if(i == 1)
             {
                 ally_spawner.ally2 = tran;
-                ally_spawner.gold2 = a.gold;
-                ally_spawner.f2cd = a.cd;
-                ally_spawner.f2t = a.runing_icon;
+                ally_spawner.gold2 = ally.gold;
+                ally_spawner.f2cd = ally.cd;
+                ally_spawner.f2t = ally.runing_icon;
             }else if(i == 2)
             {
                 ally_spawner.ally3 = tran;
-                ally_spawner.gold3 = a.gold;
-                ally_spawner.f3cd = a.cd;
-                ally_spawner.f3t = a.runing_icon;
+                ally_spawner.gold3 = ally.gold;
+                ally_spawner.f3cd = ally.cd;
+                ally_spawner.f3t = ally.runing_icon;
             }else if(i == 3)
             {
                 ally_spawner.ally4 = tran;
-                ally_spawner.gold4 = a.gold;
-                ally_spawner.f4cd = a.cd;
-                ally_spawner.f4t = a.runing_icon;
+                ally_spawner.gold4 = ally.gold;
+                ally_spawner.f4cd = ally.cd;
+                ally_spawner.f4t = ally.runing_icon;
             }
         }
 
@@ -1765,30 +1762,29 @@ public class UIControl : MonoBehaviour
             {
                 if(ally.unlock_level == levelManager.GetCurrentLevel())
                 {
-                    var a = ally;
-                    var obj2 = Resources.Load("Ally/" + a.prefab_name);
-                    GameObject m_saveAlly = Instantiate(obj2) as GameObject;
-                    Destroy(m_saveAlly.GetComponent<EnemyController>());
-                    Destroy(m_saveAlly.GetComponent<Collider>());
-                    Destroy(m_saveAlly.GetComponent<MecanimEventEmitter>());
-                    Destroy(m_saveAlly.GetComponent<Rigidbody>());
-                    Destroy(m_saveAlly.GetComponent<NavMeshAgent>());
+                    var allyPrefab = Resources.Load("Ally/" + ally.prefab_name);
+                    GameObject savedAlly = Instantiate(allyPrefab) as GameObject;
+                    Destroy(savedAlly.GetComponent<EnemyController>());
+                    Destroy(savedAlly.GetComponent<Collider>());
+                    Destroy(savedAlly.GetComponent<MecanimEventEmitter>());
+                    Destroy(savedAlly.GetComponent<Rigidbody>());
+                    Destroy(savedAlly.GetComponent<NavMeshAgent>());
                     // The "GUI" tag and layer 0 are applied to the root and its direct children
                     // only. Deeper descendants keep their prefab tag and layer.
-                    m_saveAlly.tag = "GUI";
-                    m_saveAlly.layer = 0;
-                    foreach(Transform child in m_saveAlly.transform)
+                    savedAlly.tag = "GUI";
+                    savedAlly.layer = 0;
+                    foreach(Transform child in savedAlly.transform)
                     {
                         child.gameObject.tag = "GUI";
                         child.gameObject.layer = 0;
                         Destroy(child.GetComponent<AttackSensor>());
                         Destroy(child.GetComponent<AttackRange>());
                     }
-                    m_saveAlly.transform.parent = ll.transform;
+                    savedAlly.transform.parent = ll.transform;
                     // The level logic keeps this transform as the ally waiting to be rescued. It
                     // is parented to the level logic so it travels with it across the scene
                     // change.
-                    ll.wait_save_ally = m_saveAlly.transform;
+                    ll.wait_save_ally = savedAlly.transform;
                     break;
                 }
             }
@@ -1803,35 +1799,35 @@ public class UIControl : MonoBehaviour
     public void Ready_SelectAlly(int id)
     {
         prompt.Next();
-        Ally a = null;
+        Ally ally = null;
         for(int i = 0; i < allies.Length; i++)
         {
             if(allies[i].id == id)
             {
-                a = allies[i];
+                ally = allies[i];
                 break;
             }
         }
-        if(a == null)
+        if(ally == null)
             return;
         // check can select
-        int n = 0;
+        int usedSlotCount = 0;
         // One pass both rejects an ally already in any slot and counts the used slots. The count
         // is then compared against slotNum, which can be smaller than the number of slot items.
         for(int i = 0; i < selectedAllyPanel.items.Length; i++)
         {
-            if(selectedAllyPanel.selectedAlly[i] == a.id)
+            if(selectedAllyPanel.selectedAlly[i] == ally.id)
             {
                 // have selected this
                 return;
             }
             if(selectedAllyPanel.items[i].used)
             {
-                n++;
+                usedSlotCount++;
             }
         }
 
-        if(n >= selectedAllyPanel.slotNum){
+        if(usedSlotCount >= selectedAllyPanel.slotNum){
             return;
         }
 
@@ -1839,7 +1835,7 @@ public class UIControl : MonoBehaviour
         {
             // Only active entries are greyed out, because locked allies are hidden in the select
             // list by UpdateAllyUI.
-            if(ai.gameObject.activeSelf && ai.id == a.id)
+            if(ai.gameObject.activeSelf && ai.id == ally.id)
             {
                 ai.GetComponentInChildren<UITexture>().color = Color.gray;
                 break;
@@ -1852,10 +1848,10 @@ public class UIControl : MonoBehaviour
             {
                 // selected_Allies is appended in the same order the slots fill, so index i in the
                 // list corresponds to slot i while the slots stay packed from the left.
-                selected_Allies.Add(a);
-                selectedAllyPanel.items[i].icon.mainTexture = a.icon;
+                selected_Allies.Add(ally);
+                selectedAllyPanel.items[i].icon.mainTexture = ally.icon;
                 selectedAllyPanel.items[i].used = true;
-                selectedAllyPanel.selectedAlly[i] = a.id;
+                selectedAllyPanel.selectedAlly[i] = ally.id;
                 selectedAllyPanel.items[i].btn_remove.SetActive(true);
                 break;
             }
@@ -1991,23 +1987,23 @@ public class UIControl : MonoBehaviour
     {
         btn_store.GetComponent<UICheckbox>().isChecked = true;
         SelectHero_Close();
-        UIButtonTween[] cr_return = sh_return.GetComponents<UIButtonTween>();
-        foreach(UIButtonTween ut in cr_return)
+        UIButtonTween[] sh_return_tweens = sh_return.GetComponents<UIButtonTween>();
+        foreach(UIButtonTween ut in sh_return_tweens)
         {
             ut.Play(true);
         }
-        UIButtonTween[] select_role_buttons = CR_Return.GetComponentsInChildren<UIButtonTween>();
-        foreach(UIButtonTween ut in select_role_buttons)
+        UIButtonTween[] cr_return_tweens = CR_Return.GetComponentsInChildren<UIButtonTween>();
+        foreach(UIButtonTween ut in cr_return_tweens)
         {
             ut.Play(true);
         }
-        UIButtonTween[] login_store_buttons = btn_return.GetComponentsInChildren<UIButtonTween>();
-        foreach(UIButtonTween ut in login_store_buttons)
+        UIButtonTween[] btn_return_tweens = btn_return.GetComponentsInChildren<UIButtonTween>();
+        foreach(UIButtonTween ut in btn_return_tweens)
         {
             ut.Play(true);
         }
-        UIButtonTween[] login_store_buttons2 = login_store.GetComponents<UIButtonTween>();
-        foreach(UIButtonTween ut in login_store_buttons2)
+        UIButtonTween[] login_store_tweens = login_store.GetComponents<UIButtonTween>();
+        foreach(UIButtonTween ut in login_store_tweens)
         {
             ut.Play(true);
         }
@@ -2022,7 +2018,7 @@ public class UIControl : MonoBehaviour
         CR_Return.Play(false);
         SelectRole.Play(false);
         SH_Return.Play(true);
-        Hero_introduce.Reset();
+        hero_introduce_tween.Reset();
     }
 
     private int selectHeroId;
@@ -2074,8 +2070,8 @@ public class UIControl : MonoBehaviour
         }
         hero_icon.GetComponent<TweenAlpha>().Reset();
         hero_icon.GetComponent<TweenPosition>().Reset();
-        Hero_introduce.gameObject.SetActive(true);
-        Hero_introduce.Reset();
+        hero_introduce_tween.gameObject.SetActive(true);
+        hero_introduce_tween.Reset();
         heroUiPanel.GetComponent<TweenAlpha>().Play(true);
         yield return new WaitForSeconds(.3f);
         hero_icon.gameObject.SetActive(true);
@@ -2085,14 +2081,14 @@ public class UIControl : MonoBehaviour
         yield return new WaitForSeconds(.3f);
         hero_icon.GetComponent<TweenPosition>().Play(true);
         yield return new WaitForSeconds(.3f);
-        Hero_introduce.Play(true);
+        hero_introduce_tween.Play(true);
     }
 
     public void SelectHero_Close()
     {
         hero_icon.gameObject.SetActive(false);
         hero_icon.GetComponent<TweenPosition>().Reset();
-        Hero_introduce.Reset();
+        hero_introduce_tween.Reset();
         hero_icon.GetComponent<TweenAlpha>().Reset();
         heroUiPanel.GetComponent<TweenAlpha>().Play(false);
     }
@@ -2158,14 +2154,14 @@ public class UIControl : MonoBehaviour
             // ChangeSlotId reloads the level scene for the new slot as a coroutine, so the UI
             // below runs before the load finishes.
             StartCoroutine(ChangeSlotId());
-            UIButtonTween[] uts1 = sh_return.GetComponents<UIButtonTween>();
-            foreach(UIButtonTween ut in uts1)
+            UIButtonTween[] sh_return_tweens = sh_return.GetComponents<UIButtonTween>();
+            foreach(UIButtonTween ut in sh_return_tweens)
             {
                 ut.Play(true);
             }
-            UIButtonTween[] uts2 = CR_Return.GetComponentsInChildren<UIButtonTween>();
-            Debug.Log("cr_uts length:" + uts2.Length);
-            foreach(UIButtonTween ut in uts2)
+            UIButtonTween[] cr_return_tweens = CR_Return.GetComponentsInChildren<UIButtonTween>();
+            Debug.Log("cr_uts length:" + cr_return_tweens.Length);
+            foreach(UIButtonTween ut in cr_return_tweens)
             {
                 ut.Play(true);
             }
