@@ -554,7 +554,7 @@ public class EnemyController : UnitController {
 				PoolManager.Pools["Magic"].Despawn(tran,2f);
 			}else{
 				if (isSpider) {
-					Transform tran = PoolManager.Pools["Magic"].Spawn(rts.greedBlood3, myT.position + new Vector3(0,Random.Range(1.2f,1.8f),0), myT.rotation);
+					Transform tran = PoolManager.Pools["Magic"].Spawn(rts.greenBlood3, myT.position + new Vector3(0,Random.Range(1.2f,1.8f),0), myT.rotation);
 					PoolManager.Pools["Magic"].Despawn(tran,6f);
 				}else{
 					Transform tran = PoolManager.Pools["Magic"].Spawn(rts.blood3, myT.position + new Vector3(0,Random.Range(1.2f,1.8f),0), myT.rotation);
@@ -600,7 +600,7 @@ public class EnemyController : UnitController {
 					if (Random.value < 0.6f && !aoe)
 					{
 						if (isSpider) {
-							Transform tran = PoolManager.Pools["Magic"].Spawn(rts.greedBlood1, myT.position + new Vector3(0,Random.Range(1f,2f),0), myT.rotation);
+							Transform tran = PoolManager.Pools["Magic"].Spawn(rts.greenBlood1, myT.position + new Vector3(0,Random.Range(1f,2f),0), myT.rotation);
 							PoolManager.Pools["Magic"].Despawn(tran,2f);
 						}else{
 							Transform tran = PoolManager.Pools["Magic"].Spawn(rts.blood1, myT.position + new Vector3(0,Random.Range(1f,2f),0), myT.rotation);
@@ -608,7 +608,7 @@ public class EnemyController : UnitController {
 						}
 					}else{
 						if (isSpider) {
-							Transform tran = PoolManager.Pools["Magic"].Spawn(rts.greedBlood2, myT.position + new Vector3(0,Random.Range(1f,2f),0), myT.rotation);
+							Transform tran = PoolManager.Pools["Magic"].Spawn(rts.greenBlood2, myT.position + new Vector3(0,Random.Range(1f,2f),0), myT.rotation);
 							PoolManager.Pools["Magic"].Despawn(tran,4f);
 						}else{
 							Transform tran = PoolManager.Pools["Magic"].Spawn(rts.blood2, myT.position + new Vector3(0,Random.Range(1f,2f),0), myT.rotation);

@@ -12,7 +12,7 @@ public class RTSController : MonoBehaviour {
 	// The scene's heroes, inactive, indexed by Hero.id.
 	public PlayerController[] heroes;
 	public Transform blood1, blood2, blood3;
-	public Transform greedBlood1, greedBlood2, greedBlood3;
+	public Transform greenBlood1, greenBlood2, greenBlood3;
 	public AudioClip bossMusic;
 	// A screen-wide tint that the big skills and the hero's death flash.
 	public UITexture tint;
