@@ -50,8 +50,8 @@ public class EnemyController : UnitController {
 	private float lifeBarValue;
 	public GameObject lifeBarRoot;
 	private UITweener lifeBarColorTween;
-	private UIFilledSprite lifeBar;
-	private UIFilledSprite lifeBar1;
+	private UIFilledSprite lifeBarBack;
+	private UIFilledSprite lifeBarFront;
 	private float lifeBarVelocity;
 	
 	private EnemySpawner enemySpawner;
@@ -247,12 +247,12 @@ public class EnemyController : UnitController {
 		Transform lifeBarT = hudLifeBarRoot.transform.Find("Foreground1"); // Find child by name
 		lifeBarColorTween = lifeBarT.GetComponent<UITweener>();
 		lifeBarT = hudLifeBarRoot.transform.Find("Foreground");
-		lifeBar = lifeBarT.GetComponent<UIFilledSprite>();
+		lifeBarBack = lifeBarT.GetComponent<UIFilledSprite>();
 		
 		lifeBarT = hudLifeBarRoot.transform.Find("Foreground1");
-		lifeBar1 = lifeBarT.GetComponent<UIFilledSprite>();
+		lifeBarFront = lifeBarT.GetComponent<UIFilledSprite>();
 		
-		lifeBarObj = lifeBar.transform.parent.gameObject;
+		lifeBarObj = lifeBarBack.transform.parent.gameObject;
 		// The bar starts hidden at scale zero and only appears for hudTime seconds after
 		// MakeHUDVisible.
 		lifeBarObj.transform.localScale = Vector3.zero;
@@ -261,8 +261,8 @@ public class EnemyController : UnitController {
 	public void StartLifeBar() {
 		currentLife = maxLife;
 		lifeBarValue = currentLife/maxLife;
-		lifeBar.fillAmount = lifeBarValue;
-		lifeBar1.fillAmount = lifeBarValue;
+		lifeBarBack.fillAmount = lifeBarValue;
+		lifeBarFront.fillAmount = lifeBarValue;
 	}
 	
 	void OnEnable() {
@@ -344,15 +344,15 @@ public class EnemyController : UnitController {
 			lifeBarObj.transform.localScale = Vector3.zero;
 		}else{
 			lifeBarValue = currentLife/maxLife;
-			lifeBar1.fillAmount = lifeBarValue;
-			float currentScale = lifeBar.fillAmount;
+			lifeBarFront.fillAmount = lifeBarValue;
+			float currentScale = lifeBarBack.fillAmount;
 
 			// Damage drains the back bar smoothly over about 0.5 s while the front bar jumps;
 			// healing snaps both bars at once.
 			if (currentScale > lifeBarValue) { // hp decrease
-				lifeBar.fillAmount = Mathf.SmoothDamp(currentScale, lifeBarValue, ref lifeBarVelocity, lifeBarSmoothTime);
+				lifeBarBack.fillAmount = Mathf.SmoothDamp(currentScale, lifeBarValue, ref lifeBarVelocity, lifeBarSmoothTime);
 			}else{ // hp recovery
-				lifeBar.fillAmount = lifeBarValue;
+				lifeBarBack.fillAmount = lifeBarValue;
 			}
 		}
 	}

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 public class PlayerController : UnitController
 {
 	
-	protected bool hasDes = false;
+	protected bool hasDestination = false;
 	protected Transform moveCollider;
 	public PlayerMove playerMove; //the layer of the player movement to detect the ray hit.
 	
@@ -39,8 +39,8 @@ public class PlayerController : UnitController
 	public GameObject lifeBarRoot; //life bar
 	private float lifeBarSmoothTime = 0.5f;
 	protected UITweener lifeBarColorTween;
-	protected UIFilledSprite lifeBar;
-	protected UIFilledSprite lifeBar1;
+	protected UIFilledSprite lifeBarBack;
+	protected UIFilledSprite lifeBarFront;
 	float lifeBarVelocity;
 	protected Transform attackTarget;
 	protected Transform attackTargetCache;
@@ -158,8 +158,8 @@ public class PlayerController : UnitController
 	private void AttachLifeBar ()
 	{
 		lifeBarColorTween = lifeBarRoot.transform.Find ("Foreground1").GetComponent<UITweener> ();
-		lifeBar = lifeBarRoot.transform.Find ("Foreground").GetComponent<UIFilledSprite> ();
-		lifeBar1 = lifeBarRoot.transform.Find ("Foreground1").GetComponent<UIFilledSprite> ();
+		lifeBarBack = lifeBarRoot.transform.Find ("Foreground").GetComponent<UIFilledSprite> ();
+		lifeBarFront = lifeBarRoot.transform.Find ("Foreground1").GetComponent<UIFilledSprite> ();
 
 	}
 	
@@ -167,8 +167,8 @@ public class PlayerController : UnitController
 	{
 		currentLife = maxLife;
 		lifeBarValue = currentLife / maxLife ;
-		lifeBar.fillAmount = lifeBarValue;
-		lifeBar1.fillAmount = lifeBarValue;
+		lifeBarBack.fillAmount = lifeBarValue;
+		lifeBarFront.fillAmount = lifeBarValue;
 	}
 	protected void UpdateLifeBar()
 	{
@@ -176,16 +176,16 @@ public class PlayerController : UnitController
 						currentLife = Mathf.Clamp (currentLife + lifeRecovery * Time.deltaTime, 0f, maxLife);
 				}
 		lifeBarValue = currentLife / maxLife;
-		lifeBar1.fillAmount = lifeBarValue;
-		float currentPercent = lifeBar.fillAmount;
+		lifeBarFront.fillAmount = lifeBarValue;
+		float currentPercent = lifeBarBack.fillAmount;
 		// The back bar eases down when life drops but jumps straight up on healing; the front bar
 		// always shows the exact value.
 		if(currentPercent > lifeBarValue)
 		{
-			lifeBar.fillAmount = Mathf.SmoothDamp(currentPercent,lifeBarValue,ref lifeBarVelocity, lifeBarSmoothTime);
+			lifeBarBack.fillAmount = Mathf.SmoothDamp(currentPercent,lifeBarValue,ref lifeBarVelocity, lifeBarSmoothTime);
 		}else
 		{
-			lifeBar.fillAmount = lifeBarValue;
+			lifeBarBack.fillAmount = lifeBarValue;
 		}
 
 	}
@@ -220,8 +220,7 @@ public class PlayerController : UnitController
 	private int CompareByDistance (Transform t1, Transform t2)
 	{
 		Vector3 myPos = myT.position;
-		Vector3 offset = t1.position - myPos; 
-		float distance1 = offset.sqrMagnitude;
+		float distance1 = (t1.position - myPos).sqrMagnitude;
 		float distance2 = (t2.position - myPos).sqrMagnitude;
 		return distance1.CompareTo (distance2);
 	}
@@ -250,7 +249,7 @@ public class PlayerController : UnitController
 	
 	private void PlayerMoveEnter (Collider other)
 	{
-		hasDes = false;
+		hasDestination = false;
 	}
 	
 	
@@ -260,7 +259,7 @@ public class PlayerController : UnitController
 		
 		if (isDead || isStuned || isFreezed)
 			return;
-		if (!hasDes) {
+		if (!hasDestination) {
 
 			
 			
@@ -324,10 +323,10 @@ public class PlayerController : UnitController
 	{
 		if (isDead || isStuned || isFreezed)
 			return;
-		// A manual move drops the target, and hasDes stays true until the move collider is
+		// A manual move drops the target, and hasDestination stays true until the move collider is
 		// reached.
 		RemoveAttackTarget ();
-		hasDes = true;
+		hasDestination = true;
 		agent.SetDestination (pos);
 		moveCollider.position = pos;
 
@@ -349,7 +348,7 @@ public class PlayerController : UnitController
 	{
 		
 		
-		hasDes = false;
+		hasDestination = false;
 		SetAttackTarget (target);
 		
 		
@@ -483,8 +482,8 @@ public class PlayerController : UnitController
 			StopCoroutine ("StunRoutine");
 			if (isFreezed) {
 				StopFreeze ();
-				Transform iceEx = PoolManager.Pools ["Magic"].Spawn (iceExp,myT.position + new Vector3(0,1f,0), Quaternion.identity);
-				PoolManager.Pools ["Magic"].Despawn (iceEx, 2f);
+				Transform iceExplosion = PoolManager.Pools ["Magic"].Spawn (iceExp,myT.position + new Vector3(0,1f,0), Quaternion.identity);
+				PoolManager.Pools ["Magic"].Despawn (iceExplosion, 2f);
 			}
 			if (isStuned)
 				StopStun ();

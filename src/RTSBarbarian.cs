@@ -29,18 +29,18 @@ public class RTSBarbarian : PlayerController
 
 		ResetAnimState();
 
-		ResetSkillCooldown();
+		UpdateSkillCooldown();
 
 		UpdateMovement();
 
 		// update map
-		var moveDistance = Vector3.Distance(transform.position, startPoint.transform.position) / pointDistance;
+		var distRatio = Vector3.Distance(transform.position, startPoint.transform.position) / pointDistance;
 		if (startPointDir)
-			moveDistance = 1 - moveDistance;
-		map.transform.localPosition = new Vector3(mapBar.transform.localScale.x * moveDistance, 0, 0);
+			distRatio = 1 - distRatio;
+		map.transform.localPosition = new Vector3(mapBar.transform.localScale.x * distRatio, 0, 0);
 	}
 
-	void ResetSkillCooldown()
+	void UpdateSkillCooldown()
 	{
 		if (Time.time < f1cdPlus)
 			f1slider.fillAmount = (f1cdPlus - Time.time) / f1cd;

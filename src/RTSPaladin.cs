@@ -71,19 +71,19 @@ public class RTSPaladin : PlayerController
 
         ResetAnimState();
 
-        ResetSkillCooldown();
+        UpdateSkillCooldown();
 
         UpdateMovement();
 
         // update map
-        var moveDistance = Vector3.Distance(transform.position, startPoint.transform.position) / pointDistance;
+        var distRatio = Vector3.Distance(transform.position, startPoint.transform.position) / pointDistance;
         if (startPointDir)
-            moveDistance = 1-moveDistance;
-        var moveMapDistance = mapBar.transform.localScale.x * moveDistance;
+            distRatio = 1-distRatio;
+        var moveMapDistance = mapBar.transform.localScale.x * distRatio;
         map.transform.localPosition = new Vector3(moveMapDistance, 0, 0);
 	}
 
-    void ResetSkillCooldown()
+    void UpdateSkillCooldown()
     {
         // Fill runs from 1 down to 0, e.g. 3 seconds left on the 12 second heal gives 0.25.
         if (Time.time < f1cdPlus)
@@ -149,10 +149,10 @@ public class RTSPaladin : PlayerController
         {
             // Range(1, 4) returns 1, 2 or 3, and 3 is folded into 1, so about two attacks in three
             // use variant 1 and one in three uses variant 2.
-            int ran = UnityEngine.Random.Range(1, 4);
-            if (ran != 2)
-            	ran=1;
-            NormalAttack("Attack", ran);
+            int variant = UnityEngine.Random.Range(1, 4);
+            if (variant != 2)
+            	variant=1;
+            NormalAttack("Attack", variant);
             acdPlus = Time.time + acd;
         }
     }
@@ -196,12 +196,12 @@ public class RTSPaladin : PlayerController
         }
     }
 
-    void NormalAttack(string an, int ao)
+    void NormalAttack(string animParam, int variant)
     {
         if (attackTarget)
         {
             myT.LookAt(new Vector3(attackTarget.position.x, myT.position.y, attackTarget.position.z));
-            avatar.SetInteger(an, ao);
+            avatar.SetInteger(animParam, variant);
         }
     }
 
@@ -322,10 +322,10 @@ public class RTSPaladin : PlayerController
 		
 		if (target) 
 		{
-			UnitController p = target.GetComponent<UnitController>();
+			UnitController uc = target.GetComponent<UnitController>();
 			// The heal amount grows with currentShield, e.g. 5 shield gives 100 life; with no
 			// target the caster heals itself.
-			p.AddLife(currentShield * 20f,healParticle);
+			uc.AddLife(currentShield * 20f,healParticle);
 		} 
 		else 
 		{
@@ -346,7 +346,7 @@ public class RTSPaladin : PlayerController
         // path is dropped so navigation does not pull against the iTween move.
         agent.avoidancePriority = 1;
         agent.ResetPath();
-        hasDes = false;
+        hasDestination = false;
 
         iTween.MoveTo(gameObject, iTween.Hash("position", myT.position + myT.TransformDirection(Vector3.forward) * 2, "time", 0.3f, "easeType", iTween.EaseType.easeInCubic));
         yield return new WaitForSeconds(0.3f);
@@ -367,14 +367,14 @@ public class RTSPaladin : PlayerController
             {
                 if (c.transform.parent == attackTarget)
                 {
-                    UnitController pc = c.transform.parent.GetComponent<UnitController>();
-                    if (pc.avatar)
+                    UnitController uc = c.transform.parent.GetComponent<UnitController>();
+                    if (uc.avatar)
                     {
                         // Zero damage with a 4 second stun and no camera shake.
                         DamageEffect d = new DamageEffect(0, UnitController.AttackType.Hero);
                         d.stunTime = 4f;
 						d.shake = false;
-                        pc.ApplyDamage(d);
+                        uc.ApplyDamage(d);
 
 						if (AudioController.GetAudio ())
 							aud.PlayOneShot (shieldClip);
@@ -411,8 +411,8 @@ public class RTSPaladin : PlayerController
         {
             foreach (Collider c in cs)
             {
-                UnitController pc = c.gameObject.GetComponent<UnitController>();
-                pc.AddInvincible(angelShield);
+                UnitController uc = c.gameObject.GetComponent<UnitController>();
+                uc.AddInvincible(angelShield);
             }
         }
 
@@ -466,10 +466,10 @@ public class RTSPaladin : PlayerController
             {
                 foreach (Collider c in cs)
                 {
-                    UnitController pc = c.transform.parent.GetComponent<UnitController>();
-                    if (pc.avatar)
+                    UnitController uc = c.transform.parent.GetComponent<UnitController>();
+                    if (uc.avatar)
                     {
-                        pc.ApplyDamage(new DamageEffect(damage, attackType));
+                        uc.ApplyDamage(new DamageEffect(damage, attackType));
                     }
                 }
             }
@@ -495,8 +495,8 @@ public class RTSPaladin : PlayerController
     {
         // Range over the array length never goes past the last clip, and it needs at least one
         // clip to be set.
-        int ran = UnityEngine.Random.Range(0, attackClips.Length);
+        int clipIndex = UnityEngine.Random.Range(0, attackClips.Length);
         if (AudioController.GetAudio())
-            aud.PlayOneShot(attackClips[ran]);
+            aud.PlayOneShot(attackClips[clipIndex]);
     }
 }

@@ -58,19 +58,19 @@ public class RTSRanger : PlayerController
 
         ResetAnimState();
 
-        ResetSkillCooldown();
+        UpdateSkillCooldown();
 
         UpdateMovement();
 
         // update map
-        var moveDistance = Vector3.Distance(transform.position, startPoint.transform.position) / pointDistance;
+        var distRatio = Vector3.Distance(transform.position, startPoint.transform.position) / pointDistance;
         if (startPointDir)
-            moveDistance = 1 - moveDistance;
-        var moveMapDistance = mapBar.transform.localScale.x * moveDistance;
+            distRatio = 1 - distRatio;
+        var moveMapDistance = mapBar.transform.localScale.x * distRatio;
         map.transform.localPosition = new Vector3(moveMapDistance, 0, 0);
     }
 
-    void ResetSkillCooldown()
+    void UpdateSkillCooldown()
     {
         if (Time.time < f1cdPlus)
             f1slider.fillAmount = (f1cdPlus - Time.time) / f1cd;
@@ -209,8 +209,8 @@ public class RTSRanger : PlayerController
     }
 
     /// <summary>
-    /// Cast1Prepare, Cast1Start and Cast1End appear to be animation events; the slow motion set
-    /// here stays in effect until Cast1Start sets the time scale back to 1.
+    /// Cast1Prepare, Cast1Start and Cast1End are animation events of the Cast1 state; the slow
+    /// motion set here stays in effect until Cast1Start sets the time scale back to 1.
     /// </summary>
     void Cast1Prepare()
     {

@@ -70,7 +70,7 @@ public class RTSRangerMirror : PlayerController
     {
         if (enemyList.Count>0)
         {
-            SetAttackTarget(enemyList[0].transform);
+            SetAttackTarget(enemyList[0]);
         }
     }
 

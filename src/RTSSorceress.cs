@@ -76,19 +76,19 @@ public class RTSSorceress : PlayerController {
 	void Update() {
 		UpdateLifeBar();
 		ResetAnimState();
-		ResetSkillCooldown();
+		UpdateSkillCooldown();
 		
 		UpdateMovement();
 		
 		float dist = Vector3.Distance(transform.position, startPoint.transform.position);
 		// Fraction of the route covered from the start point; flipped when startPointDir is set so
 		// the minimap marker runs the other way.
-		float dist_ration = dist / pointDistance;
+		float distRatio = dist / pointDistance;
 		if (startPointDir) {
-			dist_ration = 1 - dist_ration;
+			distRatio = 1 - distRatio;
 		}
 		
-		float newPosX = mapBar.transform.localScale.x * dist_ration;
+		float newPosX = mapBar.transform.localScale.x * distRatio;
 		map.transform.localPosition = new Vector3(newPosX,0f,0f);
 		
 		
@@ -98,7 +98,7 @@ public class RTSSorceress : PlayerController {
 	/// Fill shows the share of cooldown remaining, e.g. 5 seconds left of 20 gives 0.25; it is set
 	/// to 0 once ready.
 	/// </summary>
-	void ResetSkillCooldown() {
+	void UpdateSkillCooldown() {
 		if (Time.time < f1cdPlus) {
 			f1slider.fillAmount = (f1cdPlus - Time.time) / f1cd;
 		} else {
@@ -293,7 +293,7 @@ public class RTSSorceress : PlayerController {
 	}
 	
 	[RPC]
-	IEnumerator StartCast1 (Transform t, Vector3 pos) {
+	IEnumerator StartCast1 (Transform target, Vector3 pos) {
 		myT.LookAt(new Vector3(pos.x, myT.position.y, pos.z));
 		avatar.SetBool("Cast1", true);
 		
@@ -301,21 +301,21 @@ public class RTSSorceress : PlayerController {
 		// meanwhile, hence the check below.
 		yield return new WaitForSeconds(0.6f);
 		
-		if (t) {
-			myT.LookAt(new Vector3(t.position.x, myT.position.y, t.position.z));
+		if (target) {
+			myT.LookAt(new Vector3(target.position.x, myT.position.y, target.position.z));
 		}
 		// Zeroes pitch and roll so the spear leaves level even if the target stands higher or
 		// lower.
 		myT.localEulerAngles = new Vector3(0, myT.localEulerAngles.y, 0);
 		
-		Transform p = PoolManager.Pools["Magic"].Spawn(projectile1, castTransform.position, myT.rotation);
-		SpearProjectile sp = p.GetComponent<SpearProjectile>();
-		sp.SetTarget(t);
+		Transform spear = PoolManager.Pools["Magic"].Spawn(projectile1, castTransform.position, myT.rotation);
+		SpearProjectile sp = spear.GetComponent<SpearProjectile>();
+		sp.SetTarget(target);
 		
 		// Spear deals six times current damage and freezes for six seconds.
-		DamageEffect d1 = new DamageEffect(currentDamage * 6.0f, AttackType.Hero);
-		d1.freezeTime = 6.0f;
-		sp.SetDamage(d1);
+		DamageEffect d = new DamageEffect(currentDamage * 6.0f, AttackType.Hero);
+		d.freezeTime = 6.0f;
+		sp.SetDamage(d);
 	}
 	
 	[RPC]
@@ -337,15 +337,15 @@ public class RTSSorceress : PlayerController {
 		
 		// Layer mask 65536 is layer 16; every collider there is expected to have a UnitController
 		// on its parent.
-		Collider[] cs1 = Physics.OverlapSphere(myT.position + new Vector3(0f, 1f, 0f), 3f, 65536);
-		if (cs1.Length > 0) {
-			foreach(Collider c1 in cs1) {
-				UnitController pc1 = c1.transform.parent.GetComponent<UnitController>();
-				if (pc1.avatar) {
+		Collider[] cs = Physics.OverlapSphere(myT.position + new Vector3(0f, 1f, 0f), 3f, 65536);
+		if (cs.Length > 0) {
+			foreach(Collider c in cs) {
+				UnitController uc = c.transform.parent.GetComponent<UnitController>();
+				if (uc.avatar) {
 					// Nova hits at twice current damage with a five second freeze.
-					DamageEffect d1 = new DamageEffect(currentDamage * 2.0f, AttackType.Hero);
-					d1.freezeTime = 5.0f;
-					pc1.ApplyDamage(d1);
+					DamageEffect d = new DamageEffect(currentDamage * 2.0f, AttackType.Hero);
+					d.freezeTime = 5.0f;
+					uc.ApplyDamage(d);
 				} 
 			}
 		}

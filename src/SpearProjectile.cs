@@ -45,8 +45,8 @@ public class SpearProjectile : MonoBehaviour {
 		
 	}
 
-	IEnumerator TimedDespawn(float d) {
-		yield return new WaitForSeconds(d);
+	IEnumerator TimedDespawn(float delay) {
+		yield return new WaitForSeconds(delay);
 		
 		PoolManager.Pools["Magic"].Despawn(thisTransform);
 	}
@@ -113,7 +113,6 @@ public class SpearProjectile : MonoBehaviour {
 			// Colliders sit on a child of the unit, so the parent is compared.
 			if (target == other.transform.parent) {
 				
-				UnitController targetController = target.GetComponent<UnitController>();
 				targetController.ApplyDamage(damage);
 				StopProjectile();
 			}	

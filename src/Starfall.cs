@@ -30,7 +30,7 @@ public class Starfall : MonoBehaviour {
 	
 	float timeCounter;
 	int effectCounter;
-	float trigger;
+	float spawnInterval;
 	Transform trans;
 	
 	public AudioClip startClip;
@@ -51,7 +51,7 @@ public class Starfall : MonoBehaviour {
 			aud.PlayOneShot(startClip);
 		}
 		// Spacing between spawns, e.g. 1.0 / 3 gives about 0.33 seconds.
-		trigger = overThisTime / thisManyTimes;
+		spawnInterval = overThisTime / thisManyTimes;
 		timeCounter = 0;
 		effectCounter = 0;
 		
@@ -65,11 +65,11 @@ public class Starfall : MonoBehaviour {
 			yield return new WaitForSeconds(0.5f);
 			
 			// xWidth doubles as the damage radius.
-			Collider[] cs1 = Physics.OverlapSphere(trans.position + new Vector3(0f, 1f, 0f), xWidth, 65536);
-			if (cs1.Length > 0) {
-				foreach(Collider c1 in cs1) {
-					UnitController e1 = c1.transform.parent.GetComponent<UnitController>();
-					e1.ApplyDamage(new DamageEffect(damage, UnitController.AttackType.Hero));
+			Collider[] cs = Physics.OverlapSphere(trans.position + new Vector3(0f, 1f, 0f), xWidth, 65536);
+			if (cs.Length > 0) {
+				foreach(Collider c in cs) {
+					UnitController uc = c.transform.parent.GetComponent<UnitController>();
+					uc.ApplyDamage(new DamageEffect(damage, UnitController.AttackType.Hero));
 				}
 			}
 		}
@@ -78,7 +78,7 @@ public class Starfall : MonoBehaviour {
 	void Update () {
 		timeCounter += Time.deltaTime;
 		// Because the test is <=, one more spawn occurs than thisManyTimes.
-		if(timeCounter > trigger && effectCounter <= thisManyTimes){
+		if(timeCounter > spawnInterval && effectCounter <= thisManyTimes){
 			
 			// Random point in a box centred on the object with the given widths.
 			x_cur = trans.position.x + Random.value * xWidth - xWidth*0.5f;
@@ -104,7 +104,7 @@ public class Starfall : MonoBehaviour {
 			
 			instance.Rotate(xRotCur, yRotCur, zRotCur);
 			// Subtracting the interval instead of zeroing keeps the spacing even when frames vary.
-			timeCounter -= trigger;
+			timeCounter -= spawnInterval;
 			effectCounter ++;
 			
 		}
