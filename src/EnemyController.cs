@@ -227,7 +227,7 @@ public class EnemyController : UnitController {
 		avatar.SetInteger("Die", 0);
 		StopCoroutine("HideEnemy");
 		OnSpawned();
-		myT.transform.position = new Vector3(neckTransform.position.x, myT.position.y, neckTransform.position.z);
+		myT.position = new Vector3(neckTransform.position.x, myT.position.y, neckTransform.position.z);
 		map.SetActive (true);
 		allySpawner.AddUnit ();
 	}
@@ -397,12 +397,12 @@ public class EnemyController : UnitController {
 			// Icon x is the fraction of the spawn-to-spawn distance covered, flipped when the
 			// start point faces right; with a bar of scale 400, 25% of the way gives x 100, or 300
 			// when flipped.
-			float p = Vector3.Distance(this.transform.position,startPoint.transform.position)/pointDistance;
+			float distRatio = Vector3.Distance(this.transform.position,startPoint.transform.position)/pointDistance;
 			if(startPointDir)
-				p = 1-p;
-			float distance = mapBar.transform.localScale.x*p;
+				distRatio = 1-distRatio;
+			float moveMapDistance = mapBar.transform.localScale.x*distRatio;
 
-			map.transform.localPosition = new Vector3 (distance, map.transform.localPosition.y, 0);
+			map.transform.localPosition = new Vector3 (moveMapDistance, map.transform.localPosition.y, 0);
 		}
 	}
 	
@@ -863,8 +863,8 @@ public class EnemyController : UnitController {
 			Collider[] cs = Physics.OverlapSphere(firePos.position, 2.5f, eMask);
 			if (cs.Length > 0) {
 				foreach (var c in cs) {
-					UnitController pc = c.transform.parent.GetComponent<UnitController>();
-					pc.ApplyDamage(new DamageEffect(currentDamage, attackType));
+					UnitController uc = c.transform.parent.GetComponent<UnitController>();
+					uc.ApplyDamage(new DamageEffect(currentDamage, attackType));
 				}
 			}
 		}

@@ -13,13 +13,13 @@ public class EnemySpawner : MonoBehaviour
 	public EnemyWave[] waves;
 	
 	[HideInInspector]
-	public DropItemManager dim;
+	public DropItemManager dropItemManager;
 	
 	private int waveCount;
 	
 	private int enemyCount;
 	
-	private Transform myT;
+	private Transform spawnPoint;
 	
 	private Level_logic ll;
 	
@@ -45,14 +45,14 @@ public class EnemySpawner : MonoBehaviour
 	{
 		
 		ll = GameObject.Find ("Level_logic").GetComponent<Level_logic> ();
-		dim = ll.GetComponent<DropItemManager> ();
+		dropItemManager = ll.GetComponent<DropItemManager> ();
 	}
 	
 	public IEnumerator Begin ()
 	{
 		
 		
-		myT = GameObject.Find ("_EnemySpawnPoint").transform;
+		spawnPoint = GameObject.Find ("_EnemySpawnPoint").transform;
 		intervalPlus = Time.time + interval;
 		mark = GameObject.Find ("Tutorial_Mark");
 		yield return new WaitForSeconds (1);
@@ -63,13 +63,13 @@ public class EnemySpawner : MonoBehaviour
 		int enemy_total = 0;
 		// Example: two waves of 3 and 4 enemies give a total of 7 for the drop manager.
 		for (int i = 0; i < waves.Length; i++) {
-						EnemyWave ew = waves [i];
-						for (int j= 0; j < ew.enemies.Length; j++) {
-								enemy_total += ew.enemies [j].number;
+						EnemyWave wave = waves [i];
+						for (int j= 0; j < wave.enemies.Length; j++) {
+								enemy_total += wave.enemies [j].number;
 						}
 				}
-		dim.SetEnemyTotal (enemy_total);
-		if (myT != null) {
+		dropItemManager.SetEnemyTotal (enemy_total);
+		if (spawnPoint != null) {
 						StartCoroutine (SpawnNextWave ());
 				}
 	}
@@ -81,7 +81,7 @@ public class EnemySpawner : MonoBehaviour
 	{
 		// A timed wave starts only while fewer than five enemies are counted and no wave is
 		// spawning; each call restarts the interval.
-		if(myT != null && wave_completed && Time.time > intervalPlus && enemyCount < 5)
+		if(spawnPoint != null && wave_completed && Time.time > intervalPlus && enemyCount < 5)
 		{
 			// Timed waves stop when interval is zero, and in KillBoss levels once every wave has
 			// been spawned, so only kills can trigger a wave there.
@@ -113,9 +113,9 @@ public class EnemySpawner : MonoBehaviour
 				// spawns still count as live enemies.
 				enemyCount++;
 								yield return new WaitForSeconds (1);
-								if (myT == null)
+								if (spawnPoint == null)
 										continue;
-								Transform tran = PoolManager.Pools ["Enemy"].Spawn (enemy.tran, myT.position, myT.rotation);
+								Transform tran = PoolManager.Pools ["Enemy"].Spawn (enemy.tran, spawnPoint.position, spawnPoint.rotation);
 								// Only the first enemy spawned after Reset carries the tutorial
 								// mark.
 								if (mark_first) {
@@ -146,7 +146,7 @@ public class EnemySpawner : MonoBehaviour
 	
 	public void EnemyDie (Transform tran)
 	{
-		dim.Drop (tran);
+		dropItemManager.Drop (tran);
 
 		enemyCount--;
 		// Tutorial levels 1 to 3 end through step 999 once all waves are out and the count is
@@ -169,7 +169,7 @@ public class EnemySpawner : MonoBehaviour
 			Debug.Log ("spawn next wave");
 			if (ll.level_type == Level_Type.KillBoss && waveCount == waves.Length)
 				return;
-			if (myT != null)
+			if (spawnPoint != null)
 			{
 				StartCoroutine (SpawnNextWave ());
 			}

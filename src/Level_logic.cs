@@ -124,10 +124,10 @@ public class Level_logic : MonoBehaviour {
 		start_point =GameObject.Find("Root").transform ;
 
 		if (level_type==Level_Type.SaveAlly) {
-			Transform tmp_target_trans = GameObject.Find ("Cage").transform;
+			Transform cage = GameObject.Find ("Cage").transform;
 			// In save-ally levels the ally is moved to the cage and turned to face the root.
-			wait_save_ally.position=tmp_target_trans.position;
-			wait_save_ally.transform.LookAt(start_point);
+			wait_save_ally.position=cage.position;
+			wait_save_ally.LookAt(start_point);
 		}
 		if (isTutorial) {
 			currentStep=1;
@@ -148,27 +148,27 @@ public class Level_logic : MonoBehaviour {
 			switch (level) {
 			case 1:
 				GameObject.Find("Tutorial_Point1").GetComponent<Tutorial_point>().child.SetActive(true);
-				GameObject.Find("Tutorial_Point1").GetComponent<Tutorial_point>().Rest();
+				GameObject.Find("Tutorial_Point1").GetComponent<Tutorial_point>().Rearm();
 				
 				GameObject.Find("Tutorial_Point2").GetComponent<Tutorial_point>().child.SetActive(false);
-				GameObject.Find("Tutorial_Point2").GetComponent<Tutorial_point>().Rest();
+				GameObject.Find("Tutorial_Point2").GetComponent<Tutorial_point>().Rearm();
 				
 				GameObject.Find("Tutorial_Point3").GetComponent<Tutorial_point>().child.SetActive(false);
-				GameObject.Find("Tutorial_Point3").GetComponent<Tutorial_point>().Rest();
+				GameObject.Find("Tutorial_Point3").GetComponent<Tutorial_point>().Rearm();
 				// 画一条线指向 出兵口
-				GameObject go_temp = GameObject.Find("Tutorial_Line");
-				if(go_temp != null){
+				GameObject tutorialLine = GameObject.Find("Tutorial_Line");
+				if(tutorialLine != null){
 					canUpdate = true;
-					lr = go_temp.GetComponent<LineRenderer>();
+					lr = tutorialLine.GetComponent<LineRenderer>();
 				}
 
 				// lr is used even if the line object was not found, so level 1 needs an object
 				// named Tutorial_Line.
 				lr.enabled = true;
 				
-				GameObject go = GameObject.Find("Tutorial_Point1");
-				if(go != null){
-					target_point = go.transform;
+				GameObject point1 = GameObject.Find("Tutorial_Point1");
+				if(point1 != null){
+					target_point = point1.transform;
 				}
 
 				// SetActive(false) leaves the panel unfindable by Find for the rest of the scene.
@@ -183,11 +183,11 @@ public class Level_logic : MonoBehaviour {
 
 
 				
-				barbarian = GameObject.Find("Root").transform.parent.gameObject.GetComponent<RTSBarbarian>();
+				barbarian = GameObject.Find("Root").transform.parent.GetComponent<RTSBarbarian>();
 				ranger = GameObject.Find("Root").transform.parent.GetComponent<RTSRanger>();
 				// Only layer 29 gets UI events, so the OK button is moved onto that layer to
 				// remain the only thing clickable.
-				camera.eventReceiverMask = (LayerMask)(1 << 29);
+				camera.eventReceiverMask = 1 << 29;
 				
 				tutorialPanel.transform.FindChild("Button - OK").gameObject.layer = 29;
 				
@@ -199,7 +199,7 @@ public class Level_logic : MonoBehaviour {
 				tutorialPanel_Msg.text = Localization.Localize("Level3_1");
 				
 				Time.timeScale = 0f;
-				camera.eventReceiverMask = (LayerMask)(1 << 29);
+				camera.eventReceiverMask = 1 << 29;
 				
 				tutorialPanel.transform.FindChild("Button - OK").gameObject.layer = 29;
 				Time.timeScale = 0f;
@@ -289,7 +289,7 @@ public class Level_logic : MonoBehaviour {
 					yield return new WaitForSeconds(3f);
 					
 					touchFilter.canTouch = false;
-					camera.eventReceiverMask = (LayerMask)(1 << 29);
+					camera.eventReceiverMask = 1 << 29;
 					GameObject go = GameObject.Find("Panel - Win");
 					// Collects every non-hero loot item, which fills the totals that the win panel
 					// shows next.
@@ -338,7 +338,7 @@ public class Level_logic : MonoBehaviour {
 					}
 					
 					
-					go.transform.localPosition = new Vector3(0f,0f,go.transform.transform.localPosition.z);
+					go.transform.localPosition = new Vector3(0f,0f,go.transform.localPosition.z);
 					go.GetComponent<TweenAlpha>().Play(true);
 					
 					yield return new WaitForSeconds(0.5f);
@@ -349,8 +349,8 @@ public class Level_logic : MonoBehaviour {
 					win_particle.GetComponent<ParticleSystem>().Play();
 					
 					
-					GameObject win = GameObject.Find("Button - Hero");
-					win.layer = 29;
+					GameObject heroButton = GameObject.Find("Button - Hero");
+					heroButton.layer = 29;
 					
 					// The save is written straight after the reward display, so a later step's
 					// save-based start picks the next level.
@@ -386,13 +386,13 @@ public class Level_logic : MonoBehaviour {
 					Time.timeScale = 1f;
 					touchFilter.canTouch = true;
 					// Layer 8 receives events again, handing control back to normal gameplay UI.
-					camera.eventReceiverMask = (LayerMask)(1 << 8);
+					camera.eventReceiverMask = 1 << 8;
 					break;
 				case 3:
 					Debug.Log("case 3");
 					tutorialPanel_Msg.text = Localization.Localize("Level2_2");
 					tutorialPanel.transform.localPosition = new Vector3(0f,0f,0f);
-					camera.eventReceiverMask = (LayerMask)(1 << 29);
+					camera.eventReceiverMask = 1 << 29;
 					touchFilter.canTouch = false;
 					Time.timeScale = 0f;
 					// 蛮子增加自动释放技能1开始cd
@@ -413,19 +413,19 @@ public class Level_logic : MonoBehaviour {
 					pl.Next();
 					Time.timeScale = 1f;
 					touchFilter.canTouch = true;
-					camera.eventReceiverMask = (LayerMask)(1 << 8);
+					camera.eventReceiverMask = 1 << 8;
 					break;
 				case 6:
 					Debug.Log("case 6");
 					tutorialPanel_Msg.text = Localization.Localize("Level2_3");
 					tutorialPanel.transform.localPosition = new Vector3(0f,0f,0f);
-					camera.eventReceiverMask = (LayerMask)(1 << 29);
+					camera.eventReceiverMask = 1 << 29;
 					touchFilter.canTouch = false;
 					Time.timeScale = 0f;
 					break;
 				case 7:
 					Debug.Log("case 7");
-					camera.eventReceiverMask = (LayerMask)(1 << 8);
+					camera.eventReceiverMask = 1 << 8;
 					tutorialPanel.transform.localPosition = new Vector3(2000f,0f,0f);
 					pl.Next_Order(0);
 					
@@ -444,7 +444,7 @@ public class Level_logic : MonoBehaviour {
 					yield return new WaitForSeconds(3f);
 					
 					touchFilter.canTouch = false;
-					camera.eventReceiverMask = (LayerMask)(1 << 29);
+					camera.eventReceiverMask = 1 << 29;
 					GameObject go = GameObject.Find("Panel - Win");
 					CollectItem();	
 					yield return new WaitForSeconds(1.5f);
@@ -486,7 +486,7 @@ public class Level_logic : MonoBehaviour {
 					}
 					
 					
-					go.transform.localPosition = new Vector3(0f,0f,go.transform.transform.localPosition.z);
+					go.transform.localPosition = new Vector3(0f,0f,go.transform.localPosition.z);
 					go.GetComponent<TweenAlpha>().Play(true);
 					
 					yield return new WaitForSeconds(0.5f);
@@ -497,8 +497,8 @@ public class Level_logic : MonoBehaviour {
 					win_particle.GetComponent<ParticleSystem>().Play();
 					
 					
-					GameObject win = GameObject.Find("Button - Barrack");
-					win.layer = 29;
+					GameObject barrackButton = GameObject.Find("Button - Barrack");
+					barrackButton.layer = 29;
 					
 					level++;
 					PlayerPrefs.SetInt("slot" + slotId +"game_level", level);
@@ -521,12 +521,12 @@ public class Level_logic : MonoBehaviour {
 					pl.Next();
 					Time.timeScale = 1f;
 					touchFilter.canTouch = true;
-					camera.eventReceiverMask = (LayerMask)(1 << 8);
+					camera.eventReceiverMask = 1 << 8;
 					break;
 				case 3:
 					Debug.Log("case 3");
 					tutorialPanel.transform.localPosition = new Vector3(0f,0f,0f);
-					camera.eventReceiverMask = (LayerMask)(1 << 29);
+					camera.eventReceiverMask = 1 << 29;
 					touchFilter.canTouch = false;
 					tutorialPanel_Msg.text = Localization.Localize("Level3_2");
 					Time.timeScale = 0f;
@@ -542,14 +542,14 @@ public class Level_logic : MonoBehaviour {
 					pl.Next();
 					Time.timeScale = 1f;
 					touchFilter.canTouch = true;
-					camera.eventReceiverMask = (LayerMask)(1 << 8);
+					camera.eventReceiverMask = 1 << 8;
 					
 					break;
 				case 999:
 					// Level 3 ends through the shared Win sequence rather than its own panel code.
-					camera.eventReceiverMask = (LayerMask)(1 << 29);
-					GameObject win = GameObject.Find("Button - Hero");
-					win.layer = 29;														
+					camera.eventReceiverMask = 1 << 29;
+					GameObject heroButton = GameObject.Find("Button - Hero");
+					heroButton.layer = 29;														
 					StartCoroutine(Win());
 					break;
 					
@@ -645,7 +645,7 @@ public class Level_logic : MonoBehaviour {
 				
 				
 				// 播放获取的奖励
-				go.transform.localPosition = new Vector3(0f,0f,go.transform.transform.localPosition.z);
+				go.transform.localPosition = new Vector3(0f,0f,go.transform.localPosition.z);
 				go.GetComponent<TweenAlpha>().Play(true);
 				
 				yield return new WaitForSeconds(0.5f);

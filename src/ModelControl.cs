@@ -49,20 +49,18 @@ public class ModelControl : MonoBehaviour
             EquipArmor(i, level);
         }
 
-        int levelPlr = GetPrimaryLevel();
-        EquipPrimaryWeapon(levelPlr);
+        EquipPrimaryWeapon(GetPrimaryLevel());
 
         // When suitWeapon is also set, this second call replaces the second weapon that
         // EquipPrimaryWeapon just matched to the primary level.
         if (secondWeapon)
         {
-            int levelSec = GetSecondLevel();
-            EquipSecondWeapon(levelSec);
+            EquipSecondWeapon(GetSecondLevel());
         }
     }
     public int GetArmorLevel(int id)
     {
-		// A missing key reads as 0, which ConvertId turns into index 0.
+		// A missing key reads as 0, which LevelToIndex turns into index 0.
 		int level=PlayerPrefs.GetInt("slot"+slotId+"Hero" + heroId + "Armor" + id + "_Level");
         return level;
     }
@@ -87,22 +85,22 @@ public class ModelControl : MonoBehaviour
     /// Maps an armor level to an array index: 1-2 gives 1, 3-4 gives 2, 5 gives 3, and anything
     /// else gives 0. Each armor array needs at least 4 entries for level 5.
     /// </summary>
-    private int ConvertId(int id)
+    private int LevelToIndex(int level)
     {
-        int armor_id = 0;
-        if (id > 0 && id <= 2)
+        int index = 0;
+        if (level > 0 && level <= 2)
         {
-            armor_id = 1;
+            index = 1;
         }
-        else if (id > 2 && id <= 4)
+        else if (level > 2 && level <= 4)
         {
-            armor_id = 2;
+            index = 2;
         }
-        else if (id == 5)
+        else if (level == 5)
         {
-            armor_id = 3;
+            index = 3;
         }
-        return armor_id;
+        return index;
     }
 
     public void EquipArmor(int armorId, int level)
@@ -143,7 +141,7 @@ public class ModelControl : MonoBehaviour
             }
         }
 
-        // The level indexes the array directly, without ConvertId, so primaryWeapons must be
+        // The level indexes the array directly, without LevelToIndex, so primaryWeapons must be
         // longer than the highest level.
         equipedPrimaryWeapon = primaryWeapons[level];
         equipedPrimaryWeapon.SetActive(true);
@@ -174,49 +172,49 @@ public class ModelControl : MonoBehaviour
 		Debug.Log ("xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxseconed weapon level:"+level+",name:"+equipedSecondWeapon.name);
     }
 
-    public void EquipBody(int id)
+    public void EquipBody(int level)
     {
-        int armor_id = ConvertId(id);
+        int index = LevelToIndex(level);
         // Only the previous body is hidden. Other entries keep whatever active state the scene
         // gave them.
         if (equipedBody != null)
         {
             equipedBody.SetActive(false);
         }
-        equipedBody = bodies[armor_id];
+        equipedBody = bodies[index];
         equipedBody.SetActive(true);
     }
 
-    public void EquipHead(int id)
+    public void EquipHead(int level)
     {
-        int armor_id = ConvertId(id);
+        int index = LevelToIndex(level);
         if (equipedHead != null)
         {
             equipedHead.SetActive(false);
         }
-        equipedHead = heads[armor_id];
+        equipedHead = heads[index];
         equipedHead.SetActive(true);
     }
 
-    public void EquipHand(int id)
+    public void EquipHand(int level)
     {
-        int armor_id = ConvertId(id);
+        int index = LevelToIndex(level);
         if (equipedHand != null)
         {
             equipedHand.SetActive(false);
         }
-        equipedHand = hands[armor_id];
+        equipedHand = hands[index];
         equipedHand.SetActive(true);
     }
 
-    public void EquipLeg(int id)
+    public void EquipLeg(int level)
     {       
-        int armor_id = ConvertId(id);
+        int index = LevelToIndex(level);
         if (equipedLeg != null)
         {
             equipedLeg.SetActive(false);
         }
-        equipedLeg = legs[armor_id];
+        equipedLeg = legs[index];
         equipedLeg.SetActive(true);
     }
 }

@@ -3,20 +3,20 @@ using UnityEngine;
 public class Tutorial_point : MonoBehaviour
 {
     public GameObject child;
-    private bool trig = true;
+    private bool armed = true;
 
-    public void Rest()
+    public void Rearm()
     {
-        trig = true;
+        armed = true;
     }
 
     /// <summary>
-    /// Fires once until Rest is called. Level 1 advances the order, level 2 runs tutorial step 3,
+    /// Fires once until Rearm is called. Level 1 advances the order, level 2 runs tutorial step 3,
     /// and other levels only disarm the trigger.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
-        if (trig)
+        if (armed)
         {
             Level_logic ll = GameObject.Find("Level_logic").GetComponent<Level_logic>();
             if (ll.level == 1)
@@ -28,7 +28,7 @@ public class Tutorial_point : MonoBehaviour
                 StartCoroutine(ll.Tutorial(3));
             }
 
-            trig = false;
+            armed = false;
         }
     }
 }

@@ -45,8 +45,8 @@ public class UnitController : MonoBehaviour {
 		return isDead;
 	}
 	
-	public void SetDead(bool d) {
-		isDead = d;
+	public void SetDead(bool dead) {
+		isDead = dead;
 	}
 	
 	public virtual void ApplyDamage(DamageEffect d){
@@ -131,9 +131,9 @@ public class UnitController : MonoBehaviour {
 	
 	/*************** Revive ***************/
 	
-	public void Revive (Transform t) {
+	public void Revive (Transform effect) {
 		
-		Transform instance = PoolManager.Pools["Magic"].Spawn(t, myT.position + new Vector3(0f, 0.2f, 0f), Quaternion.identity);
+		Transform instance = PoolManager.Pools["Magic"].Spawn(effect, myT.position + new Vector3(0f, 0.2f, 0f), Quaternion.identity);
 		TransformConstraint tc = instance.GetComponent<TransformConstraint>();
 		tc.target = myT;
 		PoolManager.Pools["Magic"].Despawn(instance, 2f);
@@ -145,8 +145,8 @@ public class UnitController : MonoBehaviour {
 	
 	/*************** Life ***************/
 	
-	public void AddLife (float add, Transform t) {
-		Transform instance = PoolManager.Pools["Magic"].Spawn(t, myT.position + new Vector3(0f, 0.2f, 0f), Quaternion.identity);
+	public void AddLife (float add, Transform effect) {
+		Transform instance = PoolManager.Pools["Magic"].Spawn(effect, myT.position + new Vector3(0f, 0.2f, 0f), Quaternion.identity);
 		TransformConstraint tc = instance.GetComponent<TransformConstraint>();
 		tc.target = myT;
 		PoolManager.Pools["Magic"].Despawn(instance, 2f);
@@ -160,10 +160,10 @@ public class UnitController : MonoBehaviour {
 		Collider[] cs = Physics.OverlapSphere(myT.position, 2.0f, 65536);
 		if (cs.Length > 0) {
 			foreach(Collider c in cs) {
-				UnitController uc1 = c.transform.parent.GetComponent<UnitController>();
+				UnitController uc = c.transform.parent.GetComponent<UnitController>();
 				
-				if (uc1.avatar) {
-					uc1.ApplyDamage(new DamageEffect(add / 2, AttackType.Hero));
+				if (uc.avatar) {
+					uc.ApplyDamage(new DamageEffect(add / 2, AttackType.Hero));
 				}
 			}
 		}
