@@ -11,20 +11,20 @@ public class CameraController : MonoBehaviour
 	public float speed = 1.0f;
 
 	float percentage;
-	float target;
+	float targetPercentage;
 
 	public void SlideTo(float fraction)
 	{
-		target = fraction;
+		targetPercentage = fraction;
 	}
 
 	void Update()
 	{
-		if (percentage == target)
+		if (percentage == targetPercentage)
 		{
 			return;
 		}
-		percentage = Mathf.MoveTowards(percentage, target, speed * Time.deltaTime);
+		percentage = Mathf.MoveTowards(percentage, targetPercentage, speed * Time.deltaTime);
 		transform.position = Vector3.Lerp(startPosition, endPosition, percentage);
 	}
 }

@@ -14,8 +14,8 @@ public struct DamageEffect {
 	public UnitController.AttackType type;
 	public Transform target;
 	
-	public DamageEffect(float d, UnitController.AttackType type) {
-		damage = d;
+	public DamageEffect(float damage, UnitController.AttackType type) {
+		this.damage = damage;
 		this.type = type;
 		// Shake is on by default.
 		shake = true;

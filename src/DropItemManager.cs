@@ -11,7 +11,7 @@ public class DropItemManager : MonoBehaviour {
 	public ItemCollider[] prefabs;
 
 	int[] dropAt;
-	int dead;
+	int deadCount;
 
 	public void SetEnemyTotal(int total)
 	{
@@ -26,7 +26,7 @@ public class DropItemManager : MonoBehaviour {
 	{
 		for (int i = 0; i < loot.Length; i++)
 		{
-			if (dropAt[i] == dead)
+			if (dropAt[i] == deadCount)
 			{
 				foreach (ItemCollider prefab in prefabs)
 				{
@@ -39,6 +39,6 @@ public class DropItemManager : MonoBehaviour {
 				}
 			}
 		}
-		dead++;
+		deadCount++;
 	}
 }

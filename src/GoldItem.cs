@@ -7,18 +7,18 @@ public class GoldItem :MonoBehaviour
 	public UITexture icon;
 	public UILabel price;
 	public  UILabel title;
-	UIControl co;
+	UIControl uiControl;
 	// Use this for initialization
 	void Start () 
 	{
 		// The scene needs "UI Root (2D)" with a UIControl. PurchaseItem relies on Start having
 		// run.
-		co=GameObject.Find("UI Root (2D)").GetComponent<UIControl>();
+		uiControl=GameObject.Find("UI Root (2D)").GetComponent<UIControl>();
 	}
 
 	public void PurchaseItem()
 	{
-		co.Purchase(item);
+		uiControl.Purchase(item);
 	}
 
 

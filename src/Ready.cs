@@ -11,15 +11,15 @@ public class Ready:MonoBehaviour
 		return PlayerPrefs.GetInt ("Ready_Selected_Hero");
 	}
 	/// <summary>
-	/// Stored as a comma-joined string, e.g. {3,5} becomes "3,5". id must hold at least one entry
+	/// Stored as a comma-joined string, e.g. {3,5} becomes "3,5". ids must hold at least one entry
 	/// for the trailing comma cut below.
 	/// </summary>
-	public void SetAllyIds(int[] id)
+	public void SetAllyIds(int[] ids)
 	{
 		string str = string.Empty;
-		for (int i=0;i<id.Length;i++) {
+		for (int i=0;i<ids.Length;i++) {
 			
-			str+=id[i].ToString()+",";
+			str+=ids[i].ToString()+",";
 
 		}
 		str=str.Substring(0,str.Length-1);
@@ -28,11 +28,11 @@ public class Ready:MonoBehaviour
 	public int[] GetAllyIds()
 	{
 		// Expects SetAllyIds to have run first, since every piece must parse as an int.
-		string[] id=PlayerPrefs.GetString ("Ready_Selected_Ally").Split(',');
-		int[] ids=new int[id.Length];
-		for (int i=0;i<id.Length;i++) {
+		string[] parts=PlayerPrefs.GetString ("Ready_Selected_Ally").Split(',');
+		int[] ids=new int[parts.Length];
+		for (int i=0;i<parts.Length;i++) {
 			
-			ids[i]=System.Convert.ToInt32(id[i]);
+			ids[i]=System.Convert.ToInt32(parts[i]);
 			
 		}
 		return ids;
