@@ -96,7 +96,7 @@ public static class BattleScene
 		GameObject go = Make.Go(names[id]);
 		go.SetActive(false);
 		go.tag = "Player";
-		PlayerController pc = (PlayerController)Unit(go, new System.Type[] { typeof(RTSBarbarian), typeof(RTSRanger), typeof(RTSPaladin), typeof(RTSSorceress) }[id], pm, ranged);
+		PlayerController pc = Unit(go, new System.Type[] { typeof(RTSBarbarian), typeof(RTSRanger), typeof(RTSPaladin), typeof(RTSSorceress) }[id], pm, ranged);
 		Assets.Gear(go, id, id == 2);
 		pc.miniMap = Assets.MapIcon;
 		pc.lifeBarRoot = (GameObject)Object.Instantiate(Assets.LifeBar);
@@ -189,7 +189,7 @@ public static class BattleScene
 	}
 
 	// A hero-like unit (a hero or the ranger's mirror): body on layer 10, hit collider, sensor, animator.
-	static Component Unit(GameObject go, System.Type type, PlayerMove pm, bool ranged)
+	static PlayerController Unit(GameObject go, System.Type type, PlayerMove pm, bool ranged)
 	{
 		Make.Box(go, Assets.Friend, new Vector3(1f, 2f, 1f), false, 1f);
 		go.AddComponent<NavMeshAgent>().speed = 4f;

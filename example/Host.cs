@@ -53,9 +53,9 @@ public static class Host
 			return;
 		}
 		Out("> " + line);
-		List<string> a = Split(line);
-		string verb = a[0];
-		a.RemoveAt(0);
+		List<string> words = Split(line);
+		string verb = words[0];
+		words.RemoveAt(0);
 		switch (verb)
 		{
 		case "fresh":
@@ -65,82 +65,82 @@ public static class Host
 			Out(File.Exists(PlayerPrefs.FilePath) ? File.ReadAllText(PlayerPrefs.FilePath) : "(no saved data)");
 			return;
 		case "obb":
-			GooglePlayDownloader.ExpansionFolder = Path.GetFullPath(Path.Combine(BaseDir, a[0]));
+			GooglePlayDownloader.ExpansionFolder = Path.GetFullPath(Path.Combine(BaseDir, words[0]));
 			return;
 		case "wait":
-			Wait(F(a[0]));
+			Wait(ParseFloat(words[0]));
 			return;
 		case "send":
-			object arg = a.Count > 2 ? Arg(a[a.Count - 1]) : null;
+			object arg = words.Count > 2 ? Arg(words[words.Count - 1]) : null;
 			if (arg != null)
 			{
-				a.RemoveAt(a.Count - 1);
+				words.RemoveAt(words.Count - 1);
 			}
-			string msg = a[a.Count - 1];
-			a.RemoveAt(a.Count - 1);
-			GameObject target = Find(string.Join(" ", a));
+			string msg = words[words.Count - 1];
+			words.RemoveAt(words.Count - 1);
+			GameObject target = Find(string.Join(" ", words));
 			if (target != null)
 			{
 				if (arg == null) target.SendMessage(msg); else target.SendMessage(msg, arg);
 			}
 			break;
 		case "click":
-			GameObject button = Find(string.Join(" ", a));
+			GameObject button = Find(string.Join(" ", words));
 			if (button != null && !UICamera.Click(button))
 			{
 				Out("  (the click does not reach " + button.name + ")");
 			}
 			break;
 		case "drag":
-			float dx = F(a[a.Count - 1]);
-			a.RemoveAt(a.Count - 1);
-			UICamera.Drag(Find(string.Join(" ", a)), new Vector2(dx, 0f));
+			float dx = ParseFloat(words[words.Count - 1]);
+			words.RemoveAt(words.Count - 1);
+			UICamera.Drag(Find(string.Join(" ", words)), new Vector2(dx, 0f));
 			break;
 		case "tap":
-			FingerGestures.Tap(new Vector2(F(a[0]), F(a[1])));
+			FingerGestures.Tap(new Vector2(ParseFloat(words[0]), ParseFloat(words[1])));
 			break;
 		case "tapat":
 			Vector2 p;
-			if (At(a, "tap", out p))
+			if (At(words, "tap", out p))
 			{
 				FingerGestures.Tap(p);
 			}
 			break;
 		case "type":
-			GameObject field = Find(a[0]);
+			GameObject field = Find(words[0]);
 			if (field != null)
 			{
-				field.GetComponent<UIInput>().text = string.Join(" ", a.GetRange(1, a.Count - 1));
+				field.GetComponent<UIInput>().text = string.Join(" ", words.GetRange(1, words.Count - 1));
 			}
 			break;
 		case "show":
-			Show(Find(a[0]), a.GetRange(1, a.Count - 1));
+			Show(Find(words[0]), words.GetRange(1, words.Count - 1));
 			return;
 		case "key":
-			Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[0]));
+			Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[0]));
 			break;
 		case "mouse":
 			float mx;
-			if (a.Count == 2 && float.TryParse(a[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out mx))
+			if (words.Count == 2 && float.TryParse(words[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out mx))
 			{
-				Engine.SetMouse(new Vector3(mx, F(a[1]), 0f));
+				Engine.SetMouse(new Vector3(mx, ParseFloat(words[1]), 0f));
 			}
-			else if (At(a, "mouse", out p))
+			else if (At(words, "mouse", out p))
 			{
 				Engine.SetMouse(p);
 			}
 			break;
 		case "axis":
-			Engine.SetAxis(a[0], F(a[1]));
+			Engine.SetAxis(words[0], ParseFloat(words[1]));
 			break;
 		case "load":
-			Application.LoadLevel(a[0]);
+			Application.LoadLevel(words[0]);
 			break;
 		case "pause":
-			Engine.Pause(bool.Parse(a[0]));
+			Engine.Pause(bool.Parse(words[0]));
 			break;
 		case "screen":
-			Engine.SetScreen((int)F(a[0]), (int)F(a[1]));
+			Engine.SetScreen((int)ParseFloat(words[0]), (int)ParseFloat(words[1]));
 			break;
 		default:
 			Out("  unknown action " + verb);
@@ -164,7 +164,7 @@ public static class Host
 				foreach (string part in m.Split('.'))
 				{
 					System.Reflection.MemberInfo[] mi = v == null ? new System.Reflection.MemberInfo[0] : v.GetType().GetMember(part);
-					v = mi.Length == 0 ? o : mi[0] is System.Reflection.FieldInfo ? ((System.Reflection.FieldInfo)mi[0]).GetValue(v) : ((System.Reflection.PropertyInfo)mi[0]).GetValue(v);
+					v = mi.Length == 0 ? o : mi[0] is System.Reflection.FieldInfo field ? field.GetValue(v) : ((System.Reflection.PropertyInfo)mi[0]).GetValue(v);
 					if (mi.Length == 0) break;
 				}
 				if (v == o) continue;
@@ -205,7 +205,7 @@ public static class Host
 		return go != null;
 	}
 
-	static float F(string s)
+	static float ParseFloat(string s)
 	{
 		return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 	}

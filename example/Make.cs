@@ -98,9 +98,9 @@ public static class Make
 					continue;
 				}
 				Component made = child.AddComponent(t == typeof(UITweener) ? typeof(TweenScale) : t == typeof(UIWidget) ? typeof(UISprite) : t == typeof(Collider) ? typeof(BoxCollider) : t);
-				if (made is UITweener)
+				if (made is UITweener tweener)
 				{
-					((UITweener)made).enabled = false;
+					tweener.enabled = false;
 				}
 				f.SetValue(c, made);
 			}

@@ -1,4 +1,4 @@
-// Jobs 10 and 13-20: the battle, entered from the menu as the player enters it, played by taps, clicks and time.
+// The battle, entered from the menu as the player enters it, played by taps, clicks and time.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -21,7 +21,7 @@ public class BattleTests : GameTest
 		ToBattle(0);
 	}
 
-	[Fact] // Job 13: the chosen hero with its gear's life, damage and shield, its skill buttons, bar, map icon, the caged ally
+	[Fact] // The chosen hero with its gear's life, damage and shield, its skill buttons, bar, map icon, the caged ally
 	public void BattleStartsWithTheChosenHeroItsGearAndTheCagedAlly()
 	{
 		Role(2, 5);
@@ -48,7 +48,7 @@ public class BattleTests : GameTest
 		Assert.Null(Go("Progress Bar-Skill4"));
 	}
 
-	[Theory] // Job 14: waves come from the pool in order, the next when one is killed; the boss's death wins the level;
+	[Theory] // Waves come from the pool in order, the next when one is killed; the boss's death wins the level;
 	// a timed wave shorter than a wave's spawning waits for it
 	[InlineData(60f)]
 	[InlineData(2f)]
@@ -72,7 +72,7 @@ public class BattleTests : GameTest
 		Assert.Equal(LL.win_money, (int)Gold);
 	}
 
-	[Fact] // Job 15: units walk, sense and attack; hits cost the table's damage less the shield; the dead return to the pool;
+	[Fact] // Units walk, sense and attack; hits cost the table's damage less the shield; the dead return to the pool;
 	// level 5's kinds each hit the hero: crossbow, rifle, wand, fire, ice (freeze) and bash (stun, its mark shown)
 	public void UnitsFightAndTheDeadReturnToThePool()
 	{
@@ -119,7 +119,7 @@ public class BattleTests : GameTest
 		}, 240f), string.Join(",", all.Except(seen)));
 	}
 
-	[Fact] // Job 16: an ally costs its slot's gold, fights at its barracks level and waits its cooldown; short of gold nothing spawns; deaths are counted
+	[Fact] // An ally costs its slot's gold, fights at its barracks level and waits its cooldown; short of gold nothing spawns; deaths are counted
 	public void AllyIsDeployedForItsGoldAfterItsCooldown()
 	{
 		Role(1, 4);
@@ -156,7 +156,7 @@ public class BattleTests : GameTest
 		Assert.Equal(1, sp.unitCount);
 	}
 
-	[Fact] // Job 17: a tap moves the hero, a tap on an enemy targets it; skill 1 enters its cast mode, a tap casts it, then it cools down
+	[Fact] // A tap moves the hero, a tap on an enemy targets it; skill 1 enters its cast mode, a tap casts it, then it cools down
 	public void TapsMoveAndTargetAndASkillIsCastOnATappedEnemy()
 	{
 		Role(3, 6);
@@ -184,7 +184,7 @@ public class BattleTests : GameTest
 		Assert.Equal(RTSController.ControlState.Normal, Field<RTSController.ControlState>(Get<RTSController>("_Scripts"), "state"));
 	}
 
-	[Theory] // Job 17: area cast (arrow rain: stars fall, turn, vanish), the ranger's Cast1 clip (slow motion, camera, rapid fire,
+	[Theory] // Area cast (arrow rain: stars fall, turn, vanish), the ranger's Cast1 clip (slow motion, camera, rapid fire,
 	// the cast's arrow), instant nova (freezes around), heal mode, angel (invincible), the barbarian's storm (its only cast button)
 	[InlineData(1, 3)]
 	[InlineData(1, 2)]
@@ -263,7 +263,7 @@ public class BattleTests : GameTest
 		Assert.Equal(1f, Time.timeScale);
 	}
 
-	[Fact] // Job 18: a tap collects a pickup and the popup counts it; at the end all but the hero piece are collected and credited;
+	[Fact] // A tap collects a pickup and the popup counts it; at the end all but the hero piece are collected and credited;
 	// the panel shows iron over silver with its icon, and both are credited
 	public void LootIsCollectedByTapAndAtTheEnd()
 	{
@@ -291,7 +291,7 @@ public class BattleTests : GameTest
 		Assert.Empty(Pickups(ItemsKind.gold));
 	}
 
-	[Fact] // Job 19 (and 17): the hero's death fails the level: the failure panel, half the gold rounded up, no level gained
+	[Fact] // The hero's death fails the level: the failure panel, half the gold rounded up, no level gained
 	public void HeroDeathFailsTheLevelWithHalfTheGold()
 	{
 		Role(1, 4);
@@ -313,7 +313,7 @@ public class BattleTests : GameTest
 		Assert.Single(Object.FindObjectsOfType(typeof(Level_logic)));
 	}
 
-	[Fact] // Job 20: the level 1 tutorial's steps to its win, its pointer, then the menu guide on the hero screen
+	[Fact] // The level 1 tutorial's steps to its win, its pointer, then the menu guide on the hero screen
 	public void Level1TutorialLeadsToTheWinAndTheMenuGuide()
 	{
 		Role(0, 1);
@@ -349,7 +349,7 @@ public class BattleTests : GameTest
 		Assert.Equal(256, Get<UICamera>("UI Root (2D)/Camera").eventReceiverMask.value);
 	}
 
-	[Theory] // Job 20: levels 2 (skill 1 steps) and 3 (ally steps) play through OK clicks and the pointed buttons to the win and its button to the menu
+	[Theory] // Levels 2 (skill 1 steps) and 3 (ally steps) play through OK clicks and the pointed buttons to the win and its button to the menu
 	[InlineData(0, 2, "Button - Barrack")]
 	[InlineData(3, 3, "Button - Hero")]
 	public void Level2And3TutorialsLeadToTheWin(int hero, int level, string next)
@@ -372,7 +372,7 @@ public class BattleTests : GameTest
 		Assert.Equal("Menu", Scene);
 	}
 
-	[Fact] // Job 10: pause stops time and resume runs it; sound and music settings are kept; return goes to the menu
+	[Fact] // Pause stops time and resume runs it; sound and music settings are kept; return goes to the menu
 	public void PauseStopsTimeAndTheSoundSettingsAreKept()
 	{
 		Role(0, 6);

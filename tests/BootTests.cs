@@ -1,4 +1,4 @@
-// Job 1: the logo, the story's expansion-file check and the intro, up to the menu.
+// The logo, the story's expansion-file check and the intro, up to the menu.
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -6,7 +6,7 @@ using Xunit;
 
 public class BootTests : GameTest
 {
-	[Fact] // Job 1: on a device the story waits for the main OBB, loads it, plays the intro and opens the menu
+	[Fact] // On a device the story waits for the main OBB, loads it, plays the intro and opens the menu
 	public void StoryOnADeviceWaitsForTheExpansionFileThenOpensTheMenu()
 	{
 		string dir = Directory.CreateTempSubdirectory().FullName;
@@ -42,7 +42,7 @@ public class BootTests : GameTest
 		Assert.Equal("Menu", Scene);
 		Assert.Equal(GotoType.main, TransformControl.Instance.GetMenuType());
 	}
-	[Fact] // Job 21 (and 17): the effects view: enemy kinds laid out from the pool, the free camera flies, the shield ripples where
+	[Fact] // The effects view: enemy kinds laid out from the pool, the free camera flies, the shield ripples where
 	// clicked, the bomb flies to the ground and bursts into a flame
 	public void EffectsViewShowsEnemiesFliesAndRipples()
 	{
@@ -69,7 +69,7 @@ public class BootTests : GameTest
 		Assert.NotNull(Go("Flame(Clone)"));
 	}
 
-	[Fact] // Job 21: AP_Timer counts game time, holds while the game is paused, and keeps its reading once stopped
+	[Fact] // AP_Timer counts game time, holds while the game is paused, and keeps its reading once stopped
 	public void TimerCountsGameTimeAndHoldsWhilePaused()
 	{
 		AP_Timer timer = new AP_Timer();

@@ -1,11 +1,11 @@
-// Jobs 2-12: the menu (UIControl and its helpers), driven by the clicks its buttons send.
+// The menu (UIControl and its helpers), driven by the clicks its buttons send.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class MenuTests : GameTest
 {
-	[Fact] // Job 2: a new player picks a hero, names the role; the slot, name and hero are saved, the level loads and the
+	[Fact] // A new player picks a hero, names the role; the slot, name and hero are saved, the level loads and the
 	// return tweens take the picker out and bring the login panels in
 	public void FirstRoleIsSavedAndItsLevelLoads()
 	{
@@ -46,7 +46,7 @@ public class MenuTests : GameTest
 		Assert.Null(Go("Level_logic"));
 	}
 
-	[Fact] // Job 3: another slot is previewed, CR_return goes back, delete with confirm clears it
+	[Fact] // Another slot is previewed, CR_return goes back, delete with confirm clears it
 	public void AnotherSlotIsPreviewedAndDeletedAfterConfirm()
 	{
 		Role(1, 3, slot: 1);
@@ -110,7 +110,7 @@ public class MenuTests : GameTest
 		Assert.Equal(4, Get<Level_logic>("Level_logic").level);
 	}
 
-	[Fact] // Job 4: EquipUpgrade shows the price, pays gold and stones, raises the level, redraws the item and model; the
+	[Fact] // EquipUpgrade shows the price, pays gold and stones, raises the level, redraws the item and model; the
 	// next level's two stone kinds fill both boxes, iron first
 	public void EquipUpgradePaysGoldAndStonesAndRaisesTheArmour()
 	{
@@ -210,7 +210,7 @@ public class MenuTests : GameTest
 		Assert.False(UI.maskLayer.activeSelf);
 	}
 
-	[Fact] // Job 5: a skill's click shows it, SkillUpgrade raises it; a locked skill is shown locked and stays
+	[Fact] // A skill's click shows it, SkillUpgrade raises it; a locked skill is shown locked and stays
 	public void SkillUpgradeRaisesAnUnlockedSkillOnly()
 	{
 		Role(1, 5);
@@ -251,7 +251,7 @@ public class MenuTests : GameTest
 		Assert.Equal(allies[2] == '1', UI.allyUpgradePanel.gameObject.activeSelf);
 	}
 
-	[Fact] // Job 6: an ally is shown and upgraded for its gold
+	[Fact] // An ally is shown and upgraded for its gold
 	public void AllyUpgradePaysGoldAndRaisesTheAlly()
 	{
 		Role(0, 5, gold: 150);
@@ -286,7 +286,7 @@ public class MenuTests : GameTest
 		Assert.Equal("Level full", Get<AllyItem>("Ally1").level.GetComponent<UILabel>().text);
 	}
 
-	[Fact] // Job 7: the hero screen opens as remembered, its three tabs switch, the camera slides, credits show and hide
+	[Fact] // The hero screen opens as remembered, its three tabs switch, the camera slides, credits show and hide
 	public void HeroScreenTabsCameraAndCredits()
 	{
 		Role(0, 5);
@@ -308,7 +308,7 @@ public class MenuTests : GameTest
 		Assert.False(UI.credites_panel.activeSelf || UI.maskLayer.activeSelf);
 	}
 
-	[Fact] // Job 7: a tab's click opens its screen, slides the 3D camera (CameraControl) and checks it; a drag spins the model;
+	[Fact] // A tab's click opens its screen, slides the 3D camera (CameraControl) and checks it; a drag spins the model;
 	// the store button stays checked when clicked again (CheckedButton)
 	public void TabsSlideTheCameraAndADragSpinsTheModel()
 	{
@@ -355,7 +355,7 @@ public class MenuTests : GameTest
 		}
 	}
 
-	[Fact] // Job 8: the briefing and enemy gallery, no launch without an ally, then launch with the chosen ally
+	[Fact] // The briefing and enemy gallery, no launch without an ally, then launch with the chosen ally
 	public void ReadyPagesBriefAndLaunchWithTheChosenAlly()
 	{
 		Role(1, 4);
@@ -410,7 +410,7 @@ public class MenuTests : GameTest
 		Assert.Equal(Color.white, Get<AllyItem>("SelectAlly2").icon.color);
 	}
 
-	[Fact] // Job 9: the store lists the coin packs and hero prices; purchases end unpaid; restore finds nothing
+	[Fact] // The store lists the coin packs and hero prices; purchases end unpaid; restore finds nothing
 	public void StoreListsPacksAndPurchasesEndUnpaid()
 	{
 		Role(0, 4);
@@ -464,7 +464,7 @@ public class MenuTests : GameTest
 		Assert.Equal(height, Get<UIRoot>("UI Root (2D)").manualHeight);
 	}
 
-	[Fact] // Job 11: L grants 1000 gold and 10 of each stone, K wipes the data and reloads; only in a debug build
+	[Fact] // L grants 1000 gold and 10 of each stone, K wipes the data and reloads; only in a debug build
 	public void DebugKeysGrantAndWipeOnlyInADebugBuild()
 	{
 		Role(0, 5);
@@ -487,7 +487,7 @@ public class MenuTests : GameTest
 		Assert.Null(Go("Level_logic"));
 	}
 
-	[Theory] // Job 12: the menu requests and shows the ad, starts Chartboost, and logs UniRate from level 5
+	[Theory] // The menu requests and shows the ad, starts Chartboost, and logs UniRate from level 5
 	[InlineData(4, false)]
 	[InlineData(5, true)]
 	public void MenuShowsTheAdAndLogsRatingFromLevel5(int level, bool rated)

@@ -1,4 +1,4 @@
-// The rules the jobs rest on: waves, damage, freeze and stun, auras and buffs, level storage, the dialog mask.
+// The rules the battle and the menu rest on: waves, damage, freeze and stun, auras and buffs, level storage, the dialog mask.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -55,7 +55,7 @@ public class RulesTests : GameTest
 		Menu();
 		ToBattle(0);
 		Assert.True(WaitUntil(() => Units().Count > 0, 3f));
-		UnitController u = hero ? (UnitController)Hero : Units()[0];
+		UnitController u = hero ? Hero : Units()[0];
 		if (hero) TapGround(30f, 0f);
 		Hit(u, 1f, UnitController.AttackType.Hero, freeze: 3f);
 		Vector3 at = u.transform.position;
